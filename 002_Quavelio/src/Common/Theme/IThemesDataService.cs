@@ -1,7 +1,15 @@
+using System;
 using System.Collections.ObjectModel;
 
 namespace Quavelio.Common.Theme
 {
+    public interface IThemesDataService
+    {
+        void GetAllThemes(Action<ObservableCollection<Theme>, Exception> callback);
+
+        void SetTheme(Theme theme);
+    }
+
     public class Themes : ObservableCollection<Theme>
     {
     }

@@ -1,4 +1,4 @@
-using Nanoid;
+using NanoidDotNet;
 using System;
 using System.Linq;
 
@@ -20,7 +20,7 @@ namespace Quavelio.Common.Utility
         {
             // Parts are generated separately so letters and digits never mix, e.g. "QX0481736259".
             // Leading zeros are kept since it is a string.
-            return Nanoid.Nanoid.Generate(DefaultAlphabet1, DefaultSize1) + Nanoid.Nanoid.Generate(DefaultAlphabet2, DefaultSize2);
+            return Nanoid.Generate(DefaultAlphabet1, DefaultSize1) + Nanoid.Generate(DefaultAlphabet2, DefaultSize2);
         }
         #endregion
 

@@ -1,7 +1,6 @@
 using Quavelio.Base;
 using Quavelio.Common.Utility;
 using Quavelio.Model.Login;
-using Quavelio.ViewModel.Models;
 using System;
 using System.Collections.Generic;
 using Quavelio.View.Common;
@@ -95,7 +94,7 @@ namespace Quavelio.Model.Bill
                 RestRequest request = APIHandler.Delete(@"/shipping/slip/" + Ship_id);
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.Timeout = 10000;
                 IRestResponse response = APIHandler.client.Execute(request);
          
@@ -139,7 +138,7 @@ namespace Quavelio.Model.Bill
                 RestRequest request = APIHandler.Put(@"/shipping/slip/" + Ship_id);
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = APIHandler.client.Execute(request);
@@ -188,7 +187,7 @@ namespace Quavelio.Model.Bill
                 RestRequest request = APIHandler.Post(@"/shipping/slip");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = APIHandler.client.Execute(request);

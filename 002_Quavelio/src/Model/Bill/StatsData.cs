@@ -1,6 +1,4 @@
 using Quavelio.Base;
-using Quavelio.Common.Model;
-using Quavelio.ViewModel.Models;
 
 namespace Quavelio.Model.Bill
 {

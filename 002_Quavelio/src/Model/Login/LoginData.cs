@@ -1,5 +1,7 @@
 using Quavelio.Base;
 using JWT;
+using JWT.Algorithms;
+using JWT.Exceptions;
 using JWT.Serializers;
 using Newtonsoft.Json.Linq;
 using System;
@@ -132,7 +134,7 @@ namespace Quavelio.Model.Login
                 IDateTimeProvider provider = new UtcDateTimeProvider();
                 IJwtValidator jwtValidator = new JwtValidator(serializer, provider);
                 IBase64UrlEncoder bEncoder = new JwtBase64UrlEncoder();
-                var decoder = new JwtDecoder(serializer, jwtValidator, bEncoder);
+                var decoder = new JwtDecoder(serializer, jwtValidator, bEncoder, new HMACSHAAlgorithmFactory());
                 var json = decoder.Decode(Token);
                 var decodingLogin = JObject.Parse(json);
                 Puid = decodingLogin["puid"].ToString();

@@ -5,6 +5,7 @@ using RestSharp;
 using System;
 using System.Collections;
 using System.Windows;
+using Updater.Model;
 
 namespace Quavelio.Model.Login
 {

@@ -257,7 +257,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -294,7 +294,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -328,7 +328,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -361,7 +361,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -394,7 +394,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -427,7 +427,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -460,7 +460,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -493,7 +493,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -526,7 +526,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -560,7 +560,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -595,7 +595,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -628,7 +628,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -661,7 +661,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -694,7 +694,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -727,7 +727,7 @@ namespace Quavelio.Model.Product {
                 RestRequest request = api.Post("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 IRestResponse response = api.client.Execute(request);
@@ -795,7 +795,7 @@ namespace Quavelio.Model.Product {
                 APIHandler api = new APIHandler();
                 RestRequest request = api.Post("/receiving/" + SelectedDate + "/" + SelectedClient);
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 var response = api.client.Execute(request);
@@ -828,7 +828,7 @@ namespace Quavelio.Model.Product {
                 APIHandler api = new APIHandler();
                 RestRequest request = api.Post("/shipping/" + SelectedDate + "/" + SelectedClient);
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", jsonstring, ParameterType.RequestBody);
                 request.Timeout = 10000;
                 var response = api.client.Execute(request);

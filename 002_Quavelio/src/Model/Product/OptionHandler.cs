@@ -65,7 +65,7 @@ namespace Quavelio.Model.Product
 				RestRequest restRequest = aPIHandler.Post("/settings/phones");
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
-				restRequest.RequestFormat = DataFormat.Json;
+				restRequest.RequestFormat = RestSharp.DataFormat.Json;
 				restRequest.AddParameter("application/json", content, ParameterType.RequestBody);
 				// Timeout is in milliseconds: 10000 means 10 seconds.
 				restRequest.Timeout = 10000;
@@ -291,7 +291,7 @@ namespace Quavelio.Model.Product
 				RestRequest restRequest = aPIHandler.Post("/prices/grades/" + PriceBase.StandardDate.ToString("yyyy-MM-dd"));
 				restRequest.AddHeader("Authorization", "Bearer " + PriceBase.MainBase.User_Info.Token);
 				restRequest.AddHeader("siteid", PriceBase.MainBase.User_Info.Site_id);
-				restRequest.RequestFormat = DataFormat.Json;
+				restRequest.RequestFormat = RestSharp.DataFormat.Json;
 				restRequest.AddParameter("application/json", content, ParameterType.RequestBody);
 				restRequest.Timeout = 10000;
 				var content2 = aPIHandler.client.Execute(restRequest).Content;
@@ -356,7 +356,7 @@ namespace Quavelio.Model.Product
 				RestRequest restRequest = aPIHandler.Post("/prices/options/" + PriceBase.StandardDate.ToString("yyyy-MM-dd"));
 				restRequest.AddHeader("Authorization", "Bearer " + PriceBase.MainBase.User_Info.Token);
 				restRequest.AddHeader("siteid", PriceBase.MainBase.User_Info.Site_id);
-				restRequest.RequestFormat = DataFormat.Json;
+				restRequest.RequestFormat = RestSharp.DataFormat.Json;
 				restRequest.AddParameter("application/json", content, ParameterType.RequestBody);
 				restRequest.Timeout = 10000;
 				var content2 = aPIHandler.client.Execute(restRequest).Content;
@@ -635,7 +635,7 @@ namespace Quavelio.Model.Product
 				RestRequest restRequest = api.Post("/settings/cond");
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
-				restRequest.RequestFormat = DataFormat.Json;
+				restRequest.RequestFormat = RestSharp.DataFormat.Json;
 				restRequest.AddParameter("application/json", content, ParameterType.RequestBody);
 				restRequest.Timeout = 10000;
 				var content2 = api.client.Execute(restRequest).Content;
@@ -685,7 +685,7 @@ namespace Quavelio.Model.Product
 				RestRequest restRequest = aPIHandler.Put("/settings/cond/" + optionData.Opt_ID);
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
-				restRequest.RequestFormat = DataFormat.Json;
+				restRequest.RequestFormat = RestSharp.DataFormat.Json;
 				restRequest.AddParameter("application/json", content, ParameterType.RequestBody);
 				restRequest.Timeout = 10000;
 				var content2 = aPIHandler.client.Execute(restRequest).Content;
@@ -730,7 +730,7 @@ namespace Quavelio.Model.Product
 				RestRequest restRequest = aPIHandler.Delete("/settings/cond/" + optionData.Opt_id);
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
-				restRequest.RequestFormat = DataFormat.Json;
+				restRequest.RequestFormat = RestSharp.DataFormat.Json;
 				restRequest.Timeout = 10000;
 				var content = aPIHandler.client.Execute(restRequest).Content;
 				JObject jObject = JObject.Parse(content.ToString());

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using Quavelio.Common.Logger;
 using Quavelio.Base;
 using Quavelio.Common.Utility;
 

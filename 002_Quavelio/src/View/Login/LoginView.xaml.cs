@@ -1,18 +1,10 @@
 using Quavelio.Base;
 using Quavelio.ViewModel.Login;
-using Quavelio.ViewModel.Plus;
-using Quavelio.ViewModel.Printer;
 using System.Windows;
 using System.Windows.Controls;
-using JsonParser = Quavelio.Util.Utils.JsonParser;
-using Quavelio.Service;
 using System.Security.Principal;
-using Quavelio.Common.Util;
 using Quavelio.View.Main;
 using Newtonsoft.Json.Linq;
-using Quavelio.Model.User;
-using Quavelio.Base.Event;
-using Quavelio.Model.Main;
 
 namespace Quavelio.View.Login
 {

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Quavelio.Base;
 using Quavelio.Common.Utility;
-using Quavelio.Common.DataManager;
 using Quavelio.Model.Login;
 using Quavelio.ViewModel.Main;
 using Quavelio.View.Common;

@@ -1,12 +1,10 @@
 using Quavelio.Common;
 using Quavelio.Model.Bill;
-using Quavelio.Model.Capital;
 using Quavelio.Model.Client;
 using Quavelio.Model.Global;
 using Quavelio.Model.Login;
 using Quavelio.Model.Product;
 using Quavelio.View.Common;
-using Quavelio.View.Document;
 using Quavelio.View.Global;
 using Quavelio.ViewModel.Main;
 using System;
@@ -725,7 +723,7 @@ namespace Quavelio.ViewModel.Global
         {
             // Drops a last character that is not a digit, then rebuilds the hyphens from the
             // digits alone.
-            var v = parameter as Common.Component.MyTextBox;
+            var v = parameter as Quavelio.Common.Component.MyTextBox;
             string text = v.Text;
 
             if (string.IsNullOrEmpty(text))
@@ -810,7 +808,7 @@ namespace Quavelio.ViewModel.Global
         /// <param name="parameter"></param>
         private void BaseDoubleClick(object parameter)
         {
-            var v = parameter as Common.Component.MyDataGrid;
+            var v = parameter as Quavelio.Common.Component.MyDataGrid;
             var items = v.ItemContainerGenerator.Items;
 
             // Copies the selected row's sale price to that row and to every row below it, in the
@@ -848,7 +846,7 @@ namespace Quavelio.ViewModel.Global
         /// <param name="parameter"></param>
         private void AdjDoubleClick(object parameter)
         {
-            var v = parameter as Common.Component.MyDataGrid;
+            var v = parameter as Quavelio.Common.Component.MyDataGrid;
             var items = v.ItemContainerGenerator.Items;
 
             // Works like BaseDoubleClick but copies the deduction. Rows above the selected one are

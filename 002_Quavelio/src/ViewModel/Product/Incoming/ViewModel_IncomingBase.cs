@@ -5,7 +5,6 @@ using System.Linq;
 using Quavelio.Base;
 using Quavelio.Model.Bill;
 using Quavelio.Model.Client;
-using Quavelio.Model.GoodsModel;
 using Quavelio.Model.Product;
 using Quavelio.ViewModel.Main;
 using Quavelio.View.Product.Incoming;

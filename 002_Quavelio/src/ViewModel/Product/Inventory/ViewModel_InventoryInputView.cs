@@ -6,7 +6,6 @@ using Quavelio.Common;
 using Quavelio.Model.Bill;
 using Quavelio.Model.Product;
 using Quavelio.View.Global;
-using Quavelio.View.Product.Device;
 using Quavelio.View.Product.Inventory;
 using Visibility = System.Windows.Visibility;
 

@@ -10,7 +10,6 @@ using Quavelio.Base;
 using Quavelio.Common;
 using Quavelio.Model;
 using Quavelio.Model.Client;
-using Quavelio.Model.Common;
 using Quavelio.Model.Product;
 using Quavelio.View.Common;
 using Quavelio.View.Global;
@@ -221,7 +220,7 @@ namespace Quavelio.ViewModel.Product.Inventory
                 msgbox.ShowDialog();
                 return;
             }
-            Common.Utility.ExportToExcel<Model.Excel.InventoryExcelData> exporter = new Common.Utility.ExportToExcel<Model.Excel.InventoryExcelData>();
+            Quavelio.Common.Utility.ExportToExcel<Model.Excel.InventoryExcelData> exporter = new Quavelio.Common.Utility.ExportToExcel<Model.Excel.InventoryExcelData>();
             ObservableCollection<Model.Excel.InventoryExcelData> exceldata = new ObservableCollection<Model.Excel.InventoryExcelData>();
             int c = 1;
             int total = 0;
@@ -254,7 +253,7 @@ namespace Quavelio.ViewModel.Product.Inventory
         }
         private void PrintClick(Object parameter)
         {
-            Common.Utility.USBPrinterHandler usbprinter = new Common.Utility.USBPrinterHandler();
+            Quavelio.Common.Utility.USBPrinterHandler usbprinter = new Quavelio.Common.Utility.USBPrinterHandler();
             if(!usbprinter.getPrintUseFlag())
             {
                 MessageBoxView msgbox = new MessageBoxView("프린터설정을 확인하세요",2);

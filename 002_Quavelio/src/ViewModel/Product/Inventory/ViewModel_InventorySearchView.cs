@@ -10,7 +10,6 @@ using System.Windows.Input;
 using Quavelio.Base;
 using Quavelio.Common;
 using Quavelio.Model.Client;
-using Quavelio.Model.Common;
 using Quavelio.Model.Product;
 using Quavelio.View.Common;
 using Quavelio.View.Product.Inventory;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Quavelio.Base;
 using Quavelio.Common;
-using Quavelio.Common.Api;
 using Quavelio.Common.Utility;
 using Quavelio.Model.Product;
 using Quavelio.Model.Setting;

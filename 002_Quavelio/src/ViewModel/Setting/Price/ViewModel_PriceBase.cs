@@ -153,8 +153,8 @@ namespace Quavelio.ViewModel.Setting.Price
                     MessageBoxView MBV = new MessageBoxView("변경사항이 존재합니다. \n저장하고 이동하시겠습니까?", 1);
                     MBV.ShowDialog();
                     bool result = false;
-                    bool? value = MBV.DialogResult;
-                    if (value == true)
+                    bool? dialogResult = MBV.DialogResult;
+                    if (dialogResult == true)
                     {
                         // The save goes to the tab being left, since the index has not changed
                         // yet. Declining or a failed save still lets the switch go ahead, and the

@@ -6,11 +6,9 @@ using System.Windows;
 using System.Windows.Controls;
 using Quavelio.Base;
 using Quavelio.Common;
-using Quavelio.Common.Api;
 using Quavelio.Common.Utility;
 using Quavelio.Model.Client;
 using Quavelio.Model.Excel;
-using Quavelio.Model.Log;
 using Quavelio.Model.Product;
 using Quavelio.View.Common;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Controls;
 using Quavelio.Base;
 using Quavelio.Common;
-using Quavelio.Common.Api;
 using Quavelio.Common.Utility;
 using Quavelio.Model.Setting;
 using Quavelio.View.Common;
