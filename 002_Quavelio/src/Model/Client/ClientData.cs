@@ -242,7 +242,7 @@ namespace Quavelio.Model.Client
                     if (status.Equals("200") == false)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate {
-                        MessageBoxView msg = new MessageBoxView(root["msg"].ToString(), Enums.MessageBoxButtons.OK);
+                        MessageBoxView msg = new MessageBoxView(root["msg"].ToString(), 2);
                         msg.ShowDialog();
                         
                     }), null);
@@ -267,7 +267,7 @@ namespace Quavelio.Model.Client
             catch (Exception ex)
             {
 
-                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", Enums.MessageBoxButtons.OK);
+                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 msg.ShowDialog();
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -298,7 +298,7 @@ namespace Quavelio.Model.Client
                     if (status.Equals("200") == false)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate {
-                            MessageBoxView msg = new MessageBoxView(root["msg"].ToString(), Enums.MessageBoxButtons.OK);
+                            MessageBoxView msg = new MessageBoxView(root["msg"].ToString(), 2);
                             msg.ShowDialog();
                         }), null);
                         return;
@@ -319,7 +319,7 @@ namespace Quavelio.Model.Client
             catch (Exception ex)
             {
 
-                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", Enums.MessageBoxButtons.OK);
+                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 msg.ShowDialog();
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -353,7 +353,7 @@ namespace Quavelio.Model.Client
                     if (status.Equals("200") == false)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate {
-                            MessageBoxView msg = new MessageBoxView(root["msg"].ToString(), Enums.MessageBoxButtons.OK);
+                            MessageBoxView msg = new MessageBoxView(root["msg"].ToString(), 2);
                             msg.ShowDialog();
                         }), null);
                         return;
@@ -372,7 +372,7 @@ namespace Quavelio.Model.Client
             }
             catch (Exception ex)
             {
-                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", Enums.MessageBoxButtons.OK);
+                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 msg.ShowDialog();
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -415,7 +415,7 @@ namespace Quavelio.Model.Client
                     }
                     else
                     {
-                        MessageBoxView msg = new MessageBoxView("저장실패", root["msg"].ToString(), Enums.MessageBoxButtons.OK);
+                        MessageBoxView msg = new MessageBoxView("저장실패", root["msg"].ToString(), 2);
                         msg.ShowDialog();
                     }
                 }
@@ -424,7 +424,7 @@ namespace Quavelio.Model.Client
             }
             catch (Exception)
             {
-                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", Enums.MessageBoxButtons.OK);
+                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 msg.ShowDialog();
             }
         }
@@ -464,7 +464,7 @@ namespace Quavelio.Model.Client
                     }
                     else
                     {
-                        MessageBoxView msg = new MessageBoxView("저장실패", root["msg"].ToString(), Enums.MessageBoxButtons.OK);
+                        MessageBoxView msg = new MessageBoxView("저장실패", root["msg"].ToString(), 2);
                         msg.ShowDialog();
                     }
                 }
@@ -473,7 +473,7 @@ namespace Quavelio.Model.Client
             }
             catch (Exception ex)
             {
-                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", Enums.MessageBoxButtons.OK);
+                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 msg.ShowDialog();
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -510,13 +510,13 @@ namespace Quavelio.Model.Client
                         ClientDataAPI opts = JsonConvert.DeserializeObject<ClientDataAPI>(root["resp"]["customer"].ToString());
                         ClientData temp = new ClientData(opts);
                         newClient.SwapClientData(temp);
-                        MessageBoxView msg = new MessageBoxView("저장완료되었습니다.", Enums.MessageBoxButtons.OK);
+                        MessageBoxView msg = new MessageBoxView("저장완료되었습니다.", 2);
                         msg.ShowDialog();
                         result = true;
                     }
                     else
                     {
-                        MessageBoxView msg = new MessageBoxView("저장실패", root["msg"].ToString(), Enums.MessageBoxButtons.OK);
+                        MessageBoxView msg = new MessageBoxView("저장실패", root["msg"].ToString(), 2);
                         msg.ShowDialog();
                     }
                 }
@@ -525,7 +525,7 @@ namespace Quavelio.Model.Client
             }
             catch (Exception ex)
             {
-                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", Enums.MessageBoxButtons.OK);
+                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 msg.ShowDialog();
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -563,7 +563,7 @@ namespace Quavelio.Model.Client
                     }
                     else
                     {
-                        MessageBoxView msg = new MessageBoxView("삭제실패", root["msg"].ToString(), Enums.MessageBoxButtons.OK);
+                        MessageBoxView msg = new MessageBoxView("삭제실패", root["msg"].ToString(), 2);
                         msg.ShowDialog();
                     }
                 }
@@ -572,7 +572,7 @@ namespace Quavelio.Model.Client
             }
             catch (Exception ex)
             {
-                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", Enums.MessageBoxButtons.OK);
+                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 msg.ShowDialog();
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -609,7 +609,7 @@ namespace Quavelio.Model.Client
                     }
                     else
                     {
-                        MessageBoxView msg = new MessageBoxView(root["msg"].ToString(), Enums.MessageBoxButtons.OK);
+                        MessageBoxView msg = new MessageBoxView(root["msg"].ToString(), 2);
                         msg.ShowDialog();
                     }
                 }
@@ -618,7 +618,7 @@ namespace Quavelio.Model.Client
             }
             catch (Exception ex)
             {
-                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", Enums.MessageBoxButtons.OK);
+                MessageBoxView msg = new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 msg.ShowDialog();
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }

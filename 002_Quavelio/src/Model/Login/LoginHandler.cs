@@ -70,7 +70,7 @@ namespace Quavelio.Model.Login
                         // ShowDialog directly, so it must already be running on the UI thread.
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
                         {
-                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString());
+                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString(), 2);
                             messageBox.ShowDialog();
                         }));
                     }
@@ -80,7 +80,7 @@ namespace Quavelio.Model.Login
             {
                 // Every exception shows the same connection message, including parse errors and
                 // missing keys. The details go to the dated log only.
-                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요");
+                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 messageBox.ShowDialog();
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -130,7 +130,7 @@ namespace Quavelio.Model.Login
                     {
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
                         {
-                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString());
+                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString(), 2);
                             messageBox.ShowDialog();
                         }));
                     }
@@ -138,7 +138,7 @@ namespace Quavelio.Model.Login
             }
             catch (Exception ex)
             {
-                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요");
+                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 messageBox.ShowDialog();
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -188,7 +188,7 @@ namespace Quavelio.Model.Login
                     {
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
                         {
-                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString());
+                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString(), 2);
                             messageBox.ShowDialog();
                         }));
                     }
@@ -196,7 +196,7 @@ namespace Quavelio.Model.Login
             }
             catch (Exception ex)
             {
-                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요");
+                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 messageBox.ShowDialog();
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -237,7 +237,7 @@ namespace Quavelio.Model.Login
                     {
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
                         {
-                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString());
+                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString(), 2);
                             messageBox.ShowDialog();
                         }));
                     }
@@ -245,7 +245,7 @@ namespace Quavelio.Model.Login
             }
             catch (Exception e)
             {
-                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요");
+                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 messageBox.ShowDialog();
                 LogHandler.log(e.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -288,7 +288,7 @@ namespace Quavelio.Model.Login
                     {
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
                         {
-                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString());
+                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString(), 2);
                             messageBox.ShowDialog();
                         }));
                     }
@@ -296,7 +296,7 @@ namespace Quavelio.Model.Login
             }
             catch (Exception e)
             {
-                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요");
+                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 messageBox.ShowDialog();
                 LogHandler.log(e.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -339,7 +339,7 @@ namespace Quavelio.Model.Login
                     {
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
                         {
-                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString());
+                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString(), 2);
                             messageBox.ShowDialog();
                         }));
                     }
@@ -347,7 +347,7 @@ namespace Quavelio.Model.Login
             }
             catch (Exception e)
             {
-                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요");
+                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 messageBox.ShowDialog();
                 LogHandler.log(e.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -388,7 +388,7 @@ namespace Quavelio.Model.Login
                     {
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
                         {
-                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString());
+                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString(), 2);
                             messageBox.ShowDialog();
                         }));
                     }
@@ -396,7 +396,7 @@ namespace Quavelio.Model.Login
             }
             catch (Exception e)
             {
-                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요");
+                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 messageBox.ShowDialog();
                 LogHandler.log(e.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -436,7 +436,7 @@ namespace Quavelio.Model.Login
                     {
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
                         {
-                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString());
+                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString(), 2);
                             messageBox.ShowDialog();
                         }));
                     }
@@ -444,7 +444,7 @@ namespace Quavelio.Model.Login
             }
             catch (Exception e)
             {
-                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요");
+                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 messageBox.ShowDialog();
                 LogHandler.log(e.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -493,7 +493,7 @@ namespace Quavelio.Model.Login
                     {
                         Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
                         {
-                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString());
+                            View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString(), 2);
                             messageBox.ShowDialog();
                         }));
                     }
@@ -503,7 +503,7 @@ namespace Quavelio.Model.Login
             }
             catch (Exception ex)
             {
-                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요");
+                View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2);
                 messageBox.ShowDialog();
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
@@ -543,7 +543,7 @@ namespace Quavelio.Model.Login
                 {
                     Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
                     {
-                        View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString());
+                        View.Common.MessageBoxView messageBox = new View.Common.MessageBoxView(jobj["msg"].ToString(), 2);
                         messageBox.ShowDialog();
                     }));
                 }

@@ -76,6 +76,10 @@ namespace Quavelio.View.Common
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
+            if (CloseTimeSecond > 0)
+            {
+                CloseTimerStart();
+            }
         }
 
         /// <summary>

@@ -126,7 +126,7 @@ namespace Quavelio.View.Common
                     System.Windows.Threading.DispatcherPriority.Render,
                     new Action(() =>
                     {
-                        new MessageBoxView("가입이 완료되었습니다.", MessageBoxView.IconType.Done).ShowDialog();
+                        new MessageBoxView("가입이 완료되었습니다.", 5).ShowDialog();
                     }));
             }
         }
@@ -150,7 +150,7 @@ namespace Quavelio.View.Common
             {
                 // The confirmation is modal, so the window closes only after the user dismisses
                 // it.
-                new MessageBoxView("가입이 완료되었습니다.", MessageBoxView.IconType.Done).ShowDialog();
+                new MessageBoxView("가입이 완료되었습니다.", 5).ShowDialog();
                 // Setting DialogResult throws unless this window was opened with ShowDialog.
                 mForm.DialogResult = true;
                 mForm.Close();
@@ -158,14 +158,14 @@ namespace Quavelio.View.Common
 
             public void MethodToCallFromScript()
             {
-                new MessageBoxView("가입이 완료되었습니다.", MessageBoxView.IconType.Done).ShowDialog();
+                new MessageBoxView("가입이 완료되었습니다.", 5).ShowDialog();
                 mForm.DialogResult = true;
                 mForm.Close();
             }
 
             public void CompleteFromScript(string User_id)
             {
-                new MessageBoxView("가입이 완료되었습니다.", MessageBoxView.IconType.Done).ShowDialog();
+                new MessageBoxView("가입이 완료되었습니다.", 5).ShowDialog();
                 mForm.DialogResult = true;
                 // Only this overload fills Output; the caller reads it after ShowDialog returns.
                 mForm.Output = User_id;

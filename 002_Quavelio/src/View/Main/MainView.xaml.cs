@@ -88,7 +88,7 @@ namespace Quavelio.View.Main
             var json = handler.getServerVersionInfo(ConfigHandler.GetAppConfig("AppVersion"));
             if(json.has_latest_app == true)
             {
-                MessageBoxView dialog = new MessageBoxView("현재 프로그램이 업데이트 되었습니다.\n안정적인 사용을 위하여 프로그램 종료 후 업데이트 하시겠습니까?", MessageBoxType.Confirm);
+                MessageBoxView dialog = new MessageBoxView("현재 프로그램이 업데이트 되었습니다.\n안정적인 사용을 위하여 프로그램 종료 후 업데이트 하시겠습니까?", 1);
                 dialog.ShowDialog();
                 // Declining leaves the window open, and the same prompt comes back on the next
                 // tick.

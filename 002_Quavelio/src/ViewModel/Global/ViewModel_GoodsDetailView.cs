@@ -221,7 +221,7 @@ namespace Quavelio.ViewModel.Global
 			}
 			else
 			{
-				MessageBoxView Error = new MessageBoxView("재고만 출고가능합니다.", MessageBoxView.CONFIRM);
+				MessageBoxView Error = new MessageBoxView("재고만 출고가능합니다.", 5);
 				Error.ShowDialog();
 			}
 		}
@@ -246,7 +246,7 @@ namespace Quavelio.ViewModel.Global
 			// With no credit left the check dialog is not opened at all.
 			if (MainBase.Site_Data.Imei_credit == 0)
 			{
-				MessageBoxView messageBox = new MessageBoxView("IMEI 조회 횟수를 충전해주세요", MessageBoxView.CONFIRM);
+				MessageBoxView messageBox = new MessageBoxView("IMEI 조회 횟수를 충전해주세요", 5);
 				messageBox.ShowDialog();
 			}
 			else
@@ -262,7 +262,7 @@ namespace Quavelio.ViewModel.Global
 		{
 			if (SelectedGoods.Stock_status.Equals("2") || SelectedGoods.Stock_status.Equals("5"))
 			{
-				MessageBoxView Confirm = new MessageBoxView("해당 제품을 삭제하시겠습니까?", MessageBoxView.YESNO);
+				MessageBoxView Confirm = new MessageBoxView("해당 제품을 삭제하시겠습니까?", 1);
 				Confirm.ShowDialog();
 				// Anything but an explicit "no" counts as agreement, including a dialog closed
 				// without a choice.
@@ -284,7 +284,7 @@ namespace Quavelio.ViewModel.Global
 			}
 			else
 			{
-				MessageBoxView Error = new MessageBoxView("재고 또는 입고보류상태만 삭제가능합니다.", MessageBoxView.CONFIRM);
+				MessageBoxView Error = new MessageBoxView("재고 또는 입고보류상태만 삭제가능합니다.", 5);
 				Error.ShowDialog();
 			}
 		}
@@ -298,7 +298,7 @@ namespace Quavelio.ViewModel.Global
 
 			GoodsHandler _Handler = new GoodsHandler();
 			_Handler.getEventDetail(MainBase.User_Info, SelectedGoods.Stock_uuid, eventData.Cmd_id);
-			MessageBoxView Confirm = new MessageBoxView("준비 중", MessageBoxView.CONFIRM);
+			MessageBoxView Confirm = new MessageBoxView("준비 중", 5);
 			Confirm.ShowDialog();
 		}
 
@@ -371,7 +371,7 @@ namespace Quavelio.ViewModel.Global
 				SelectedGoods.Stock_status_text = "출고보류";
 				setVisibility();
 
-				MessageBoxView Mbox = new MessageBoxView("출고보류 처리 되었습니다.", MessageBoxView.CONFIRM_5sec_TimeOut);
+				MessageBoxView Mbox = new MessageBoxView("출고보류 처리 되었습니다.", 2);
 				Mbox.ShowDialog();
 			}
 		}
@@ -394,7 +394,7 @@ namespace Quavelio.ViewModel.Global
 				{
 					SelectedGoods.Stock_status = "3";
 					SelectedGoods.Stock_status_text = "출고완료";
-					MessageBoxView Mbox = new MessageBoxView("출고 처리 되었습니다.", MessageBoxView.CONFIRM_5sec_TimeOut);
+					MessageBoxView Mbox = new MessageBoxView("출고 처리 되었습니다.", 2);
 					Mbox.ShowDialog();
 				}
 			}
