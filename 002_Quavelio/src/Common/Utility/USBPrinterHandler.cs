@@ -328,13 +328,14 @@ namespace Quavelio.Common.Utility
 
         /// <summary>
         /// Joins the fields named by the comma-separated area, e.g. "3,7" gives model name and
-        /// colour separated by " / ". A blank or non-numeric entry makes Convert.ToInt16 throw.
+        /// colour separated by " / ". An empty area gives an empty text; a non-numeric entry makes
+        /// Convert.ToInt16 throw.
         /// </summary>
         public string setPrintArea(string name, string area, GoodsData data)
         {
             string resultString = string.Empty;
 
-            string[] areaArr = area.Split(new char[] { ',' });
+            string[] areaArr = area.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             foreach (string item in areaArr)
             {
