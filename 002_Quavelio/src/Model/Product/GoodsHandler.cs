@@ -189,13 +189,12 @@ namespace Quavelio.Model.Product {
             return memo;
         }
         /// <summary>
-        /// Same as the receiving slip loader, but clears the list first and keeps each item's own
-        /// stocked date; returns ship_memo or an empty string.
+        /// Same as the receiving slip loader, but keeps each item's own stocked date; returns
+        /// ship_memo or an empty string.
         /// </summary>
         public string getOutgoingGoodsList(LoginData User_Info, string Ship_id, ObservableCollection<GoodsData> GoodsList) {
             string memo = string.Empty;
             try {
-                GoodsList.Clear();
                 APIHandler api = new APIHandler();
                 RestRequest request = api.Get("/shipping/slip/" + Ship_id);
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
