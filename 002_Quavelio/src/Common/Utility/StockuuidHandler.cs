@@ -32,13 +32,10 @@ namespace Quavelio.Common.Utility
             if (string.IsNullOrEmpty(stockuuid) || stockuuid.Length != 12)
                 return false;
 
-            long number = 0;
             // Letters are checked one by one because Contains on a substring would also pass a run
             // like "AB".
             bool checkEng = DefaultAlphabet1.Contains(stockuuid.Substring(0, 1)) && DefaultAlphabet1.Contains(stockuuid.Substring(1, 1));
-            // TryParse accepts a leading sign or surrounding whitespace, so "AB-123456789" also
-            // passes.
-            bool checkNumber = long.TryParse(stockuuid.Substring(2, DefaultSize2), out number);
+            bool checkNumber = stockuuid.Substring(2, DefaultSize2).All(c => DefaultAlphabet2.Contains(c));
 
             return checkEng && checkNumber;
         }
