@@ -319,14 +319,12 @@ namespace Quavelio.Common.Utility
         {
             errorMsg = string.Empty;
             bool returnValue = false;
-            // CreateSubKey both opens an existing key and creates a missing one, so a write never
-            // fails just because the path is new. It runs outside the try, so an access error here
-            // propagates to the caller instead of returning false.
-            RegistryKey regSubKey = DefaultKey(defaultKey).CreateSubKey(subKeyName, RegistryKeyPermissionCheck.Default);
-
-
             try
             {
+                // CreateSubKey both opens an existing key and creates a missing one, so a write
+                // never fails just because the path is new.
+                RegistryKey regSubKey = DefaultKey(defaultKey).CreateSubKey(subKeyName, RegistryKeyPermissionCheck.Default);
+
                 if (regSubKey != null)
                 {
                     // The kind must match the data type, for example DWord needs an int, or

@@ -26,6 +26,8 @@ namespace Quavelio.View.Common
 
         public WebBrowserView(string address)
         {
+            // 브라우저 컨트롤이 만들어지기 전에 IE 모드를 등록합니다.
+            IEVersionCheck();
             InitializeComponent();
            
             // This must be set before Navigate so script on the first page can already reach
@@ -91,7 +93,7 @@ namespace Quavelio.View.Common
                 // existing non-zero value is kept.
                 if (Convert.ToInt32(RegistryHandler.GetOtherRegistryKeyObject("SOFTWARE\\Wow6432Node\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", "Quavelio.exe", 0)) == 0)
                 {
-                    RegistryHandler.SetOtherRegistryKey("SOFTWARE\\Wow6432Node\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", "Quavelio.exe", RegistryHandler.RegValueType.DWord, 36864);
+                    RegistryHandler.SetOtherRegistryKey("SOFTWARE\\Wow6432Node\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", "Quavelio.exe", RegistryHandler.RegValueType.DWord, 9000);
 
                 }
             }
@@ -99,7 +101,7 @@ namespace Quavelio.View.Common
             {
                 if (Convert.ToInt32(RegistryHandler.GetOtherRegistryKeyObject("SOFTWARE\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", "Quavelio.exe", 0)) == 0)
                 {
-                    RegistryHandler.SetOtherRegistryKey("SOFTWARE\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", "Quavelio.exe", RegistryHandler.RegValueType.DWord, 36864);
+                    RegistryHandler.SetOtherRegistryKey("SOFTWARE\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION", "Quavelio.exe", RegistryHandler.RegValueType.DWord, 9000);
                 }
             }
         }

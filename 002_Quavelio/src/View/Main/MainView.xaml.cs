@@ -8,6 +8,7 @@ using Quavelio.Common.Utility;
 using Quavelio.Model.Login;
 using Quavelio.ViewModel.Main;
 using Quavelio.View.Common;
+using Updater.Model;
 namespace Quavelio.View.Main
 {
     /// <summary>
@@ -50,32 +51,53 @@ namespace Quavelio.View.Main
             /// 프로그램 전체 창 최대화
             if (e.ClickCount == 2)
             {
-                // Double-clicking toggles between maximized and normal and swaps which of maxbtn
-                // and normalbtn is shown.
-                if (WindowState == WindowState.Maximized)
-                {
-                    BorderThickness = new System.Windows.Thickness(0);
-                    WindowState = WindowState.Normal;
-                    this.maxbtn.Visibility = System.Windows.Visibility.Visible;
-                    this.normalbtn.Visibility = System.Windows.Visibility.Collapsed;
-                    this.ResizeMode = ResizeMode.CanResize;
-                    this.WindowStyle = System.Windows.WindowStyle.None;
-                }
-                else
-                {
-                    // The 8-pixel border makes up for the edge a borderless maximized window loses
-                    // past the screen; restoring sets it back to 0.
-                    BorderThickness = new System.Windows.Thickness(8);
-                    // The style is briefly set to SingleBorderWindow before maximizing and then
-                    // back to None.
-                    this.WindowStyle = System.Windows.WindowStyle.SingleBorderWindow;
-                    this.WindowState = System.Windows.WindowState.Maximized;
-                    this.maxbtn.Visibility = System.Windows.Visibility.Collapsed;
-                    this.normalbtn.Visibility = System.Windows.Visibility.Visible;
-                    this.WindowStyle = System.Windows.WindowStyle.None;
-                    this.ResizeMode = ResizeMode.NoResize;
-                }
+                MaxNormalToggle();
             }
+        }
+
+        /// <summary>
+        /// 최대화와 원래 크기를 바꾸고 maxbtn / normalbtn 중 하나만 보입니다.
+        /// </summary>
+        private void MaxNormalToggle()
+        {
+            if (WindowState == WindowState.Maximized)
+            {
+                BorderThickness = new System.Windows.Thickness(0);
+                WindowState = WindowState.Normal;
+                this.maxbtn.Visibility = System.Windows.Visibility.Visible;
+                this.normalbtn.Visibility = System.Windows.Visibility.Collapsed;
+                this.ResizeMode = ResizeMode.CanResize;
+                this.WindowStyle = System.Windows.WindowStyle.None;
+            }
+            else
+            {
+                // The 8-pixel border makes up for the edge a borderless maximized window loses
+                // past the screen; restoring sets it back to 0.
+                BorderThickness = new System.Windows.Thickness(8);
+                // The style is briefly set to SingleBorderWindow before maximizing and then
+                // back to None.
+                this.WindowStyle = System.Windows.WindowStyle.SingleBorderWindow;
+                this.WindowState = System.Windows.WindowState.Maximized;
+                this.maxbtn.Visibility = System.Windows.Visibility.Collapsed;
+                this.normalbtn.Visibility = System.Windows.Visibility.Visible;
+                this.WindowStyle = System.Windows.WindowStyle.None;
+                this.ResizeMode = ResizeMode.NoResize;
+            }
+        }
+
+        private void MinButton_Click(object sender, RoutedEventArgs e)
+        {
+            WindowState = WindowState.Minimized;
+        }
+
+        private void MaxNormalButton_Click(object sender, RoutedEventArgs e)
+        {
+            MaxNormalToggle();
+        }
+
+        private void CloseButton_Click(object sender, RoutedEventArgs e)
+        {
+            this.Close();
         }
 
         /// <summary>
@@ -85,7 +107,18 @@ namespace Quavelio.View.Main
         private void Timer_Tick(Object sender, EventArgs e)
         {
             LoginHandler handler = new LoginHandler();
-            var json = handler.getServerVersionInfo(ConfigHandler.GetAppConfig("AppVersion"));
+            VersionData json;
+            // getServerVersionInfo throws when the update server cannot be reached; the check is
+            // then skipped until the next tick.
+            try
+            {
+                json = handler.getServerVersionInfo(ConfigHandler.GetAppConfig("AppVersion"));
+            }
+            catch (Exception ex)
+            {
+                LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
+                return;
+            }
             if(json.has_latest_app == true)
             {
                 MessageBoxView dialog = new MessageBoxView("현재 프로그램이 업데이트 되었습니다.\n안정적인 사용을 위하여 프로그램 종료 후 업데이트 하시겠습니까?", 1);

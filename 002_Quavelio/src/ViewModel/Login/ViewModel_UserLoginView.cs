@@ -119,7 +119,11 @@ namespace Quavelio.ViewModel.Login
                 return;
             }
             WebBrowserView wb = new WebBrowserView(url);
-            wb.ShowDialog();
+            // 가입이 끝나면 가입한 아이디를 아이디 입력란에 넣습니다.
+            if (wb.ShowDialog() == true && !string.IsNullOrEmpty(wb.Output))
+            {
+                User_id = wb.Output;
+            }
         }
         /// <summary>
         /// Expands the window to show the find-ID and find-password panel and re-centres it
