@@ -307,7 +307,7 @@ namespace Quavelio.View.Common
                 // is never overwritten.
                 if (currentvalue == 0)
                 {
-                    RegistryHandler.SetOtherRegistryKey(@"SOFTWARE\Wow6432Node\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION", "Quavelio.exe", RegistryHandler.RegValueType.DWord, 36864);
+                    RegistryHandler.SetOtherRegistryKey(@"SOFTWARE\Wow6432Node\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION", "Quavelio.exe", RegistryHandler.RegValueType.DWord, 9000);
                 }
             }
             else
@@ -315,7 +315,7 @@ namespace Quavelio.View.Common
                 int currentvalue = Convert.ToInt32(RegistryHandler.GetOtherRegistryKeyObject(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION", "Quavelio.exe", 0));
                 if (currentvalue == 0)
                 {
-                    RegistryHandler.SetOtherRegistryKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION", "Quavelio.exe", RegistryHandler.RegValueType.DWord, 36864);
+                    RegistryHandler.SetOtherRegistryKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION", "Quavelio.exe", RegistryHandler.RegValueType.DWord, 9000);
                 }
             }
 
