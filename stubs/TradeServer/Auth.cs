@@ -62,8 +62,8 @@ public static class Auth
             return Fail("등록되지 않은 아이디입니다.");
         });
 
-        // New site with its admin: {user_id, user_pass} of the account (created here if it does not
-        // exist yet), optional site_name (default user_id), co_name and the other site fields.
+        // New site with its admin: {user_id} of the account (created here with user_pass if it does not
+        // exist yet; a given user_pass is checked), optional site_name (default user_id), co_name and site fields.
         app.MapPost("/join/pc", async (HttpContext c) =>
         {
             var b = await Body(c);
@@ -75,7 +75,7 @@ public static class Auth
                 if (err != null) return Fail(err);
                 user = db.UserById(id)!;
             }
-            else if (S(user["user_pass"]) != S(b["user_pass"])) return Fail("비밀번호가 일치하지 않습니다.");
+            else if (S(b["user_pass"]) != "" && S(user["user_pass"]) != S(b["user_pass"])) return Fail("비밀번호가 일치하지 않습니다.");
             if (db.SiteById(S(user["site_id"])) != null) return Fail("이미 사이트가 있는 아이디입니다.");
             var name = S(b["site_name"]) is { Length: > 0 } n ? n : id;
             if (db.SiteByName(name) != null) return Fail("이미 사용중인 사이트명입니다.");
@@ -161,7 +161,7 @@ public static class Auth
                 api_url = host,
                 join_url = host + "/join",
                 home_url = host + "/",
-                down_url = file == "" ? "" : $"{host}/download/{Uri.EscapeDataString(file)}",
+                down_url = file == "" ? "" : $"{host}/download/",
                 file_name = file
             });
         });

@@ -240,7 +240,7 @@ public static class Settings
         db.MakerOpts.TryGetValue((site, maker), out var set) ? set : db.MakerOpts[(site, maker)] = new();
 
     static JsonArray Days(IEnumerable<string> days) =>
-        Arr(days.Distinct().OrderDescending().Select(d => new JsonObject { ["date"] = d }));
+        Arr(days.Distinct().OrderDescending().Select(d => new JsonObject { ["day"] = d }));
 
     static string? CheckOption(Store db, string site, JsonObject d, string id)
     {
