@@ -36,7 +36,7 @@ namespace Quavelio.ViewModel.Product.Incoming
         private int allBaseCost;
         private int allIncomingCost;
         public List<IncomingData> HoldIncomingList = new List<IncomingData>();
-        public ObservableCollection<GoodsData> GoodsList = new ObservableCollection<GoodsData>();
+        public ObservableCollection<GoodsData> GoodsList { get; } = new ObservableCollection<GoodsData>();
 
         private ObservableCollection<StatsData> statsList;
         private int selectedIncomingCount;

@@ -32,16 +32,48 @@ namespace Quavelio.ViewModel.Product.Incoming
             this.Cmd_DeleteClick = new DelegateCommand(this.DeleteClick);
             this.Cmd_RowDoubleClick = new DelegateCommand(this.RowDoubleClick);
             this.Cmd_ExcelDownClick = new DelegateCommand(this.ExcelDownClick);
+            this.Cmd_CheckClick = new DelegateCommand(this.CheckClick);
+            this.Cmd_NewClick = new DelegateCommand(this.NewClick);
         }
 
         public DelegateCommand Cmd_ReplaceClick { get; set; }
         public DelegateCommand Cmd_DeleteClick { get; set; }
-        /// <summary>
-        /// Cmd_CheckClick is not assigned in the constructor, so it stays null.
-        /// </summary>
         public DelegateCommand Cmd_CheckClick { get; set; }
         public DelegateCommand Cmd_RowDoubleClick { get; set; }
         public DelegateCommand Cmd_ExcelDownClick { get; set; }
+        public DelegateCommand Cmd_NewClick { get; set; }
+
+        /// <summary>
+        /// Opens the input dialog empty (no mode) for a new intake. Saving it issues a receiving
+        /// slip, whose id comes back through MainBase.Bill_id and is selected by the refresh.
+        /// </summary>
+        private void NewClick(object parameter)
+        {
+            this.IncomingBase.MainBase.Parameter.Clear();
+
+            InputView inputView = new InputView(this.IncomingBase.MainBase);
+            inputView.Owner = Application.Current.MainWindow;
+            this.IncomingBase.MainBase.DialogVisibility = Visibility.Visible;
+            inputView.ShowDialog();
+
+            this.IncomingBase.MainBase.RefreshList();
+        }
+        /// <summary>
+        /// Expects the row's IncomingData with Is_Checked already toggled by the binding, and keeps
+        /// SelectedIncomingList, which ReplaceClick edits, in step with it.
+        /// </summary>
+        private void CheckClick(object parameter)
+        {
+            IncomingData incoming = parameter as IncomingData;
+            if (incoming.Is_Checked)
+            {
+                this.IncomingBase.SelectedIncomingList.Add(incoming);
+            }
+            else
+            {
+                this.IncomingBase.SelectedIncomingList.Remove(incoming);
+            }
+        }
 
         /// <summary>
         /// Opens the input dialog for the checked statements. Goods from every checked statement

@@ -60,15 +60,19 @@ namespace Quavelio.ViewModel.Product.Inventory
 
         /// <summary>
         /// Opens InputView in replace mode with a one-item list. Parameters are passed through
-        /// MainBase.Parameter, and Dictionary.Add throws if a key is already there, so the dialog
-        /// has to remove these keys.
+        /// MainBase.Parameter, cleared first because Dictionary.Add throws if a key is already
+        /// there.
         /// </summary>
         private void ReplaceClick(object parameter)
         {
+            if (InventoryBase.SelectedGoods == null || string.IsNullOrEmpty(InventoryBase.SelectedGoods.Stock_uuid))
+                return;
+
             var goodslist = new ObservableCollection<GoodsData>();
 
             goodslist.Add(InventoryBase.SelectedGoods);
 
+            InventoryBase.MainBase.Parameter.Clear();
             InventoryBase.MainBase.Parameter.Add("mode", "replace");
             InventoryBase.MainBase.Parameter.Add("GoodsList", goodslist);
 
@@ -98,6 +102,7 @@ namespace Quavelio.ViewModel.Product.Inventory
         {
             if (InventoryBase.SelectedGoods != null && !string.IsNullOrEmpty(InventoryBase.SelectedGoods.Stock_uuid))
             {
+                InventoryBase.MainBase.Parameter.Clear();
 
                 if (InventoryBase.SelectedGoods.Stock_status.Equals("2") || InventoryBase.SelectedGoods.Stock_status.Equals("5"))
                 {

@@ -160,8 +160,9 @@ namespace Quavelio.ViewModel.Product.Inventory
         {
             if (InventoryBase.SelectedGoodsList.Count > 0)
             {
-                // Parameter is a shared dictionary read by InputView; Add throws if a "mode" or
-                // "GoodsList" key is still there from an earlier dialog.
+                // Parameter is a shared dictionary read by InputView; it is cleared first so no key
+                // from an earlier dialog is left over.
+                InventoryBase.MainBase.Parameter.Clear();
                 InventoryBase.MainBase.Parameter.Add("mode", "replace");
                 InventoryBase.MainBase.Parameter.Add("GoodsList", InventoryBase.SelectedGoodsList);
                 InputView iv = new InputView(InventoryBase.MainBase);
@@ -271,6 +272,9 @@ namespace Quavelio.ViewModel.Product.Inventory
         }
         private void IncomingClick(Object parameter)
         {
+            // Needs a real row: after a search SelectedGoods is an empty placeholder.
+            if (InventoryBase.SelectedGoods == null || String.IsNullOrEmpty(InventoryBase.SelectedGoods.Stock_uuid))
+                return;
             // Reopens the receiving slip of the selected item: all goods on that bill are loaded,
             // and the header fields and the item's uuid are passed to InputView.
             String bill_id = InventoryBase.SelectedGoods.Recv_id;
@@ -279,8 +283,8 @@ namespace Quavelio.ViewModel.Product.Inventory
 
             GoodsHandler goodshandler = new GoodsHandler();
             string memo = goodshandler.getIncomingGoodsList(InventoryBase.MainBase.User_Info, bill_id, goodslist);
-            // As in ReplaceClick, these keys are added with Add, so they must not already be in
-            // Parameter.
+            // As in ReplaceClick, Parameter is cleared before these keys are added.
+            InventoryBase.MainBase.Parameter.Clear();
             InventoryBase.MainBase.Parameter.Add("mode", "incoming");
             InventoryBase.MainBase.Parameter.Add("memo", memo);
             InventoryBase.MainBase.Parameter.Add("selecteddate", InventoryBase.SelectedGoods.Stocked_at);

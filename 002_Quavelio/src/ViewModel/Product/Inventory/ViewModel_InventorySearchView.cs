@@ -202,10 +202,6 @@ namespace Quavelio.ViewModel.Product.Inventory
                         break;
                     }   
                 }
-                // This assignment runs after the loop, so the first suggestion always wins and the
-                // match found by the loop is overwritten.
-                InventoryBase.SelectedClient = SearchClientList[0];
-
                 SearchClientVisibility = Visibility.Hidden;
             }
         }
@@ -234,6 +230,7 @@ namespace Quavelio.ViewModel.Product.Inventory
             Cmd_ToggleClick = new DelegateCommand(ToggleClick);
             Cmd_PhoneStateBtnClick = new DelegateCommand(PhoneStateBtnClick);
             Cmd_GoodsSearchClick = new DelegateCommand(GoodsSearchClick);
+            Cmd_SearchClick = Cmd_GoodsSearchClick;
             Cmd_DownClick = new DelegateCommand(DownClick);
             Cmd_ASClick = new DelegateCommand(ASClick);
             Cmd_DatePickerClick = new DelegateCommand(DatePickerClick);
@@ -244,7 +241,9 @@ namespace Quavelio.ViewModel.Product.Inventory
             // day.
             SelectedDate1 = DateTime.Parse(DateTime.Now.AddMonths(-1).ToString("yyyy-MM-01"));
             SelectedDate2 = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd"));
-            SearchClientList = new ObservableCollection<ClientData>();
+            // GetClientList fills this list from the request's callback thread, so it is the kind
+            // that hands its change notices to the UI thread (the grid binds it).
+            SearchClientList = new AsyncObservableCollection<ClientData>();
             SearchClientVisibility = Visibility.Hidden;
             new ClientHandler().GetClientList(InventoryBase.MainBase.User_Info, InventoryBase.ClientList, SearchClientList);
             StockList = new StockHandler().getStockList();
@@ -263,7 +262,7 @@ namespace Quavelio.ViewModel.Product.Inventory
             String search_at = "between:";
             stock_status = stock_status + String.Join(", ", StockList.Where(stockdata => stockdata.Is_Checked).Select(stockdata => stockdata.Opt_ID).ToArray<String>());
             SearchParameter.Add("stock_status", stock_status);
-            if(!String.IsNullOrEmpty(InventoryBase.SelectedClient.Cus_ID))
+            if(InventoryBase.SelectedClient != null && !String.IsNullOrEmpty(InventoryBase.SelectedClient.Cus_ID))
             {
                 SearchParameter.Add("cus_id",InventoryBase.SelectedClient.Cus_ID);
             }    

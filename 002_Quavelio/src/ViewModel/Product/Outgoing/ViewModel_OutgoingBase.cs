@@ -72,10 +72,10 @@ namespace Quavelio.ViewModel.Product.Outgoing
             set { SetProperty(ref searchDate, value); }
         }
         /// <summary>
-        /// Plain field refilled in place by SetRightList, so anything bound to it sees the change
-        /// without a property notification.
+        /// Refilled in place by SetRightList, so anything bound to it sees the change without a
+        /// property notification.
         /// </summary>
-        public ObservableCollection<Quavelio.Model.Product.GoodsData> GoodsList = new ObservableCollection<Model.Product.GoodsData>();
+        public ObservableCollection<Quavelio.Model.Product.GoodsData> GoodsList { get; } = new ObservableCollection<Model.Product.GoodsData>();
 
         private ObservableCollection<Quavelio.Model.Bill.OutgoingData> outgoingList = null;
         public ObservableCollection<Quavelio.Model.Bill.OutgoingData> OutgoingList

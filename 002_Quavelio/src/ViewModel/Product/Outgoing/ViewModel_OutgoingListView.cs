@@ -116,7 +116,7 @@ namespace Quavelio.ViewModel.Product.Outgoing
             if (this.OutgoingBase.SelectedOutgoing != null
                 && string.IsNullOrEmpty(this.OutgoingBase.SelectedOutgoing.Ship_id) == false)
             {
-                MessageBoxView messageBoxView = new MessageBoxView("선택하신 매입항목 전체가 삭제됩니다.\n삭제하시겠습니까?", 1);
+                MessageBoxView messageBoxView = new MessageBoxView("선택하신 출고항목 전체가 삭제됩니다.\n삭제하시겠습니까?", 1);
                 messageBoxView.ShowDialog();
 
                 // The confirm dialog runs in mode 1, so it has no auto-close timer and stays until
