@@ -148,6 +148,17 @@ namespace Quavelio.View.Common
                 mForm = form;
             }
 
+            // Declared first so that page script reaches it under its own name (COM gives later
+            // overloads a numbered name).
+            public void CompleteFromScript(string User_id)
+            {
+                new MessageBoxView("가입이 완료되었습니다.", 5).ShowDialog();
+                mForm.DialogResult = true;
+                // Only this overload fills Output; the caller reads it after ShowDialog returns.
+                mForm.Output = User_id;
+                mForm.Close();
+            }
+
             public void CompleteFromScript()
             {
                 // The confirmation is modal, so the window closes only after the user dismisses
@@ -162,15 +173,6 @@ namespace Quavelio.View.Common
             {
                 new MessageBoxView("가입이 완료되었습니다.", 5).ShowDialog();
                 mForm.DialogResult = true;
-                mForm.Close();
-            }
-
-            public void CompleteFromScript(string User_id)
-            {
-                new MessageBoxView("가입이 완료되었습니다.", 5).ShowDialog();
-                mForm.DialogResult = true;
-                // Only this overload fills Output; the caller reads it after ShowDialog returns.
-                mForm.Output = User_id;
                 mForm.Close();
             }
         }
