@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Quavelio.Tests
 {
+    [Collection("AppConfig")]
     public class UtilityTests
     {
         [Fact]
