@@ -163,6 +163,7 @@ namespace Quavelio.ViewModel.Main
         {
             switch (state)
             {
+                case SubMenuState.Client_Management: return new View.Setting.Client.ClientView(this);
                 default:
                     return null;
             }

@@ -173,11 +173,25 @@ namespace Quavelio.ViewModel.Setting.Client
                         data.Tax_Co_Info1 = row[14].ToString();
                         data.Tax_Co_Info2 = row[15].ToString();
                         data.Cus_Memo = row[16].ToString();
-                        // Rows are collected into a local list only; ClientList and the server are
-                        // not changed here.
                         list.Add(data);
                     }
                 }
+
+                // 한 줄씩 신규 거래처로 저장하고 리스트를 다시 불러온다.
+                bool result = false;
+                foreach (ClientExcelData item in list)
+                {
+                    ClientData client = new ClientData
+                    {
+                        Cus_Name = item.Cus_Name, Cus_Area = item.Cus_Area, Cus_Manager = item.Cus_Manager, Cus_Email = item.Cus_Email,
+                        Cus_Contact1 = item.Cus_Contact1, Cus_Contact2 = item.Cus_Contact2, Cus_Addr = item.Cus_Addr,
+                        Bank_Acc_no = item.Bank_Acc_no, Bank_Acc_holder = item.Bank_Acc_holder, Bank_Name = item.Bank_Name,
+                        Tax_Co_Name = item.Tax_Co_Name, Tax_No = item.Tax_No, Tax_Co_Repr = item.Tax_Co_Repr,
+                        Tax_Co_Info1 = item.Tax_Co_Info1, Tax_Co_Info2 = item.Tax_Co_Info2, Cus_Memo = item.Cus_Memo
+                    };
+                    new ClientHandler().SendNewClientToAPI(ClientBase.MainBase.User_Info, client, out result);
+                }
+                new ClientHandler().GetClientList(ClientBase.MainBase.User_Info, ClientBase.OriginClientList, ClientBase.ClientList);
             }
         } 
 
