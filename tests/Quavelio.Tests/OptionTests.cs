@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
 using Newtonsoft.Json;
 using Quavelio.Model.Product;
+using Quavelio.Model.Setting;
 using Xunit;
 
 namespace Quavelio.Tests
@@ -36,6 +39,37 @@ namespace Quavelio.Tests
             Assert.True(row.opts[1].Is_Changed);
             row.opts[0].Opt_price = 5000;
             Assert.True(row.opts[0].Is_Changed);
+        }
+
+        [Fact]
+        public void Maker_ticks_read_from_the_option_replies_are_saved_back_per_maker()
+        {
+            // /settings/cond resp.opts (colours and options) and /settings/phones2 resp.makers, as the 기기옵션 screen loads them.
+            List<OptionData> opts = JsonConvert.DeserializeObject<List<OptionData>>(
+                @"[{""opt_id"":""21"",""opt_type"":""C"",""opt_name"":""블랙""},{""opt_id"":""22"",""opt_type"":""C"",""opt_name"":""화이트""},
+                   {""opt_id"":""11"",""opt_type"":""O"",""opt_name"":""액정파손""}]");
+            List<DeviceOptionDataAPI> makers = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(
+                @"[{""maker_id"":""1"",""opts"":[{""opt_id"":""21""},{""opt_id"":""11""}]},{""maker_id"":""2"",""opts"":[{""opt_id"":""22""}]}]");
+            MakerDataList columns = new MakerDataList().GetMakerDataList();
+            columns.Remove(columns[0]);
+
+            ObservableCollection<OptionMakerData> colors = new ObservableCollection<OptionMakerData>();
+            OptionMakerHandler.FillOptionMakerList(colors, opts, makers, columns, "C");
+
+            Assert.Equal(new[] { "블랙", "화이트" }, colors.Select(c => c.Opt_name));
+            Assert.Equal(new[] { true, false, false }, colors[0].MakerList.Select(m => m.Maker_Used));
+            Assert.Equal(new[] { false, true, false }, colors[1].MakerList.Select(m => m.Maker_Used));
+
+            // Each row has its own ticks: LG on for 화이트 only, 삼성 off for 블랙.
+            colors[1].MakerList[2].Maker_Used = true;
+            colors[0].MakerList[0].Maker_Used = false;
+            ObservableCollection<DeviceOptionData> sent = OptionMakerHandler.GetDeviceOptionList(colors, "C");
+
+            Assert.Equal(new[] { "1", "2", "3" }, sent.Select(d => d.maker_id));
+            Assert.Empty(sent[0].opts.Where(o => o.Is_Enabled));
+            Assert.Equal(new[] { "22" }, sent[1].opts.Where(o => o.Is_Enabled).Select(o => o.Opt_ID));
+            Assert.Equal(new[] { "22" }, sent[2].opts.Where(o => o.Is_Enabled).Select(o => o.Opt_ID));
+            Assert.All(sent.SelectMany(d => d.opts), o => Assert.Equal("C", o.Opt_Type));
         }
     }
 }

@@ -164,6 +164,7 @@ namespace Quavelio.ViewModel.Main
             switch (state)
             {
                 case SubMenuState.Client_Management: return new View.Setting.Client.ClientView(this);
+                case SubMenuState.Phone_Option: return new View.Setting.PhoneOption.PhoneOptionView(this);
                 default:
                     return null;
             }

@@ -94,15 +94,15 @@ namespace Quavelio.ViewModel.Setting.PhoneOption
 
         #region Functions
         /// <summary>
-        /// Both lists are cleared, but only OptionMakerList is passed to the handler;
-        /// ColorMakerList stays as the handler leaves it.
+        /// Both lists are cleared and refilled: the colours ("C") and the options ("O").
         /// </summary>
         public void GetOptionMakerList()
         {
             ColorMakerList.Clear();
             OptionMakerList.Clear();
             OptionMakerHandler handler = new OptionMakerHandler();
-            handler.GetOptionMakerList(MainBase.User_Info,OptionMakerList, MakerList);
+            handler.GetOptionMakerList(MainBase.User_Info, ColorMakerList, MakerList, "C");
+            handler.GetOptionMakerList(MainBase.User_Info,OptionMakerList, MakerList, "O");
         }
         #endregion
     }
