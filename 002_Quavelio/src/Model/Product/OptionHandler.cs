@@ -770,7 +770,6 @@ namespace Quavelio.Model.Product
 				restRequest.AddHeader("Authorization", "Bearer " + PriceBase.MainBase.User_Info.Token);
 				restRequest.AddHeader("siteid", PriceBase.MainBase.User_Info.Site_id);
 				restRequest.Timeout = 10000;
-				new ProgressBarView(100, "로딩중");
 				aPIHandler.client.ExecuteAsync(restRequest, delegate(IRestResponse response)
 				{
 					string content = response.Content;

@@ -163,6 +163,7 @@ namespace Quavelio.ViewModel.Main
         {
             switch (state)
             {
+                case SubMenuState.Price_Management: return new View.Setting.Price.PriceView(this);
                 default:
                     return null;
             }
