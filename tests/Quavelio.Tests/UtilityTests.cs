@@ -1,4 +1,5 @@
 using Quavelio.Common.Utility;
+using Quavelio.Model.Product;
 using RestSharp;
 using Xunit;
 
@@ -27,6 +28,23 @@ namespace Quavelio.Tests
             Assert.Equal(Method.PUT, put.Method);
             Assert.Equal(ConfigHandler.GetAppConfig("Api_Url") + "/auth/pc3", api.client.BuildUri(post).ToString());
             Assert.Equal("http://update.test/v3/update/pc/1.0.0", api.client.BuildUri(api.Get("http://update.test/v3/update/pc/1.0.0")).ToString());
+        }
+
+        [Fact]
+        public void Label_areas_saved_by_the_printer_screen_print_those_fields_and_the_areas_memo()
+        {
+            // ViewModel_PrinterBase saves each area as the comma list of ticked field numbers.
+            // (Kept in this class: tests that write the config file must not run in parallel.)
+            ConfigHandler.SetAppConfig("A_Area", "3,7");
+            ConfigHandler.SetAppConfig("B_Area", "11");
+            ConfigHandler.SetAppConfig("B_Memo", "매장 보관");
+            GoodsData goods = new GoodsData { Model_name_kor = "갤럭시 S21", Phone_color = "블랙" };
+            USBPrinterHandler handler = new USBPrinterHandler();
+
+            Assert.Equal("갤럭시 S21 / 블랙", handler.setPrintArea("A", ConfigHandler.GetAppConfig("A_Area"), goods));
+            Assert.Equal("매장 보관", handler.setPrintArea("B", ConfigHandler.GetAppConfig("B_Area"), goods));
+            // Nothing ticked is saved as "" and prints nothing.
+            Assert.Equal("", handler.setPrintArea("A", "", goods));
         }
     }
 }

@@ -164,6 +164,7 @@ namespace Quavelio.ViewModel.Main
             switch (state)
             {
                 case SubMenuState.Price_Management: return new View.Setting.Price.PriceView(this);
+                case SubMenuState.Printer_Management: return new View.Setting.Printer.PrinterView(this);
                 default:
                     return null;
             }

@@ -270,10 +270,9 @@ namespace Quavelio.ViewModel.Setting.Printer
             ConfigHandler.SetAppConfig("A_Area", A);
             ConfigHandler.SetAppConfig("B_Area", B);
             ConfigHandler.SetAppConfig("C_Area", C);
-            // C_Area and C_Memo have no effect here. Only C_Area is written, and setOptions reads
-            // neither back.
             ConfigHandler.SetAppConfig("A_Memo", A_Memo);
             ConfigHandler.SetAppConfig("B_Memo", B_Memo);
+            ConfigHandler.SetAppConfig("C_Memo", C_Memo);
             ConfigHandler.SetAppConfig("Printer", SelectedPrinter);
             ConfigHandler.SetAppConfig("PrinterUseFlag", PrinterUseFlag? "1" : "0");
             ConfigHandler.SetAppConfig("Memo1", Memo1);
@@ -435,8 +434,7 @@ namespace Quavelio.ViewModel.Setting.Printer
         }
         /// <summary>
         /// Loads every printer setting from config into the bound properties. Each area is cleared
-        /// first, so only the saved IDs end up checked. The A and B previews are rebuilt at the
-        /// end.
+        /// first, so only the saved IDs end up checked. The area texts are rebuilt at the end.
         /// </summary>
         public void setOptions()
         {
@@ -448,6 +446,7 @@ namespace Quavelio.ViewModel.Setting.Printer
 
             A_Memo = ConfigHandler.GetAppConfig("A_Memo");
             B_Memo = ConfigHandler.GetAppConfig("B_Memo");
+            C_Memo = ConfigHandler.GetAppConfig("C_Memo");
 
             SelectedPrinter = ConfigHandler.GetAppConfig("Printer");
             // Only the exact value "1" turns printing on. Any other stored value reads as off.
@@ -455,8 +454,10 @@ namespace Quavelio.ViewModel.Setting.Printer
 
             string[] areaA = ConfigHandler.GetAppConfig("A_Area").Split(',');
             string[] areaB = ConfigHandler.GetAppConfig("B_Area").Split(',');
+            string[] areaC = ConfigHandler.GetAppConfig("C_Area").Split(',');
             foreach (OptionData option in A_Area) option.Is_Checked = false;
             foreach (OptionData option in B_Area) option.Is_Checked = false;
+            foreach (OptionData option in C_Area) option.Is_Checked = false;
             
             foreach (string num in areaA)
             {
@@ -472,8 +473,14 @@ namespace Quavelio.ViewModel.Setting.Printer
                 if (string.IsNullOrEmpty(num)) break;
                 B_Area[Convert.ToInt16(num)].Is_Checked = true;
             }
+            foreach (string num in areaC)
+            {
+                if (string.IsNullOrEmpty(num)) break;
+                C_Area[Convert.ToInt16(num)].Is_Checked = true;
+            }
             CheckClick("A");
             CheckClick("B");
+            CheckClick("C");
         }
         /// <summary>
         /// 프린터 조회
