@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using Quavelio.Model.Product;
 using Xunit;
@@ -36,6 +37,28 @@ namespace Quavelio.Tests
             Assert.True(row.opts[1].Is_Changed);
             row.opts[0].Opt_price = 5000;
             Assert.True(row.opts[0].Is_Changed);
+        }
+
+        [Fact]
+        public void Grade_price_reply_loads_unflagged_and_an_edit_flags_only_that_grade()
+        {
+            // OptionHandler.getCapacityPriceDataList reads /prices/grades/{date} resp.phones and
+            // shows a copy of each model; the save posts only flagged grades.
+            List<DeviceGradeData> reply = JsonConvert.DeserializeObject<List<DeviceGradeData>>(
+                @"[{""maker_id"":""1"",""model_id"":""1"",""model_no"":""SM-G991N"",""model_name_kor"":""갤럭시 S21"",
+                    ""caps"":[{""cap"":""256"",""grades"":[{""gr_id"":""1"",""gr_price"":100000},{""gr_id"":""4"",""gr_price"":300000}]},
+                              {""cap"":""0"",""grades"":[{""gr_id"":""1"",""gr_price"":0}]}]}]");
+
+            DeviceGradeData row = new DeviceGradeData(reply[0]);
+
+            Assert.Equal("256G", row.caps[0].Opt_Name);
+            Assert.Equal("기본", row.caps[1].Opt_Name);
+            Assert.Equal(300000, row.caps[0].grades[1].Gr_price);
+            Assert.DoesNotContain(row.caps.SelectMany(c => c.grades), g => g.Is_Changed);
+
+            row.caps[0].grades[1].Gr_price = 280000;
+
+            Assert.Equal(new[] { "4" }, row.caps.SelectMany(c => c.grades).Where(g => g.Is_Changed).Select(g => g.Gr_ID));
         }
     }
 }
