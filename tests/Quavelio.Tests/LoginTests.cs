@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using JWT.Algorithms;
 using JWT.Builder;
@@ -43,6 +44,25 @@ namespace Quavelio.Tests
 
             site["co_addr"] = "서울 강남구";
             Assert.True(JToken.DeepEquals(site, sent), sent.ToString());
+        }
+
+        [Fact]
+        public void Staff_reply_lists_members_and_the_join_codes_sent()
+        {
+            // UserHandler.getUserList reads /pc/{site_id}/users resp.users; a join code sent is a row
+            // with no user_id yet.
+            List<UserData> users = JsonConvert.DeserializeObject<List<UserData>>(@"[
+                { ""puid"": ""1"", ""site_id"": ""S-7"", ""user_id"": ""shop01"", ""pu_name"": ""김철수"", ""phone_no"": ""010-1234-5678"",
+                  ""perm"": ""1111"", ""inv_code"": """", ""created_at"": ""2024-03-05T10:30:00"", ""is_admin"": 1 },
+                { ""puid"": ""9"", ""site_id"": ""S-7"", ""user_id"": """", ""pu_name"": """", ""inv_code"": ""256177"",
+                  ""inv_phone_no"": ""010-4444-5555"", ""inv_status_text"": ""초대중"", ""created_at"": ""2024-03-06T09:00:00"", ""is_admin"": 0 }]");
+
+            Assert.Equal("김철수", users[0].Pu_name);
+            Assert.Equal(1, users[0].Is_admin);
+            Assert.Equal(new DateTime(2024, 3, 5, 10, 30, 0), users[0].Created_at);
+            Assert.Equal("", users[1].User_id);
+            Assert.Equal("256177", users[1].Inv_code);
+            Assert.Equal("010-4444-5555", users[1].Inv_phone_no);
         }
     }
 }

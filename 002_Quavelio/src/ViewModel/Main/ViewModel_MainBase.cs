@@ -165,6 +165,7 @@ namespace Quavelio.ViewModel.Main
             {
                 case SubMenuState.Price_Management: return new View.Setting.Price.PriceView(this);
                 case SubMenuState.Printer_Management: return new View.Setting.Printer.PrinterView(this);
+                case SubMenuState.Program_Management: return new View.Setting.Program.ProgramView(this);
                 default:
                     return null;
             }
