@@ -165,6 +165,9 @@ namespace Quavelio.ViewModel.Main
             {
                 case SubMenuState.Client_Management: return new View.Setting.Client.ClientView(this);
                 case SubMenuState.Phone_Option: return new View.Setting.PhoneOption.PhoneOptionView(this);
+                case SubMenuState.Price_Management: return new View.Setting.Price.PriceView(this);
+                case SubMenuState.Printer_Management: return new View.Setting.Printer.PrinterView(this);
+                case SubMenuState.Program_Management: return new View.Setting.Program.ProgramView(this);
                 default:
                     return null;
             }
