@@ -1,4 +1,6 @@
 using Quavelio.Base;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Quavelio.Model.Bill
 {
@@ -70,6 +72,38 @@ namespace Quavelio.Model.Bill
             {
                 SetProperty(ref profit, value);
             }
+        }
+
+        /// <summary>
+        /// 매입 전표의 거래처별 합계 (수익 없음)
+        /// </summary>
+        public static List<TotalBillData> GetTotalBillList(IEnumerable<IncomingData> list)
+        {
+            return GetTotalBillList(list.Select(data => (new BillData(data), 0)));
+        }
+        /// <summary>
+        /// 출고 전표의 거래처별 합계 (수익 = 전표 수익의 합)
+        /// </summary>
+        public static List<TotalBillData> GetTotalBillList(IEnumerable<OutgoingData> list)
+        {
+            return GetTotalBillList(list.Select(data => (new BillData(data), data.Profit)));
+        }
+        /// <summary>
+        /// 전표 행을 거래처(Cus_id)별로 묶어 수량, 금액, 수익을 더합니다. 거래처명 순입니다.
+        /// </summary>
+        private static List<TotalBillData> GetTotalBillList(IEnumerable<(BillData Bill, int Profit)> rows)
+        {
+            return rows.GroupBy(row => row.Bill.Cus_id)
+                       .Select(group => new TotalBillData()
+                       {
+                           Cus_id = group.Key,
+                           Cus_name = group.First().Bill.Cus_name,
+                           Count = group.Sum(row => row.Bill.Count),
+                           Price = group.Sum(row => row.Bill.Price),
+                           Profit = group.Sum(row => row.Profit),
+                       })
+                       .OrderBy(total => total.Cus_name)
+                       .ToList();
         }
     }
 }

@@ -163,6 +163,8 @@ namespace Quavelio.ViewModel.Main
         {
             switch (state)
             {
+                case SubMenuState.Input_Receivables: return new Quavelio.View.Pay.PayView(this);
+                case SubMenuState.Output_Receivables: return new Quavelio.View.Pay.PayView(this);
                 default:
                     return null;
             }
