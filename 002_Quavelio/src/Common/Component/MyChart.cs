@@ -46,9 +46,9 @@ namespace Quavelio.Common.Component
 
             //Title
             Title titleView = new Title();
-            // titleView is never added to chartView.Titles, so this text is not drawn.
             titleView.Text = Title;
             titleView.ForeColor = Color.Black;
+            chartView.Titles.Add(titleView);
 
             chartView.BackColor = Color.White;
 

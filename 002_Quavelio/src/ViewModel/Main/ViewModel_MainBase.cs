@@ -165,6 +165,7 @@ namespace Quavelio.ViewModel.Main
             {
                 case SubMenuState.Input_Receivables: return new Quavelio.View.Pay.PayView(this);
                 case SubMenuState.Output_Receivables: return new Quavelio.View.Pay.PayView(this);
+                case SubMenuState.Report_Dashboard: return new Quavelio.View.Report.DashBoard.DashBoardView(this);
                 default:
                     return null;
             }
