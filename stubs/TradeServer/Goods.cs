@@ -137,6 +137,16 @@ public static class Goods
             db.Slips.Add(slip);
             return Ok(new { ship_id = slip.Id });
         });
+
+        // 출고등록 대기리스트: the items on the site's shipping slips not yet issued, by day and buyer when given.
+        app.MapGet("/shipping/temp", (HttpContext c) =>
+        {
+            var site = Me(c).SiteId;
+            var slips = db.Slips.Where(s => s.Kind == "S" && s.Site == site && !s.Issued
+                && (Q(c, "ship_date") == "" || (Date(Q(c, "ship_date"), out var d) && s.Date.Date == d.Date))
+                && (Q(c, "cus_id") == "" || s.CusId == Q(c, "cus_id")));
+            return Ok(new { stocks = Arr(slips.SelectMany(s => On(db, s, false)).Select(db.ItemOut)) });
+        });
     }
 
     // The routes both slip kinds share: list, sum, detail, memo, delete, memo by date and client.
@@ -144,6 +154,8 @@ public static class Goods
     {
         IEnumerable<Slip> Issued(HttpContext c) => db.Slips.Where(s => s.Kind == kind && s.Site == Me(c).SiteId && s.Issued);
         Slip? Find(HttpContext c, string id) => Issued(c).FirstOrDefault(s => s.Id == id);
+        // A slip not yet issued (입고 임시저장) can be opened too.
+        Slip? Open(HttpContext c, string id) => db.Slips.FirstOrDefault(s => s.Kind == kind && s.Site == Me(c).SiteId && s.Id == id);
 
         IResult List(HttpContext c, string range) => Ok(new Dictionary<string, JsonArray> { [listKey] = Rows(db, Issued(c)
             .Where(s => (Q(c, range) == "" || InDays(s.Date, Q(c, range))) && (Q(c, "cus_id") is "" || Q(c, "cus_id") == s.CusId))) });
@@ -152,7 +164,7 @@ public static class Goods
 
         app.MapGet($"/{path}/slip/{{id}}", (HttpContext c, string id) =>
         {
-            if (Find(c, id) is not { } slip) return NoSlip();
+            if (Open(c, id) is not { } slip) return NoSlip();
             var o = Header(db, slip);
             o["stocks"] = Arr(On(db, slip, true).Select(i =>
             {

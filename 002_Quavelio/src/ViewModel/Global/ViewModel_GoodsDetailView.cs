@@ -215,6 +215,7 @@ namespace Quavelio.ViewModel.Global
 						if(list.Count == 1)
 						{
 							SelectedGoods = new GoodsData(list[0]);
+							setVisibility();
 						}
 					}
 				}
@@ -306,9 +307,9 @@ namespace Quavelio.ViewModel.Global
 		void MoveClick(object parameter)
 		{
 
-			// Codes 2 and 5 open the receiving document; every other status opens the shipping
+			// Codes 1, 2 and 5 open the receiving document; every other status opens the shipping
 			// document, using the ship fields instead.
-			if (SelectedGoods.Stock_status.Equals("2") || SelectedGoods.Stock_status.Equals("5"))
+			if (SelectedGoods.Stock_status.Equals("1") || SelectedGoods.Stock_status.Equals("2") || SelectedGoods.Stock_status.Equals("5"))
 			{
 				string Recv_id = SelectedGoods.Recv_id;
 				ObservableCollection<GoodsData> goodsList = new ObservableCollection<GoodsData>();

@@ -532,11 +532,8 @@ namespace Quavelio.ViewModel.Global
                 new MessageBoxView("해당 제품은 존재하지 않습니다.", 2).ShowDialog();
                 return;
             }
-            else if (result.Count == 1)
-            {
-                GoodsList.Add(new GoodsData(result[0]));
-            }
-            else //여러 제품 중 선택
+            GoodsData found = result[0];
+            if (result.Count > 1) //여러 제품 중 선택
             {
                 // When several goods match, the pending shipment list is loaded with a default
                 // date and an empty client. The item the user picks is refused if it already
@@ -551,18 +548,18 @@ namespace Quavelio.ViewModel.Global
                 dig.ShowDialog();
                 if (dig.DialogResult == true)
                 {
-                    if (Templist.Where(data => data.Stock_uuid.Equals(dig.goods.Stock_uuid) || data.Imei_no.Equals(dig.goods.Stock_uuid) && string.IsNullOrEmpty(dig.goods.Stock_uuid)).Count() > 0)
+                    if (Templist.Where(data => data.Stock_uuid.Equals(dig.goods.Stock_uuid)).Count() > 0)
                     {
                         new MessageBoxView("출고등록 대기리스트에 추가되어있어\n출고할 수 없습니다.", 2).ShowDialog();
                         return;
                     }
-                    else GoodsList.Add(new GoodsData(dig.goods));
+                    found = dig.goods;
                 }
                 else return;
             }
-            // Looks for the searched number among the rows already listed. If it is found, that
-            // row is focused and the totals and search text are left as they are.
-            IEnumerable<GoodsData> dup = GoodsList.Where(data => data.Stock_uuid.Equals(SearchDevice) || data.Imei_no.Equals(SearchDevice) && string.IsNullOrEmpty(SearchDevice));
+            // The found unit is looked up among the rows already listed, before it is added. If it
+            // is there, that row is focused and the totals and search text are left as they are.
+            IEnumerable<GoodsData> dup = GoodsList.Where(data => data.Stock_uuid.Equals(found.Stock_uuid));
 
             if (dup.Count() > 0) // 리스트에 중복된경우
             {
@@ -574,6 +571,7 @@ namespace Quavelio.ViewModel.Global
                 }
                 return;
             }
+            GoodsList.Add(new GoodsData(found));
             // The totals include the newly added row, and the box is cleared for the next scan.
             ChangePrice();
             SearchDevice = string.Empty;
@@ -589,7 +587,7 @@ namespace Quavelio.ViewModel.Global
             OutputView v = parameter as OutputView;
             // Shipping needs a client with a Cus_ID. A suggestion list that is still open means no
             // row has been confirmed, so it counts as no client.
-            if (string.IsNullOrEmpty(SelectedClient.Cus_ID) || this.SearchClientVisibility == Visibility.Visible)
+            if (SelectedClient == null || string.IsNullOrEmpty(SelectedClient.Cus_ID) || this.SearchClientVisibility == Visibility.Visible)
             {
                 new MessageBoxView("출고처를 선택해주세요.", 2).ShowDialog();
                 v.InputClient.Focus();

@@ -287,6 +287,7 @@ namespace Quavelio.ViewModel.Global.Input
                 }
 
                 bool isSuccess = false;
+                bool stateSent = false;
                 Hashtable PriceSuccessValue = new Hashtable();
                 PriceSuccessValue = InputBase.SelectedGoods.ReplaceStateGoodsData(InputBase.OriginSelectedGoods);
                 // Count > 1 is taken to mean the table holds more than a single entry, so a table
@@ -296,14 +297,16 @@ namespace Quavelio.ViewModel.Global.Input
                     List<Hashtable> goodsHash = new List<Hashtable>();
                     goodsHash.Add(PriceSuccessValue);
                     new GoodsHandler().StockUpdated(InputBase.MainBase.User_Info, goodsHash, out isSuccess);
+                    stateSent = true;
                     goodsHash.Clear();
                 }
 
                 PriceSuccessValue.Clear();
-                // Condition changes and price changes go through separate calls. isSuccess ends up
-                // holding the result of the last call that actually ran.
+                // Condition changes and price changes go through separate calls. The price call runs
+                // only when the condition change, if one was sent, succeeded, so isSuccess is true
+                // only when every call that ran succeeded.
                 PriceSuccessValue = InputBase.SelectedGoods.ReplacePriceGoodsData(InputBase.OriginSelectedGoods);
-                if (PriceSuccessValue.Count > 1)
+                if (PriceSuccessValue.Count > 1 && (isSuccess || !stateSent))
                 {
                     List<Hashtable> priceHash = new List<Hashtable>();
                     priceHash.Add(PriceSuccessValue);

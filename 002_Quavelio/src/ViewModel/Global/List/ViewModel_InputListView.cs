@@ -33,7 +33,7 @@ namespace Quavelio.ViewModel.Global.List
         private bool is_AllChecked;
 
         private int price;
-        private string searchText;
+        private string searchText = string.Empty;
         private int SearchIndex;
 
         private double deleteOpacity;
@@ -1155,9 +1155,8 @@ namespace Quavelio.ViewModel.Global.List
 
             // The hold button flips between hold and release only when the selection is all "2" or
             // all "5". Shipping is enabled only for an all-"2" selection. An empty selection
-            // matches the first and second branches alike; the first runs, so shipping stays
-            // disabled.
-            if (statussCount1 == 0 && statussCount2 == 0)
+            // leaves hold enabled and shipping disabled.
+            if (SelectedList.Count == 0)
             {
                 ReturnOpacity = 1d;
                 ReturnBtnText = "입고보류";
