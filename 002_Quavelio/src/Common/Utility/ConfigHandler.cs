@@ -13,7 +13,8 @@ namespace Quavelio.Common.Utility
         /// </summary>
         public static string GetAppConfig(string key)
         {
-            return ConfigurationManager.AppSettings[key] ?? string.Empty;
+            KeyValueConfigurationElement element = OpenConfig().AppSettings.Settings[key];
+            return element == null ? string.Empty : element.Value;
         }
 
         /// <summary>
@@ -21,17 +22,24 @@ namespace Quavelio.Common.Utility
         /// </summary>
         public static void SetAppConfig(string key, string value)
         {
-            ExeConfigurationFileMap map = new ExeConfigurationFileMap
-            {
-                ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile
-            };
-            Configuration config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+            Configuration config = OpenConfig();
             if (config.AppSettings.Settings[key] == null)
                 config.AppSettings.Settings.Add(key, value);
             else
                 config.AppSettings.Settings[key].Value = value;
             config.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("appSettings");
+        }
+
+        /// <summary>
+        /// 실행파일의 설정파일을 매번 새로 엽니다(저장한 값을 바로 읽도록).
+        /// </summary>
+        private static Configuration OpenConfig()
+        {
+            ExeConfigurationFileMap map = new ExeConfigurationFileMap
+            {
+                ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile
+            };
+            return ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
         }
     }
 }

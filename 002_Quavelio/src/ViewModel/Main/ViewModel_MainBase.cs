@@ -163,6 +163,14 @@ namespace Quavelio.ViewModel.Main
         {
             switch (state)
             {
+                case SubMenuState.Input_Receivables: return new View.Pay.PayView(this);
+                case SubMenuState.Output_Receivables: return new View.Pay.PayView(this);
+                case SubMenuState.Report_Dashboard: return new View.Report.DashBoard.DashBoardView(this);
+                case SubMenuState.Client_Management: return new View.Setting.Client.ClientView(this);
+                case SubMenuState.Phone_Option: return new View.Setting.PhoneOption.PhoneOptionView(this);
+                case SubMenuState.Price_Management: return new View.Setting.Price.PriceView(this);
+                case SubMenuState.Printer_Management: return new View.Setting.Printer.PrinterView(this);
+                case SubMenuState.Program_Management: return new View.Setting.Program.ProgramView(this);
                 default:
                     return null;
             }
