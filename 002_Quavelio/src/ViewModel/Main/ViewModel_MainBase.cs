@@ -163,6 +163,9 @@ namespace Quavelio.ViewModel.Main
         {
             switch (state)
             {
+                case SubMenuState.Input_Management: return new View.Product.Incoming.IncomingView(this);
+                case SubMenuState.Inventory: return new View.Product.Inventory.InventoryView(this);
+                case SubMenuState.Output_Management: return new View.Product.Outgoing.OutgoingView(this);
                 case SubMenuState.Input_Receivables: return new View.Pay.PayView(this);
                 case SubMenuState.Output_Receivables: return new View.Pay.PayView(this);
                 case SubMenuState.Report_Dashboard: return new View.Report.DashBoard.DashBoardView(this);
