@@ -154,7 +154,7 @@ public static class Auth
             var file = build == null ? "" : Path.GetFileName(build);
             return Ok(new
             {
-                has_latest_app = newer,
+                has_latest_app = newer && file != "",
                 latest_app_ver = latest,
                 forcing_update = newer && parsed && asked!.Major < last!.Major,
                 data_ver = latest,
