@@ -19,15 +19,6 @@ namespace Quavelio.ViewModel.Login
         private string user_pass;
         #endregion
         #region Properties
-        private int mode;
-        public int Mode
-        {
-            get { return mode; }
-            set
-            {
-                SetProperty(ref mode, value, nameof(Mode));
-            }
-        }
         private string site_name = string.Empty;
         public string Site_name
         {
@@ -45,7 +36,6 @@ namespace Quavelio.ViewModel.Login
         #region Constructor
         public ViewModel_ClientLoginView(int mode, string user_id, string user_pass)
         {
-            Mode = mode;
             this.user_id = user_id;
             this.user_pass = user_pass;
             Cmd_LoginClick = new DelegateCommand(LoginClick);
