@@ -95,7 +95,7 @@ namespace Quavelio.ViewModel.Product.Inventory
         }
 
         /// <summary>
-        /// Opens the bill the selected item belongs to. Status "2" or "5" opens its incoming bill,
+        /// Opens the bill the selected item belongs to. Status "1", "2" or "5" opens its incoming bill,
         /// and any other status opens its outgoing bill.
         /// </summary>
         private void MoveClick(object parameter)
@@ -104,7 +104,7 @@ namespace Quavelio.ViewModel.Product.Inventory
             {
                 InventoryBase.MainBase.Parameter.Clear();
 
-                if (InventoryBase.SelectedGoods.Stock_status.Equals("2") || InventoryBase.SelectedGoods.Stock_status.Equals("5"))
+                if (InventoryBase.SelectedGoods.Stock_status.Equals("1") || InventoryBase.SelectedGoods.Stock_status.Equals("2") || InventoryBase.SelectedGoods.Stock_status.Equals("5"))
                 {
 
 
