@@ -34,19 +34,22 @@ namespace Quavelio.ViewModel.Global
             this.PriceChange = Visibility.Collapsed;
 
             this.GoodsList = new ObservableCollection<GoodsData>();
+            this.SelectedList = new ObservableCollection<GoodsData>();
             // Each item is added as a new GoodsData built from the caller's item rather than as
             // the caller's own instance. Price edits made here then act on the objects in this
-            // list.
+            // list. A copy that comes in ticked starts in SelectedList.
             foreach (GoodsData g in goodslist)
             {
-                GoodsList.Add(new GoodsData(g));
+                GoodsData item = new GoodsData(g);
+                GoodsList.Add(item);
+                if (item.Is_Checked)
+                    SelectedList.Add(item);
             }
             this.ClientList = new List<ClientData>(); //거래처 리스트
             this.SearchClientList = new ObservableCollection<ClientData>();
             this.SelectedClient = new ClientData();
             this.SelectedDate = DateTime.Now;
             this.SearchClientVisibility = Visibility.Hidden;
-            this.SelectedList = new ObservableCollection<GoodsData>();
             this.ReplaceList = new ObservableCollection<OptionData>();
             // Picks the first option ("1") as the bulk-price target, so SelectedReplace is set
             // before AcceptClick can read it.

@@ -363,12 +363,14 @@ namespace Quavelio.ViewModel.Global.Input
         /// <param name="parameter"></param>
         private void ModelSelectClick(Object parameter)
         {
-            // Grade, condition and capacity belong to the previous model and are cleared before a
-            // new one is chosen.
+            // Grade, condition, capacity and prices belong to the previous model and are cleared
+            // before a new one is chosen.
             InputBase.OriginSelectedGoods.Gr_id = string.Empty;
             InputBase.OriginSelectedGoods.Gr_text = string.Empty;
             InputBase.OriginSelectedGoods.Phone_cond = string.Empty;
             InputBase.OriginSelectedGoods.Phone_cap = string.Empty;
+            InputBase.OriginSelectedGoods.Recv_price_base = 0;
+            InputBase.OriginSelectedGoods.Recv_price_adj = 0;
 
             if (SearchDeviceList.Count > 0)
             {
