@@ -37,13 +37,12 @@ namespace Quavelio.ViewModel.Global
             this.SelectedList = new ObservableCollection<GoodsData>();
             // Each item is added as a new GoodsData built from the caller's item rather than as
             // the caller's own instance. Price edits made here then act on the objects in this
-            // list. A copy that comes in ticked starts in SelectedList.
+            // list. CheckClick puts a copy that comes in ticked into SelectedList.
             foreach (GoodsData g in goodslist)
             {
                 GoodsData item = new GoodsData(g);
                 GoodsList.Add(item);
-                if (item.Is_Checked)
-                    SelectedList.Add(item);
+                CheckClick(item);
             }
             this.ClientList = new List<ClientData>(); //거래처 리스트
             this.SearchClientList = new ObservableCollection<ClientData>();
