@@ -1,4 +1,6 @@
 using System;
+using System.Windows;
+using Quavelio.View.Common;
 using RestSharp;
 
 namespace Quavelio.Common.Utility
@@ -45,6 +47,16 @@ namespace Quavelio.Common.Utility
         public RestRequest Delete(string resource)
         {
             return new RestRequest(resource, Method.DELETE);
+        }
+
+        /// <summary>
+        /// ExecuteAsync 콜백 안의 오류: 접속 오류 안내를 UI 스레드에 띄우고 기록합니다.
+        /// </summary>
+        public static void CallbackError(Exception ex)
+        {
+            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                new MessageBoxView("서버에 접속할수 없습니다.\n서버상태 및 인터넷을 확인해주세요", 2).ShowDialog()));
+            LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
         }
     }
 }

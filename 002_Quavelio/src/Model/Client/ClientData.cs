@@ -228,10 +228,10 @@ namespace Quavelio.Model.Client
 
                 request.Timeout = 10000;
                 // The callback runs after this method has returned and outside this try block, so
-                // parse errors raised inside it are not caught by the handler below. The lists are
-                // also filled from the callback's thread.
+                // it catches its own errors; the lists are filled on the UI thread.
                 api.client.ExecuteAsync(request, response => {
-                    
+                try
+                {
                 string json = response.Content.ToString();
 
                 JObject root = JObject.Parse(json);
@@ -254,12 +254,19 @@ namespace Quavelio.Model.Client
                     // through either list shows in the other.
                     ClientData temp = null;
 
-                    foreach (var element in opts)
-                    {
-                        temp = new ClientData(element);
-                        OriginClientList.Add(temp);
-                        ClientList.Add(temp);
-                    }
+                    Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate {
+                        foreach (var element in opts)
+                        {
+                            temp = new ClientData(element);
+                            OriginClientList.Add(temp);
+                            ClientList.Add(temp);
+                        }
+                    }), null);
+                }
+                }
+                catch (Exception ex)
+                {
+                    APIHandler.CallbackError(ex);
                 }
 
             });

@@ -42,31 +42,34 @@ namespace Quavelio.Model.Product {
                 request.Timeout = 10000;
                 // The callback runs after this method has returned, so the list is cleared at once
                 // but filled later; a caller reading it right after the call sees it empty. The
-                // try/catch around the call does not cover exceptions thrown inside this callback.
+                // callback catches its own errors, and the list is filled on the UI thread.
                 api.client.ExecuteAsync(request, response => {
-                    var reponsebody = response.Content.ToString();
-                    // The body is parsed before the null check below, so an empty or non-JSON body
-                    // throws here and the null check never decides anything.
-                    JObject Obt = JObject.Parse(reponsebody);
-                    string status = Obt["status"].ToString();
-                    // This test comes after Content has already been dereferenced and parsed, so
-                    // it is always true by the time it runs.
-                    if (reponsebody != null) {
-                        if (status.Equals("200")) {
-                            var list = JsonConvert.DeserializeObject<List<GoodsData>>(Obt["resp"]["stocks"].ToString());
-                            foreach (GoodsData g in list) {
-                                GoodsData goodsdata = new GoodsData(g);
-                                // Items are added from the RestSharp callback thread, not through
-                                // the dispatcher, unlike the error message below, which is
-                                // marshalled to the UI thread.
-                                ReturnGoodsList.Add(goodsdata);
+                    try {
+                        var reponsebody = response.Content.ToString();
+                        // The body is parsed before the null check below, so an empty or non-JSON body
+                        // throws here and the null check never decides anything.
+                        JObject Obt = JObject.Parse(reponsebody);
+                        string status = Obt["status"].ToString();
+                        // This test comes after Content has already been dereferenced and parsed, so
+                        // it is always true by the time it runs.
+                        if (reponsebody != null) {
+                            if (status.Equals("200")) {
+                                var list = JsonConvert.DeserializeObject<List<GoodsData>>(Obt["resp"]["stocks"].ToString());
+                                Application.Current.Dispatcher.BeginInvoke(new AddDelegate(() => {
+                                    foreach (GoodsData g in list) {
+                                        GoodsData goodsdata = new GoodsData(g);
+                                        ReturnGoodsList.Add(goodsdata);
+                                    }
+                                }));
+                            }
+                            else {
+                                Application.Current.Dispatcher.BeginInvoke(new AddDelegate(() => {
+                                    new MessageBoxView(Obt["msg"].ToString(), 2).ShowDialog();
+                                }));
                             }
                         }
-                        else {
-                            Application.Current.Dispatcher.BeginInvoke(new AddDelegate(() => {
-                                new MessageBoxView(Obt["msg"].ToString(), 2).ShowDialog();
-                            }));
-                        }
+                    } catch(Exception e) {
+                        APIHandler.CallbackError(e);
                     }
                 });
             } catch(Exception e) {

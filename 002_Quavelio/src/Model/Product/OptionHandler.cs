@@ -117,117 +117,128 @@ namespace Quavelio.Model.Product
 				// dispatcher.
 				api.client.ExecuteAsync(restRequest, delegate(IRestResponse response)
 				{
-					List<Phones> DeviceList = new List<Phones>();
-					List<DeviceOptionDataAPI> DeviceOptionList = new List<DeviceOptionDataAPI>();
-					ObservableCollection<OptionData> OptionHeaderList = new ObservableCollection<OptionData>();
-					// Loads the condition header list and the device list synchronously before
-					// this response is read, so both are filled when the dispatcher block runs.
-					getDeviceOptionHeaderList(PriceBase.MainBase.User_Info, OptionHeaderList);
-					new PhoneHandler().setDeviceListSync(PriceBase.MainBase.User_Info, DeviceList);
-					string content = response.Content;
-					JObject jObject = JObject.Parse(content);
-					string text = ((object)jObject["status"]).ToString();
-					if (content != null && text.Equals("200"))
+					try
 					{
-						DeviceOptionList = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject["resp"]["makers"]).ToString());
-					}
-					else
-					{
-						// This message box is created on the worker thread, unlike the other error
-						// paths, which go through the dispatcher.
-						new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-					}
-					APIHandler aPIHandler = new APIHandler();
-					// The date is sent as a path segment in yyyy-MM-dd form, for example
-					// 2020-03-05.
-					RestRequest restRequest2 = aPIHandler.Get("/prices/options/" + StandardDate.ToString("yyyy-MM-dd"));
-					restRequest2.AddHeader("Authorization", "Bearer " + PriceBase.MainBase.User_Info.Token);
-					restRequest2.AddHeader("siteid", PriceBase.MainBase.User_Info.Site_id);
-					restRequest2.Timeout = 10000;
-					var content2 = aPIHandler.client.Execute(restRequest2).Content;
-					JObject jObject2 = JObject.Parse(content2.ToString());
-					string text2 = ((object)jObject2["status"]).ToString();
-					if (content2 == null)
-					{
-						return;
-					}
-					if (text2.Equals("200"))
-					{
-						// True when the requested date differs from the date currently held in
-						// PriceBase, meaning the prices are copied from another day. InsertPrice
-						// receives this flag.
-						bool state = PriceBase.StandardDate.ToString("yyyy-MM-dd").Equals(StandardDate.ToString("yyyy-MM-dd")) ? false : true;
-						List<DeviceOptionDataAPI> result = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject2["resp"]["phones"]).ToString());
-						// ObservableCollections bound to the view must be changed on the UI
-						// thread, so the fill runs through the dispatcher.
-						Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+						List<Phones> DeviceList = new List<Phones>();
+						List<DeviceOptionDataAPI> DeviceOptionList = new List<DeviceOptionDataAPI>();
+						ObservableCollection<OptionData> OptionHeaderList = new ObservableCollection<OptionData>();
+						// Loads the condition header list and the device list synchronously before
+						// this response is read, so both are filled when the dispatcher block runs.
+						getDeviceOptionHeaderList(PriceBase.MainBase.User_Info, OptionHeaderList);
+						new PhoneHandler().setDeviceListSync(PriceBase.MainBase.User_Info, DeviceList);
+						string content = response.Content;
+						JObject jObject = JObject.Parse(content);
+						string text = ((object)jObject["status"]).ToString();
+						if (content != null && text.Equals("200"))
 						{
-							ProgressBarView progressBarView = new ProgressBarView(DeviceList.Count, "로딩중");
-							progressBarView.Show();
-							foreach (Phones deviceData in DeviceList)
+							DeviceOptionList = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject["resp"]["makers"]).ToString());
+						}
+						else
+						{
+							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
 							{
-								// This loop runs only while Is_Mode is true. When it is false, the
-								// bar is filled to the device count and closed, and the rest of
-								// the devices are skipped.
-								if (!PriceBase.Is_Mode)
-								{
-									progressBarView.Process(DeviceList.Count);
-									progressBarView.Close();
-									return;
-								}
-								progressBarView.Process(progressBarView.pgbar.Value + 1.0);
-								DeviceOptionData deviceDataOption = new DeviceOptionData
-								{
-									maker_id = deviceData.maker_id,
-									model_no = deviceData.model_no,
-									model_id = deviceData.model_id,
-									model_name_kor = deviceData.model_name_kor
-								};
-								// The option header list is applied first and the maker's own
-								// options second. Swapping the two calls changes which set
-								// CompareOpts sees last.
-								deviceDataOption.CompareOpts(OptionHeaderList);
-								foreach (DeviceOptionDataAPI item in DeviceOptionList)
-								{
-									// Only the first maker entry with a matching maker_id is
-									// applied.
-									if (deviceDataOption.maker_id.Equals(item.maker_id))
-									{
-										deviceDataOption.CompareOpts(item.opts);
-										break;
-									}
-								}
-								foreach (DeviceOptionDataAPI item2 in result)
-								{
-									// Only the first price entry with a matching model_id is
-									// applied. Devices with no entry keep the options without
-									// prices.
-									if (deviceDataOption.model_id.Equals(item2.model_id))
-									{
-										deviceDataOption.InsertPrice(item2, state);
-										break;
-									}
-								}
-								// The same instance goes into both lists, so an edit made through
-								// StatePriceList is seen in OriginStatePriceList, which
-								// SendStatePriceToAPI reads.
-								PriceBase.OriginStatePriceList.Add(deviceDataOption);
-								PriceBase.StatePriceList.Add(deviceDataOption);
-							}
-							// When another day's prices were loaded, the first option of the first
-							// device is flagged as changed. SendStatePriceToAPI posts only options
-							// with Is_Changed set, so this guarantees the next save posts at least
-							// one entry under PriceBase.StandardDate. Devices or options that are
-							// missing leave every flag untouched.
-							if (!PriceBase.StandardDate.ToString("yyyy-MM-dd").Equals(StandardDate.ToString("yyyy-MM-dd")) && PriceBase.OriginStatePriceList.Count > 0 && PriceBase.OriginStatePriceList[0].opts.Count > 0)
+								new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
+							}), Array.Empty<object>());
+						}
+						APIHandler aPIHandler = new APIHandler();
+						// The date is sent as a path segment in yyyy-MM-dd form, for example
+						// 2020-03-05.
+						RestRequest restRequest2 = aPIHandler.Get("/prices/options/" + StandardDate.ToString("yyyy-MM-dd"));
+						restRequest2.AddHeader("Authorization", "Bearer " + PriceBase.MainBase.User_Info.Token);
+						restRequest2.AddHeader("siteid", PriceBase.MainBase.User_Info.Site_id);
+						restRequest2.Timeout = 10000;
+						var content2 = aPIHandler.client.Execute(restRequest2).Content;
+						JObject jObject2 = JObject.Parse(content2.ToString());
+						string text2 = ((object)jObject2["status"]).ToString();
+						if (content2 == null)
+						{
+							return;
+						}
+						if (text2.Equals("200"))
+						{
+							// True when the requested date differs from the date currently held in
+							// PriceBase, meaning the prices are copied from another day. InsertPrice
+							// receives this flag.
+							bool state = PriceBase.StandardDate.ToString("yyyy-MM-dd").Equals(StandardDate.ToString("yyyy-MM-dd")) ? false : true;
+							List<DeviceOptionDataAPI> result = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject2["resp"]["phones"]).ToString());
+							// ObservableCollections bound to the view must be changed on the UI
+							// thread, so the fill runs through the dispatcher.
+							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
 							{
-								PriceBase.OriginStatePriceList[0].opts[0].Is_Changed = true;
-							}
-						}), Array.Empty<object>());
+								ProgressBarView progressBarView = new ProgressBarView(DeviceList.Count, "로딩중");
+								progressBarView.Show();
+								foreach (Phones deviceData in DeviceList)
+								{
+									// This loop runs only while Is_Mode is true. When it is false, the
+									// bar is filled to the device count and closed, and the rest of
+									// the devices are skipped.
+									if (!PriceBase.Is_Mode)
+									{
+										progressBarView.Process(DeviceList.Count);
+										progressBarView.Close();
+										return;
+									}
+									progressBarView.Process(progressBarView.pgbar.Value + 1.0);
+									DeviceOptionData deviceDataOption = new DeviceOptionData
+									{
+										maker_id = deviceData.maker_id,
+										model_no = deviceData.model_no,
+										model_id = deviceData.model_id,
+										model_name_kor = deviceData.model_name_kor
+									};
+									// The option header list is applied first and the maker's own
+									// options second. Swapping the two calls changes which set
+									// CompareOpts sees last.
+									deviceDataOption.CompareOpts(OptionHeaderList);
+									foreach (DeviceOptionDataAPI item in DeviceOptionList)
+									{
+										// Only the first maker entry with a matching maker_id is
+										// applied.
+										if (deviceDataOption.maker_id.Equals(item.maker_id))
+										{
+											deviceDataOption.CompareOpts(item.opts);
+											break;
+										}
+									}
+									foreach (DeviceOptionDataAPI item2 in result)
+									{
+										// Only the first price entry with a matching model_id is
+										// applied. Devices with no entry keep the options without
+										// prices.
+										if (deviceDataOption.model_id.Equals(item2.model_id))
+										{
+											deviceDataOption.InsertPrice(item2, state);
+											break;
+										}
+									}
+									// The same instance goes into both lists, so an edit made through
+									// StatePriceList is seen in OriginStatePriceList, which
+									// SendStatePriceToAPI reads.
+									PriceBase.OriginStatePriceList.Add(deviceDataOption);
+									PriceBase.StatePriceList.Add(deviceDataOption);
+								}
+								// When another day's prices were loaded, the first option of the first
+								// device is flagged as changed. SendStatePriceToAPI posts only options
+								// with Is_Changed set, so this guarantees the next save posts at least
+								// one entry under PriceBase.StandardDate. Devices or options that are
+								// missing leave every flag untouched.
+								if (!PriceBase.StandardDate.ToString("yyyy-MM-dd").Equals(StandardDate.ToString("yyyy-MM-dd")) && PriceBase.OriginStatePriceList.Count > 0 && PriceBase.OriginStatePriceList[0].opts.Count > 0)
+								{
+									PriceBase.OriginStatePriceList[0].opts[0].Is_Changed = true;
+								}
+							}), Array.Empty<object>());
+						}
+						else
+						{
+							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+							{
+								new MessageBoxView(((object)jObject2["msg"]).ToString(), 2).ShowDialog();
+							}), Array.Empty<object>());
+						}
 					}
-					else
+					catch (Exception ex)
 					{
-						new MessageBoxView(((object)jObject2["msg"]).ToString(), 2).ShowDialog();
+						APIHandler.CallbackError(ex);
 					}
 				});
 			}
@@ -257,13 +268,12 @@ namespace Quavelio.Model.Product
 						capacityDataAPI.grades.Clear();
 						foreach (GradeData grade in cap.grades)
 						{
-							// Only grades flagged as changed are sent. The flag is cleared while
-							// the body is built, before the server has answered.
+							// Only grades flagged as changed are sent. The flags are cleared once
+							// the server has taken them.
 							if (grade.Is_Changed)
 							{
 								CapacityDataAPI DeviceCapacityDataAPI = capacityDataAPI;
 								DeviceCapacityDataAPI.grades.Add(new GradeDataAPI(grade));
-								grade.Is_Changed = false;
 							}
 						}
 						// Capacities with no changed grade are left out. Devices with no remaining
@@ -307,6 +317,16 @@ namespace Quavelio.Model.Product
 				else
 				{
 					result = true;
+					foreach (DeviceGradeData originCapacityPrice in PriceBase.OriginCapacityPriceList)
+					{
+						foreach (CapacityData cap in originCapacityPrice.caps)
+						{
+							foreach (GradeData grade in cap.grades)
+							{
+								grade.Is_Changed = false;
+							}
+						}
+					}
 				}
 			}
 			catch (Exception ex)
@@ -331,13 +351,12 @@ namespace Quavelio.Model.Product
 					item.opts.Clear();
 					foreach (OptionData opt in originStatePrice.opts)
 					{
-						// Only options flagged as changed are sent. The flag is reset as each
-						// option is collected, before the POST is executed.
+						// Only options flagged as changed are sent. The flags are cleared once
+						// the server has taken them.
 						if (opt.Is_Changed)
 						{
 							DeviceOptionData DeviceGradeOptionAPI = item;
 							DeviceGradeOptionAPI.opts.Add(new OptionData(opt));
-							opt.Is_Changed = false;
 						}
 					}
 					if (item.opts.Count > 0)
@@ -372,6 +391,13 @@ namespace Quavelio.Model.Product
 				else
 				{
 					result = true;
+					foreach (DeviceOptionData originStatePrice in PriceBase.OriginStatePriceList)
+					{
+						foreach (OptionData opt in originStatePrice.opts)
+						{
+							opt.Is_Changed = false;
+						}
+					}
 				}
 			}
 			catch (Exception ex)
@@ -436,68 +462,31 @@ namespace Quavelio.Model.Product
 				restRequest.Timeout = 10000;
 				aPIHandler.client.ExecuteAsync(restRequest, delegate(IRestResponse response)
 				{
-					string content = response.Content;
-					JObject jObject = JObject.Parse(content);
-					string text = ((object)jObject["status"]).ToString();
-					if (content != null)
+					try
 					{
-						if (text.Equals("200"))
+						string content = response.Content;
+						JObject jObject = JObject.Parse(content);
+						string text = ((object)jObject["status"]).ToString();
+						if (content != null)
 						{
-							List<DeviceOptionDataAPI> list5 = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject["resp"]["makers"]).ToString());
-							foreach (Phones phoneData in PhoneList)
+							if (text.Equals("200"))
 							{
-								foreach (DeviceOptionDataAPI item in list5)
+								List<DeviceOptionDataAPI> list5 = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject["resp"]["makers"]).ToString());
+								foreach (Phones phoneData in PhoneList)
 								{
-									if (phoneData.maker_id.Equals(item.maker_id))
+									foreach (DeviceOptionDataAPI item in list5)
 									{
-										// Each phone gets its own copy of its maker's option set,
-										// stamped with that phone's model_id. Phones whose maker
-										// is absent get no entry.
-										DeviceOptionDataAPI item2 = new DeviceOptionDataAPI(item)
+										if (phoneData.maker_id.Equals(item.maker_id))
 										{
-											model_id = phoneData.model_id
-										};
-										DeviceStateOptionList.Add(item2);
-										break;
-									}
-								}
-							}
-						}
-						else
-						{
-							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
-							{
-								new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-							}), Array.Empty<object>());
-						}
-					}
-					APIHandler aPIHandler2 = new APIHandler();
-					// Prices are read for today's date, not for a chosen date.
-					RestRequest restRequest2 = aPIHandler2.Get("/prices/options/" + DateTime.Now.ToString("yyyy-MM-dd"));
-					restRequest2.AddHeader("Authorization", "Bearer " + User_Info.Token);
-					restRequest2.AddHeader("siteid", User_Info.Site_id);
-					restRequest2.Timeout = 10000;
-					// This request is nested in the first callback, so DeviceStateOptionList is
-					// already filled when prices are matched into it.
-					aPIHandler2.client.ExecuteAsync(restRequest2, delegate(IRestResponse response2)
-					{
-						string content2 = response2.Content;
-						JObject jObject2 = JObject.Parse(content2);
-						string text2 = ((object)jObject2["status"]).ToString();
-						List<DeviceOptionDataAPI> list2 = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject2["resp"]["phones"]).ToString());
-						if (content2 != null)
-						{
-							if (text2.Equals("200"))
-							{
-								foreach (DeviceOptionDataAPI item3 in list2)
-								{
-									foreach (DeviceOptionDataAPI deviceStateOption in DeviceStateOptionList)
-									{
-										// There is no break here, so every entry sharing the
-										// model_id receives the price.
-										if (deviceStateOption.model_id.Equals(item3.model_id))
-										{
-											deviceStateOption.InsertPrice(item3);
+											// Each phone gets its own copy of its maker's option set,
+											// stamped with that phone's model_id. Phones whose maker
+											// is absent get no entry.
+											DeviceOptionDataAPI item2 = new DeviceOptionDataAPI(item)
+											{
+												model_id = phoneData.model_id
+											};
+											DeviceStateOptionList.Add(item2);
+											break;
 										}
 									}
 								}
@@ -506,11 +495,62 @@ namespace Quavelio.Model.Product
 							{
 								Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
 								{
-									new MessageBoxView(((object)jObject2["msg"]).ToString(), 2).ShowDialog();
+									new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
 								}), Array.Empty<object>());
 							}
 						}
-					});
+						APIHandler aPIHandler2 = new APIHandler();
+						// Prices are read for today's date, not for a chosen date.
+						RestRequest restRequest2 = aPIHandler2.Get("/prices/options/" + DateTime.Now.ToString("yyyy-MM-dd"));
+						restRequest2.AddHeader("Authorization", "Bearer " + User_Info.Token);
+						restRequest2.AddHeader("siteid", User_Info.Site_id);
+						restRequest2.Timeout = 10000;
+						// This request is nested in the first callback, so DeviceStateOptionList is
+						// already filled when prices are matched into it.
+						aPIHandler2.client.ExecuteAsync(restRequest2, delegate(IRestResponse response2)
+						{
+							try
+							{
+								string content2 = response2.Content;
+								JObject jObject2 = JObject.Parse(content2);
+								string text2 = ((object)jObject2["status"]).ToString();
+								if (content2 != null)
+								{
+									if (text2.Equals("200"))
+									{
+										List<DeviceOptionDataAPI> list2 = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject2["resp"]["phones"]).ToString());
+										foreach (DeviceOptionDataAPI item3 in list2)
+										{
+											foreach (DeviceOptionDataAPI deviceStateOption in DeviceStateOptionList)
+											{
+												// There is no break here, so every entry sharing the
+												// model_id receives the price.
+												if (deviceStateOption.model_id.Equals(item3.model_id))
+												{
+													deviceStateOption.InsertPrice(item3);
+												}
+											}
+										}
+									}
+									else
+									{
+										Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+										{
+											new MessageBoxView(((object)jObject2["msg"]).ToString(), 2).ShowDialog();
+										}), Array.Empty<object>());
+									}
+								}
+							}
+							catch (Exception ex)
+							{
+								APIHandler.CallbackError(ex);
+							}
+						});
+					}
+					catch (Exception ex)
+					{
+						APIHandler.CallbackError(ex);
+					}
 				});
 				// Reuses the first handler's client for a parallel request.
 				RestRequest restRequest3 = aPIHandler.Get("/settings/cond");
@@ -519,29 +559,33 @@ namespace Quavelio.Model.Product
 				restRequest3.Timeout = 10000;
 				aPIHandler.client.ExecuteAsync(restRequest3, delegate(IRestResponse response)
 				{
-					string content = response.Content;
-					JObject jObject = JObject.Parse(content);
-					string text = ((object)jObject["status"]).ToString();
-					// The option list is deserialized before the status is checked, so a response
-					// without resp.opts throws here. That exception is outside the try block of
-					// the method.
-					List<OptionData> list = JsonConvert.DeserializeObject<List<OptionData>>(((object)jObject["resp"]["opts"]).ToString());
-					if (content != null)
+					try
 					{
-						if (text.Equals("200"))
+						string content = response.Content;
+						JObject jObject = JObject.Parse(content);
+						string text = ((object)jObject["status"]).ToString();
+						if (content != null)
 						{
-							foreach (OptionData item in list)
+							if (text.Equals("200"))
 							{
-								StateOptionList.Add(new OptionData(item));
+								List<OptionData> list = JsonConvert.DeserializeObject<List<OptionData>>(((object)jObject["resp"]["opts"]).ToString());
+								foreach (OptionData item in list)
+								{
+									StateOptionList.Add(new OptionData(item));
+								}
+							}
+							else
+							{
+								Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+								{
+									new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
+								}), Array.Empty<object>());
 							}
 						}
-						else
-						{
-							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
-							{
-								new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-							}), Array.Empty<object>());
-						}
+					}
+					catch (Exception ex)
+					{
+						APIHandler.CallbackError(ex);
 					}
 				});
 			}
@@ -595,26 +639,33 @@ namespace Quavelio.Model.Product
 				restRequest2.Timeout = 10000;
 				aPIHandler.client.ExecuteAsync(restRequest2, delegate(IRestResponse response)
 				{
-					string content = response.Content;
-					JObject jObject = JObject.Parse(content);
-					string text = ((object)jObject["status"]).ToString();
-					List<DeviceGradeDataAPI> list = JsonConvert.DeserializeObject<List<DeviceGradeDataAPI>>(((object)jObject["resp"]["phones"]).ToString());
-					if (content != null)
+					try
 					{
-						if (text.Equals("200"))
+						string content = response.Content;
+						JObject jObject = JObject.Parse(content);
+						string text = ((object)jObject["status"]).ToString();
+						if (content != null)
 						{
-							foreach (DeviceGradeDataAPI item in list)
+							if (text.Equals("200"))
 							{
-								DeviceCapacityOptionList.Add(new DeviceGradeDataAPI(item));
+								List<DeviceGradeDataAPI> list = JsonConvert.DeserializeObject<List<DeviceGradeDataAPI>>(((object)jObject["resp"]["phones"]).ToString());
+								foreach (DeviceGradeDataAPI item in list)
+								{
+									DeviceCapacityOptionList.Add(new DeviceGradeDataAPI(item));
+								}
+							}
+							else
+							{
+								Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+								{
+									new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
+								}), Array.Empty<object>());
 							}
 						}
-						else
-						{
-							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
-							{
-								new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-							}), Array.Empty<object>());
-						}
+					}
+					catch (Exception ex)
+					{
+						APIHandler.CallbackError(ex);
 					}
 				});
 			}
@@ -772,56 +823,63 @@ namespace Quavelio.Model.Product
 				restRequest.Timeout = 10000;
 				aPIHandler.client.ExecuteAsync(restRequest, delegate(IRestResponse response)
 				{
-					string content = response.Content;
-					JObject jObject = JObject.Parse(content);
-					string text = ((object)jObject["status"]).ToString();
-					if (content != null && text.Equals("200"))
+					try
 					{
-						List<DeviceGradeData> DevicelistAPI = JsonConvert.DeserializeObject<List<DeviceGradeData>>(((object)jObject["resp"]["phones"]).ToString());
-						Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+						string content = response.Content;
+						JObject jObject = JObject.Parse(content);
+						string text = ((object)jObject["status"]).ToString();
+						if (content != null && text.Equals("200"))
 						{
-							ProgressBarView progressBarView = new ProgressBarView(DevicelistAPI.Count, "로딩중");
-							progressBarView.Show();
-							foreach (DeviceGradeData item in DevicelistAPI)
+							List<DeviceGradeData> DevicelistAPI = JsonConvert.DeserializeObject<List<DeviceGradeData>>(((object)jObject["resp"]["phones"]).ToString());
+							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
 							{
-								// This loop stops as soon as Is_Mode is true. Devices not yet
-								// added stay out of both lists, and the progress window is closed
-								// at that point.
-								if (PriceBase.Is_Mode)
+								ProgressBarView progressBarView = new ProgressBarView(DevicelistAPI.Count, "로딩중");
+								progressBarView.Show();
+								foreach (DeviceGradeData item in DevicelistAPI)
 								{
-									progressBarView.Close();
-									break;
-								}
-								progressBarView.Process(progressBarView.pgbar.Value + 1.0);
-								DeviceGradeData DeviceData = new DeviceGradeData(item);
-								// When copying from a different date, every grade is flagged as
-								// changed. SendCapacityPriceToAPI sends only flagged grades, so
-								// the whole copied table is posted under PriceBase.StandardDate on
-								// the next save.
-								if (!PriceBase.StandardDate.ToString("yyyy-MM-dd").Equals(StandardDate.ToString("yyyy-MM-dd")))
-								{
-									foreach (CapacityData cap in DeviceData.caps)
+									// This loop stops as soon as Is_Mode is true. Devices not yet
+									// added stay out of both lists, and the progress window is closed
+									// at that point.
+									if (PriceBase.Is_Mode)
 									{
-										foreach (GradeData grade in cap.grades)
+										progressBarView.Close();
+										break;
+									}
+									progressBarView.Process(progressBarView.pgbar.Value + 1.0);
+									DeviceGradeData DeviceData = new DeviceGradeData(item);
+									// When copying from a different date, every grade is flagged as
+									// changed. SendCapacityPriceToAPI sends only flagged grades, so
+									// the whole copied table is posted under PriceBase.StandardDate on
+									// the next save.
+									if (!PriceBase.StandardDate.ToString("yyyy-MM-dd").Equals(StandardDate.ToString("yyyy-MM-dd")))
+									{
+										foreach (CapacityData cap in DeviceData.caps)
 										{
-											grade.Is_Changed = true;
+											foreach (GradeData grade in cap.grades)
+											{
+												grade.Is_Changed = true;
+											}
 										}
 									}
+									// The same DeviceGradeData instance is shared by both lists, so
+									// edits in CapacityPriceList reach OriginCapacityPriceList, which
+									// the save reads.
+									PriceBase.OriginCapacityPriceList.Add(DeviceData);
+									PriceBase.CapacityPriceList.Add(DeviceData);
 								}
-								// The same DeviceGradeData instance is shared by both lists, so
-								// edits in CapacityPriceList reach OriginCapacityPriceList, which
-								// the save reads.
-								PriceBase.OriginCapacityPriceList.Add(DeviceData);
-								PriceBase.CapacityPriceList.Add(DeviceData);
-							}
-						}), Array.Empty<object>());
-					}
-					else
-					{
-						Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+							}), Array.Empty<object>());
+						}
+						else
 						{
-							new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-						}), Array.Empty<object>());
+							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+							{
+								new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
+							}), Array.Empty<object>());
+						}
+					}
+					catch (Exception ex)
+					{
+						APIHandler.CallbackError(ex);
 					}
 				});
 			}

@@ -72,8 +72,7 @@ namespace Quavelio.Model.Product
         /// <summary>
         /// This version returns before the request finishes. DeviceList is filled later inside the
         /// RestSharp callback, which may run off the UI thread. The catch below only covers
-        /// building and sending the request; exceptions thrown inside the callback are not caught
-        /// here.
+        /// building and sending the request; the callback catches its own errors.
         /// </summary>
         public void setDeviceList(LoginData User_Info,List<Phones> DeviceList)
         {
@@ -87,31 +86,38 @@ namespace Quavelio.Model.Product
 
                 api.client.ExecuteAsync(request, response =>
                 {
-                    string responseData = response.Content.ToString();
-                    JObject jobj = JObject.Parse(responseData);
-                    String status = jobj["status"].ToString();
-                    if (responseData != null)
+                    try
                     {
-                        // The status is compared as text: String.Concat(200) gives "200".
-                        if (status.Equals(String.Concat(200)))
+                        string responseData = response.Content.ToString();
+                        JObject jobj = JObject.Parse(responseData);
+                        String status = jobj["status"].ToString();
+                        if (responseData != null)
                         {
-                            List<Phones> PList = JsonConvert.DeserializeObject<List<Phones>>(jobj["resp"]["phones"].ToString());
-                            foreach(Phones p in PList)
+                            // The status is compared as text: String.Concat(200) gives "200".
+                            if (status.Equals(String.Concat(200)))
                             {
-                                // Each item is copied first, so the list holds instances separate
-                                // from the ones just deserialized.
-                                DeviceList.Add(new Phones(p));
-                            }                        
+                                List<Phones> PList = JsonConvert.DeserializeObject<List<Phones>>(jobj["resp"]["phones"].ToString());
+                                foreach(Phones p in PList)
+                                {
+                                    // Each item is copied first, so the list holds instances separate
+                                    // from the ones just deserialized.
+                                    DeviceList.Add(new Phones(p));
+                                }                        
+                            }
+                            else
+                            {
+                                // The error dialog goes through the application dispatcher because the
+                                // callback may not be on the UI thread.
+                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new AddDelegate(() => {
+                                    MessageBoxView nMessageBox = new MessageBoxView(jobj["msg"].ToString(), 2);
+                                    nMessageBox.ShowDialog();
+                                }));
+                            }
                         }
-                        else
-                        {
-                            // The error dialog goes through the application dispatcher because the
-                            // callback may not be on the UI thread.
-                            System.Windows.Application.Current.Dispatcher.BeginInvoke(new AddDelegate(() => {
-                                MessageBoxView nMessageBox = new MessageBoxView(jobj["msg"].ToString(), 2);
-                                nMessageBox.ShowDialog();
-                            }));
-                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        APIHandler.CallbackError(ex);
                     }
                 });
             }
