@@ -46,6 +46,8 @@ namespace Quavelio.Tests
             Assert.Equal("매장 보관", handler.setPrintArea("B", ConfigHandler.GetAppConfig("B_Area"), goods));
             // Nothing ticked is saved as "" and prints nothing.
             Assert.Equal("", handler.setPrintArea("A", "", goods));
+            // A unit not yet stocked has no 입고일: its slot stays empty.
+            Assert.Equal("갤럭시 S21 / ", handler.setPrintArea("A", "3,2", goods));
         }
     }
 }

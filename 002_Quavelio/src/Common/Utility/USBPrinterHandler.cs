@@ -48,13 +48,18 @@ namespace Quavelio.Common.Utility
                 _image = new Barcode().Encode(TYPE.CODE128, Stock_uuid, Color.Black, Color.White);
 
                 Graphics g = ppeArgs.Graphics;
+                Font font = new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 9, GraphicsUnit.Pixel);
+                Font footFont = new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 7, GraphicsUnit.Pixel);
 
-                g.DrawString(Stock_uuid, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 9, GraphicsUnit.Pixel), Brushes.Black, 40, 5);
+                g.DrawString(Stock_uuid, font, Brushes.Black, 40, 5);
                 g.DrawImage(_image, 3, 19, 135, 18);
-                g.DrawString(area1, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 9, GraphicsUnit.Pixel), Brushes.Black, 4, 41);
-                g.DrawString(area2, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 9, GraphicsUnit.Pixel), Brushes.Black, 4, 53);
-                g.DrawString("IMEI : " + area3, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 9, GraphicsUnit.Pixel), Brushes.Black, 4, 65);
-                g.DrawString(area4, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 7, GraphicsUnit.Pixel), Brushes.Black, 10, 80);
+                g.DrawString(area1, font, Brushes.Black, 4, 41);
+                g.DrawString(area2, font, Brushes.Black, 4, 53);
+                g.DrawString("IMEI : " + area3, font, Brushes.Black, 4, 65);
+                g.DrawString(area4, footFont, Brushes.Black, 10, 80);
+                font.Dispose();
+                footFont.Dispose();
+                _image.Dispose();
             }
             catch (Exception ex)
             {
@@ -74,6 +79,8 @@ namespace Quavelio.Common.Utility
             {
 
                 Graphics g = ppeArgs.Graphics;
+                Font font = new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel);
+                Font footFont = new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 24, GraphicsUnit.Pixel);
 
                 for (int iCnt = 0; iCnt < 40; iCnt++)
                 {
@@ -85,19 +92,24 @@ namespace Quavelio.Common.Utility
 
                     Graphics g1 = Graphics.FromImage(bmp);
                     g1.Clear(Color.White);
-                    g1.DrawString(Stock_uuid, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 160, 12);
+                    g1.DrawString(Stock_uuid, font, Brushes.Black, 160, 12);
                     g1.DrawImage(_image, 12, 68, 540, 72);
-                    g1.DrawString(area1, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 24, 156);
-                    g1.DrawString(area2, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 24, 204);
-                    g1.DrawString(area3, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 24, 252);
-                    g1.DrawString(area4, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 24, GraphicsUnit.Pixel), Brushes.Black, 60, 300);
+                    g1.DrawString(area1, font, Brushes.Black, 24, 156);
+                    g1.DrawString(area2, font, Brushes.Black, 24, 204);
+                    g1.DrawString(area3, font, Brushes.Black, 24, 252);
+                    g1.DrawString(area4, footFont, Brushes.Black, 60, 300);
+                    g1.Dispose();
+                    _image.Dispose();
 
                     int x = iCnt % 4;
                     int y = iCnt / 4;
                     // Label i goes to column i%4, row i/4, e.g. label 5 is column 1, row 1 at
                     // (233, 161), drawn 150x86.
                     g.DrawImage(bmp, 193 * x + 40, 106 * y + 55, 150, 86);
+                    bmp.Dispose();
                 }
+                font.Dispose();
+                footFont.Dispose();
             }
             catch (Exception ex)
             {
@@ -123,19 +135,26 @@ namespace Quavelio.Common.Utility
             Image _image = new Barcode().Encode(TYPE.CODE128, Stock_uuid, Color.Black, Color.White);
 
             Graphics g = Graphics.FromImage(bmp);
+            Font font = new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel);
+            Font footFont = new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 24, GraphicsUnit.Pixel);
             g.Clear(Color.White);
-            g.DrawString(Stock_uuid, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 160, 12);
+            g.DrawString(Stock_uuid, font, Brushes.Black, 160, 12);
             g.DrawImage(_image, 12, 68, 540, 72);
-            g.DrawString(this.area1, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 24, 156);
-            g.DrawString(this.area2, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 24, 204);
-            g.DrawString(this.area3, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 24, 252);
-            g.DrawString(area4, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 24, GraphicsUnit.Pixel), Brushes.Black, 60, 300);
+            g.DrawString(this.area1, font, Brushes.Black, 24, 156);
+            g.DrawString(this.area2, font, Brushes.Black, 24, 204);
+            g.DrawString(this.area3, font, Brushes.Black, 24, 252);
+            g.DrawString(area4, footFont, Brushes.Black, 60, 300);
+            font.Dispose();
+            footFont.Dispose();
+            _image.Dispose();
+            g.Dispose();
 
 
             BitmapImage img = new BitmapImage();
             using (var stream = new MemoryStream())
             {
                 bmp.Save(stream, ImageFormat.Bmp);
+                bmp.Dispose();
                 stream.Position = 0;
                 img.BeginInit();
                 // OnLoad reads the whole stream during EndInit, so the image survives the stream
@@ -161,6 +180,8 @@ namespace Quavelio.Common.Utility
 
             Bitmap bmp1 = new Bitmap(3150, 4455);
             Graphics g = Graphics.FromImage(bmp1);
+            Font font = new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel);
+            Font footFont = new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 24, GraphicsUnit.Pixel);
             g.Clear(Color.White);
 
             for (int iCnt = 0; iCnt < 40; iCnt++)
@@ -171,23 +192,30 @@ namespace Quavelio.Common.Utility
 
                 Graphics g1 = Graphics.FromImage(bmp);
                 g1.Clear(Color.White);
-                g1.DrawString(Stock_uuid, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 160, 12);
+                g1.DrawString(Stock_uuid, font, Brushes.Black, 160, 12);
                 g1.DrawImage(_image, 12, 68, 540, 72);
-                g1.DrawString(this.area1, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 24, 156);
-                g1.DrawString(this.area2, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 24, 204);
-                g1.DrawString(this.area3, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 35, GraphicsUnit.Pixel), Brushes.Black, 24, 252);
-                g1.DrawString(area4, new Font("/Quavelio;component/Resource/#NanumSquareRound Bold", 24, GraphicsUnit.Pixel), Brushes.Black, 60, 300);
+                g1.DrawString(this.area1, font, Brushes.Black, 24, 156);
+                g1.DrawString(this.area2, font, Brushes.Black, 24, 204);
+                g1.DrawString(this.area3, font, Brushes.Black, 24, 252);
+                g1.DrawString(area4, footFont, Brushes.Black, 60, 300);
+                g1.Dispose();
+                _image.Dispose();
 
                 int x = iCnt % 4;
                 int y = iCnt / 4;
                 // Same grid as the print handler at this scale: label 5 sits at (900, 527), full
                 // 600x345 size.
                 g.DrawImage(bmp, 750 * x + 150, 436 * y + 91, 600, 345);
+                bmp.Dispose();
             }
+            font.Dispose();
+            footFont.Dispose();
+            g.Dispose();
             BitmapImage img = new BitmapImage();
             using (var stream = new MemoryStream())
             {
                 bmp1.Save(stream, ImageFormat.Bmp);
+                bmp1.Dispose();
                 stream.Position = 0;
                 img.BeginInit();
                 img.CacheOption = BitmapCacheOption.OnLoad;
@@ -227,10 +255,11 @@ namespace Quavelio.Common.Utility
             //프린터 미지정
             if (string.IsNullOrEmpty(PrinterName))
             {
-                // An empty name reports a message but does not return, so printing continues to
-                // the default printer.
                 new MessageBoxView("프린터를 설정해주세요", 2).ShowDialog();
+                return;
             }
+            //지정된 area가 없는 경우
+            if (string.IsNullOrEmpty(ConfigHandler.GetAppConfig("A_Area")) && string.IsNullOrEmpty(ConfigHandler.GetAppConfig("B_Area"))) return;
             //프린트 설정
 
             Stock_uuid = goodsData.Stock_uuid;
@@ -352,8 +381,7 @@ namespace Quavelio.Common.Utility
             {
                 case 0: resultString = data.Stock_status_text; break;//입고
                 case 1: resultString = data.Phone_cond; break;//상태
-                // Throws InvalidOperationException when Stocked_at has no value.
-                case 2: resultString = data.Stocked_at.Value.ToString("yy-MM-dd"); break;//입고일
+                case 2: resultString = data.Stocked_at?.ToString("yy-MM-dd"); break;//입고일
                 case 3: resultString = data.Model_name_kor; break;//기종명
                 case 4: resultString = data.Model_no; break;//식별코드
                 case 5: resultString = data.Gr_text; break;//용량
