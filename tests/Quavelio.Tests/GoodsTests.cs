@@ -132,11 +132,14 @@ namespace Quavelio.Tests
         {
             // OutgoingHandler.getOutgoingList reads resp.ships this way.
             string ships = @"[{""ship_id"":""S-1"",""sum_recv_price_final"":420000,
-                ""sum_ship_price_base"":520000,""sum_ship_price_adj"":-20000}]";
-            OutgoingData slip = JsonConvert.DeserializeObject<List<OutgoingData>>(ships)[0];
+                ""sum_ship_price_base"":520000,""sum_ship_price_adj"":-20000},
+                {""ship_id"":""S-2"",""sum_ship_price_base"":300000,""sum_ship_price_adj"":0,""sum_recv_price_final"":250000}]";
+            List<OutgoingData> slips = JsonConvert.DeserializeObject<List<OutgoingData>>(ships);
 
-            Assert.Equal(500000, slip.Sum_ship_price_final);
-            Assert.Equal(80000, slip.Profit);
+            Assert.Equal(500000, slips[0].Sum_ship_price_final);
+            Assert.Equal(80000, slips[0].Profit);
+            // The cost may come after the prices.
+            Assert.Equal(50000, slips[1].Profit);
         }
     }
 }

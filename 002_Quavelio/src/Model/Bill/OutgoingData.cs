@@ -163,6 +163,7 @@ namespace Quavelio.Model.Bill
             set
             {
                 SetProperty(ref sum_recv_price_final, value);             
+                setCost();
             }
         }
         public int Sum_ship_price_base
@@ -174,9 +175,8 @@ namespace Quavelio.Model.Bill
             set
             {
                 SetProperty(ref sum_ship_price_base, value);    
-                // Changing the base price or the adjustment recomputes the final price and profit.
-                // Setting Sum_recv_price_final alone does not, so Profit uses the cost held at the
-                // last price change.
+                // Changing the cost, the base price or the adjustment recomputes the final price
+                // and profit.
                 setCost();
             }
         }
