@@ -40,6 +40,7 @@ namespace Quavelio.View.Common
             timer = new DispatcherTimer();
             timer.Interval = new TimeSpan(0, 0, 1);
             timer.Tick += Timer_Tick;
+            Closed += (sender, e) => timer.Stop();
             // Polls once a second. The page fills in after navigation, so a single check would
             // miss it.
             timer.Start();
@@ -90,11 +91,12 @@ namespace Quavelio.View.Common
                             var test = input.getAttribute("aria-describedby");
                             if(test == "captcha-input-error")
                             {
+                                // Going back to mode 0 with the timer still running makes later
+                                // ticks, also those while the message is open, look for the
+                                // captcha image again.
+                                TickerMode = 0;
                                 MessageBoxView box = new MessageBoxView("코드가 맞지 않습니다. 다시 입력해주세요.", 5);
                                 box.ShowDialog();
-                                // Going back to mode 0 with the timer still running makes later
-                                // ticks look for the captcha image again.
-                                TickerMode = 0;
                                 break;
                             }
                         }
@@ -111,6 +113,7 @@ namespace Quavelio.View.Common
                             var test = input.getAttribute("aria-describedby");
                             if (test == "error-wrapper-5")
                             {
+                                timer.Stop();
                                 MessageBoxView box = new MessageBoxView("IMEI가 정확하지 않습니다. 확인해 주세요", 5);
                                 box.ShowDialog();
 
@@ -119,7 +122,7 @@ namespace Quavelio.View.Common
                                 // An unusable serial number cannot be fixed by retyping the code,
                                 // so the window closes.
                                 Close();
-                                break;
+                                return;
                             }
                         }
                         catch
@@ -161,10 +164,9 @@ namespace Quavelio.View.Common
                             string test = p.innerText;
 
                             int index = test.IndexOf(":");
-                            // Assumes the colon is followed by one space and at least 20 more
-                            // characters. Text like "...: YYYY년 M월 D일" becomes "YYYY-M-D" after
-                            // the replacements below.
-                            test = test.Substring(index + 2, 20);
+                            // Takes up to 20 characters after the colon and its space. Text like
+                            // "...: YYYY년 M월 D일" becomes "YYYY-M-D" after the replacements below.
+                            test = new string(test.Skip(index + 2).Take(20).ToArray());
                             test = test.Trim();
                             test =test.Replace("년", "-");
                             test = test.Replace("월", "-");
@@ -172,20 +174,21 @@ namespace Quavelio.View.Common
                             test = test.Replace(" ", "");
                             alert = alert + "\n 만료일: " + test;
 
+                            timer.Stop();
                             MessageBoxView boxs = new MessageBoxView(alert, 5);
                             boxs.ShowDialog();
 
-                            timer.Stop();
                             Close();
+                            break;
                         }
                     }
                 }
                 else if (!String.IsNullOrEmpty(alert))
                 {
+                    timer.Stop();
                     MessageBoxView box = new MessageBoxView(alert, 5);
                     box.ShowDialog();
 
-                    timer.Stop();
                     Close();
                 }
 

@@ -121,6 +121,8 @@ namespace Quavelio.View.Main
             }
             if(json.has_latest_app == true)
             {
+                // No tick while the prompt is open.
+                timer.Stop();
                 MessageBoxView dialog = new MessageBoxView("현재 프로그램이 업데이트 되었습니다.\n안정적인 사용을 위하여 프로그램 종료 후 업데이트 하시겠습니까?", 1);
                 dialog.ShowDialog();
                 // Declining leaves the window open, and the same prompt comes back on the next
@@ -131,6 +133,10 @@ namespace Quavelio.View.Main
                     // updater must sit beside the program.
                     ProgramHandler.FileStart(@".\중가비 PC Manager.exe");
                     this.Close();
+                }
+                else
+                {
+                    timer.Start();
                 }
             }
         }
