@@ -191,17 +191,15 @@ namespace Quavelio.Base
         {
             if (!(target is UIElement element) || !(element is WindowBase))
                 return;
-            // This is hooked to Loaded, not ContentRendered, so this command runs at the same
-            // point as the loaded command.
             if (e.NewValue != null && e.OldValue == null)
-                ((WindowBase)element).Loaded += WindowContentRendered;
+                ((WindowBase)element).ContentRendered += WindowContentRendered;
             else if (e.NewValue == null && e.OldValue != null)
             {
-                ((WindowBase)element).Loaded -= WindowContentRendered;
+                ((WindowBase)element).ContentRendered -= WindowContentRendered;
             }
         }
 
-        private static void WindowContentRendered(object sender, RoutedEventArgs e)
+        private static void WindowContentRendered(object sender, EventArgs e)
         {
             if (!(sender is UIElement element) || !(element is WindowBase view))
             {

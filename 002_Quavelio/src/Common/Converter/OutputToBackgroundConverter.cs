@@ -19,8 +19,8 @@ namespace Quavelio.Common.Converter
         public object Convert(object value, Type targetType,
             object parameter, CultureInfo culture)
         {
-            // value must be non-null and its text an integer in Int16 range, or this throws.
-            int input = System.Convert.ToInt16(value.ToString());
+            // A null or non-numeric value counts as no code and gets the gray brush.
+            Int16.TryParse(value?.ToString(), out short input);
             // Codes 2 and 3 count as output; 2 is highlighted here and in the input converter
             // alike.
             if(input == 2 || input == 3)

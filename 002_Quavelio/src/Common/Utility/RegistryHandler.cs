@@ -20,11 +20,6 @@ namespace Quavelio.Common.Utility
         /// trailing backslash lets callers pass a bare child name such as "Print".
         /// </summary>
         private static string posPath = @"SOFTWARE\QUANONEX\POS\";
-        /// <summary>
-        /// Shared static scratch for the last composed path, so concurrent callers overwrite each
-        /// other's value between assignment and use.
-        /// </summary>
-        private static string printPath = "";
         #region Permission Check enum
 
         /// <summary>
@@ -222,7 +217,7 @@ namespace Quavelio.Common.Utility
         public static bool OpenRegistryKey(RegHKEYType defaultKey, string subKeyName, bool writeAccess, out string errorMsg)
         {
             // Returns true only when the sub key exists and could be opened with the requested
-            // access; the opened key is not kept.
+            // access; the opened key is closed again.
             errorMsg = string.Empty;
             bool returnValue = false;
 
@@ -230,14 +225,17 @@ namespace Quavelio.Common.Utility
             {
                 // Opening with writeAccess true throws SecurityException when the process lacks
                 // rights, which lands in the catch with the message kept.
-                if (DefaultKey(defaultKey).OpenSubKey(subKeyName, writeAccess) == null)
+                using (RegistryKey subKey = DefaultKey(defaultKey).OpenSubKey(subKeyName, writeAccess))
                 {
-                    returnValue = false;
-                    errorMsg = "하위 키 없음!";
-                }
-                else
-                {
-                    returnValue = true;
+                    if (subKey == null)
+                    {
+                        returnValue = false;
+                        errorMsg = "하위 키 없음!";
+                    }
+                    else
+                    {
+                        returnValue = true;
+                    }
                 }
             }
             catch (Exception ex)
@@ -323,19 +321,21 @@ namespace Quavelio.Common.Utility
             {
                 // CreateSubKey both opens an existing key and creates a missing one, so a write
                 // never fails just because the path is new.
-                RegistryKey regSubKey = DefaultKey(defaultKey).CreateSubKey(subKeyName, RegistryKeyPermissionCheck.Default);
+                using (RegistryKey regSubKey = DefaultKey(defaultKey).CreateSubKey(subKeyName, RegistryKeyPermissionCheck.Default))
+                {
 
-                if (regSubKey != null)
-                {
-                    // The kind must match the data type, for example DWord needs an int, or
-                    // SetValue throws ArgumentException, caught below.
-                    regSubKey.SetValue(valueName, valueData, ValueType(valueType));
-                    returnValue = true;
-                }
-                else
-                {
-                    errorMsg = "하위 키가 없거나 생성 실패!";
-                    returnValue = false;
+                    if (regSubKey != null)
+                    {
+                        // The kind must match the data type, for example DWord needs an int, or
+                        // SetValue throws ArgumentException, caught below.
+                        regSubKey.SetValue(valueName, valueData, ValueType(valueType));
+                        returnValue = true;
+                    }
+                    else
+                    {
+                        errorMsg = "하위 키가 없거나 생성 실패!";
+                        returnValue = false;
+                    }
                 }
             }
             catch (Exception ex)
@@ -375,14 +375,17 @@ namespace Quavelio.Common.Utility
 
                 // Process.Start returns a new Process, so the StartInfo set above is not used for
                 // this launch.
+                regedit.Dispose();
                 regedit = Process.Start("regedit.exe", "/e " + export + " " + registry);
 
                 // Wait for process
                 regedit.WaitForExit();
+                regedit.Dispose();
             }
-            catch (System.Exception ex)
+            catch
             {
                 regedit.Dispose();
+                throw;
             }
         }
 
@@ -409,57 +412,59 @@ namespace Quavelio.Common.Utility
 
             try
             {
-                RegistryKey regSubKey = DefaultKey(defaultKey).OpenSubKey(subKeyName, false);
-
-                if (regSubKey != null)
+                using (RegistryKey regSubKey = DefaultKey(defaultKey).OpenSubKey(subKeyName, false))
                 {
 
-
-                    // GetValueKind throws IOException when the value name is absent; that ends in
-                    // the catch and returns false with valueData null.
-                    switch (regSubKey.GetValueKind(valueName))
+                    if (regSubKey != null)
                     {
-                        case RegistryValueKind.Binary:
-                            valueType = (int)RegValueType.Binary;
-                            break;
-                        case RegistryValueKind.DWord:
-                            valueType = (int)RegValueType.DWord;
-                            // DWord values come back as decimal, not int, so callers converting
-                            // with Convert get a boxed decimal.
-                            valueData = Convert.ToDecimal(regSubKey.GetValue(valueName));
-                            break;
-                        case RegistryValueKind.ExpandString:
-                            valueType = (int)RegValueType.ExpandingString;
-                            break;
-                        case RegistryValueKind.MultiString:
-                            valueType = (int)RegValueType.MultiString;
-                            break;
-                        case RegistryValueKind.None:
-                            valueType = (int)RegValueType.None;
-                            break;
-                        case RegistryValueKind.QWord:
-                            valueType = (int)RegValueType.QWord;
-                            break;
-                        case RegistryValueKind.String:
-                            valueType = (int)RegValueType.String;
-                            valueData = regSubKey.GetValue(valueName).ToString();
-                            break;
-                        case RegistryValueKind.Unknown:
-                            valueType = (int)RegValueType.Unknown;
-                            break;
-                        default:
-                            break;
+
+
+                        // GetValueKind throws IOException when the value name is absent; that ends in
+                        // the catch and returns false with valueData null.
+                        switch (regSubKey.GetValueKind(valueName))
+                        {
+                            case RegistryValueKind.Binary:
+                                valueType = (int)RegValueType.Binary;
+                                break;
+                            case RegistryValueKind.DWord:
+                                valueType = (int)RegValueType.DWord;
+                                // DWord values come back as decimal, not int, so callers converting
+                                // with Convert get a boxed decimal.
+                                valueData = Convert.ToDecimal(regSubKey.GetValue(valueName));
+                                break;
+                            case RegistryValueKind.ExpandString:
+                                valueType = (int)RegValueType.ExpandingString;
+                                break;
+                            case RegistryValueKind.MultiString:
+                                valueType = (int)RegValueType.MultiString;
+                                break;
+                            case RegistryValueKind.None:
+                                valueType = (int)RegValueType.None;
+                                break;
+                            case RegistryValueKind.QWord:
+                                valueType = (int)RegValueType.QWord;
+                                break;
+                            case RegistryValueKind.String:
+                                valueType = (int)RegValueType.String;
+                                valueData = regSubKey.GetValue(valueName).ToString();
+                                break;
+                            case RegistryValueKind.Unknown:
+                                valueType = (int)RegValueType.Unknown;
+                                break;
+                            default:
+                                break;
+                        }
+
+                        // True means the key opened and the kind was read, not that valueData was
+                        // filled: only DWord and String set it, every other kind leaves it null.
+                        returnValue = true;
+                    }
+                    else
+                    {
+                        returnValue = false;
                     }
 
-                    // True means the key opened and the kind was read, not that valueData was
-                    // filled: only DWord and String set it, every other kind leaves it null.
-                    returnValue = true;
                 }
-                else
-                {
-                    returnValue = false;
-                }
-
             }
             catch (Exception ex)
             {
@@ -486,7 +491,7 @@ namespace Quavelio.Common.Utility
             object valuedata = null;
             string errorMsg = string.Empty;
             long valueType = (int)RegValueType.String;
-            printPath = posPath + path;
+            string printPath = posPath + path;
             ReadRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, printPath, keyname, out valuedata, out valueType, out errorMsg);
 
             if (valuedata == null)
@@ -503,7 +508,7 @@ namespace Quavelio.Common.Utility
             object valuedata = null;
             string errorMsg = string.Empty;
             long valueType = (int)RegValueType.String;
-            printPath = posPath + path;
+            string printPath = posPath + path;
             ReadRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, printPath, keyname, out valuedata, out valueType, out errorMsg);
 
             if (valuedata == null)
@@ -527,10 +532,9 @@ namespace Quavelio.Common.Utility
 
         public static int GetRegistryKeyInt(string path, string keyname, object default_value)
         {
-            // The result must be a string for the cast, so a DWord value (returned as decimal)
-            // throws InvalidCastException. decimal.Parse accepts "3.0" and Convert.ToInt32 rounds
-            // to even, e.g. "2.5" gives 2.
-            return Convert.ToInt32(decimal.Parse((string)GetRegistryKeyObject(path, keyname, default_value.ToString())));
+            // A string value or a DWord value (returned as decimal) is read through its text.
+            // decimal.Parse accepts "3.0" and Convert.ToInt32 rounds to even, e.g. "2.5" gives 2.
+            return Convert.ToInt32(decimal.Parse(Convert.ToString(GetRegistryKeyObject(path, keyname, default_value.ToString()))));
         }
 
         /// <summary>
@@ -546,7 +550,7 @@ namespace Quavelio.Common.Utility
             object valuedata = null;
             string errorMsg = string.Empty;
             long valueType = (int)RegValueType.String;
-            printPath = posPath + path;
+            string printPath = posPath + path;
             ReadRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, printPath, keyname, out valuedata, out valueType, out errorMsg);
 
             if (valuedata == null)
@@ -569,7 +573,7 @@ namespace Quavelio.Common.Utility
             // Always writes as REG_SZ, so numbers and bools are stored as their ToString text,
             // e.g. true becomes "True", which GetRegistryKeyYN would read as false.
             string errorMsg = string.Empty;
-            printPath = posPath + path;
+            string printPath = posPath + path;
             return WriteRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, printPath, keyname, valueData, RegValueType.String, out errorMsg);
         }
 

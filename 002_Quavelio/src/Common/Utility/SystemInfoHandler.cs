@@ -16,38 +16,41 @@ namespace Quavelio.Common.Utility
             string result = string.Empty;
             // Only the first row is used; an empty result returns an empty string. A null property
             // would throw on ToString.
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption,OSArchitecture,TotalVisibleMemorySize  FROM Win32_OperatingSystem");
-            foreach (ManagementObject os in searcher.Get())
-            {
-                result = os["Caption"].ToString();
-                result = result + "(" + os["OSArchitecture"].ToString() + ")";
-                break;
-            }
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption,OSArchitecture,TotalVisibleMemorySize  FROM Win32_OperatingSystem"))
+            using (ManagementObjectCollection results = searcher.Get())
+                foreach (ManagementObject os in results)
+                {
+                    result = os["Caption"].ToString();
+                    result = result + "(" + os["OSArchitecture"].ToString() + ")";
+                    break;
+                }
             return result;
         }
         public static string GetMemoryInfo()
         {
             string result = string.Empty;
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption,OSArchitecture,TotalVisibleMemorySize  FROM Win32_OperatingSystem");
-            foreach (ManagementObject os in searcher.Get())
-            {
-                // Win32_OperatingSystem reports TotalVisibleMemorySize in kilobytes, so 8 GB shows
-                // roughly "MEMORY:8388608".
-                result = "MEMORY:" + os["TotalVisibleMemorySize"].ToString();
-                break;
-            }
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption,OSArchitecture,TotalVisibleMemorySize  FROM Win32_OperatingSystem"))
+            using (ManagementObjectCollection results = searcher.Get())
+                foreach (ManagementObject os in results)
+                {
+                    // Win32_OperatingSystem reports TotalVisibleMemorySize in kilobytes, so 8 GB shows
+                    // roughly "MEMORY:8388608".
+                    result = "MEMORY:" + os["TotalVisibleMemorySize"].ToString();
+                    break;
+                }
             return result;
         }
 
         public static string GetCpuName()
         {
             string result = string.Empty;
-            ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Name  FROM Win32_Processor");
-            foreach (ManagementObject os in searcher.Get())
-            {
-                result = "CPU:" + os["Name"].ToString();
-                break;
-            }
+            using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Name  FROM Win32_Processor"))
+            using (ManagementObjectCollection results = searcher.Get())
+                foreach (ManagementObject os in results)
+                {
+                    result = "CPU:" + os["Name"].ToString();
+                    break;
+                }
             return result;
         }
         public static string GetDisplayInfo()

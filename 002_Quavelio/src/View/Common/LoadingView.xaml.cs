@@ -27,10 +27,10 @@ namespace Quavelio.View.Common
             {
                 System.Net.WebResponse response = System.Net.WebRequest.Create("https://remote-support.example/client/download?relayUri=quavelio").GetResponse();
                 string filename = response.Headers["Content-Disposition"];
+                response.Close();
                 filename = filename.Replace("attachment; fileName=", "");
                 filename = filename.Replace("\"", "");
                 filename = filename.Replace(";", "");
-                response.Close();
                 filename = Path.GetFileName(filename);
                 if (string.IsNullOrEmpty(filename) || filename == "." || filename == "..")
                 {

@@ -116,9 +116,10 @@ namespace Quavelio.ViewModel.Global
 			setVisibility();
 
 			new GoodsHandler().getEvents(MainBase.User_Info, SelectedGoods.Stock_uuid, EventList);
-			// The first event's third text is overwritten with the vendor name, so this relies on
-			// getEvents having filled at least one event; an empty list throws here.
-			EventList[0].Event_text3 = SelectedGoods.Vendor_name;
+			// The first event's third text is overwritten with the vendor name; a failed load
+			// leaves the list empty.
+			if (EventList.Count > 0)
+				EventList[0].Event_text3 = SelectedGoods.Vendor_name;
 			setMaker_id();
 		}
 
@@ -265,9 +266,8 @@ namespace Quavelio.ViewModel.Global
 			{
 				MessageBoxView Confirm = new MessageBoxView("해당 제품을 삭제하시겠습니까?", 1);
 				Confirm.ShowDialog();
-				// Anything but an explicit "no" counts as agreement, including a dialog closed
-				// without a choice.
-				if (Confirm.DialogResult != false)
+				// Only an explicit "yes" deletes; a dialog closed without a choice does not.
+				if (Confirm.DialogResult == true)
 				{
 					List<StockuuidAPI> item = new List<StockuuidAPI>();
 					item.Add(new StockuuidAPI() { stock_uuid = SelectedGoods.Stock_uuid });

@@ -229,12 +229,11 @@ namespace Quavelio.ViewModel.Global.Input
                     newGoodsData.Stock_status_text = "입고대기";
                 }
 
-                // The entered stock number is consumed here, and a fresh one is fetched right away
-                // so the next intake gets a new number.
+                // The entered stock number is used here; a fresh one is fetched once the item is
+                // registered, so the next intake gets a new number and a failed one keeps its own.
                 if (StockuuidHandler.checkStockuuid(InputBase.Stockuuid))
                 {
                     newGoodsData.Stock_uuid = InputBase.Stockuuid;
-                    InputBase.Stockuuid = StockuuidHandler.getStockuuid();
                 }
                 else
                 {
@@ -247,6 +246,7 @@ namespace Quavelio.ViewModel.Global.Input
                 new GoodsHandler().StockCreated(InputBase.MainBase.User_Info, newGoodsData, out isSuccess);
                 if (isSuccess)
                 {
+                    InputBase.Stockuuid = StockuuidHandler.getStockuuid();
                     InputBase.GoodsList.Insert(0, newGoodsData);
                     // Stocked_at is set after the insert. It is still visible because the list
                     // holds the same object.
@@ -571,6 +571,9 @@ namespace Quavelio.ViewModel.Global.Input
                             //VID, PID HEX값 추출
                             int _PID = deviceId.IndexOf("PID");
                             int _VID = deviceId.IndexOf("VID");
+                            // A modem that is not on USB has no VID and PID to match.
+                            if (_PID < 0 || _VID < 0)
+                                continue;
 
                             //Hex을 int로 형변환
                             int _PIDHex = Convert.ToInt32(deviceId.Substring(_PID + 4, 4), 16);

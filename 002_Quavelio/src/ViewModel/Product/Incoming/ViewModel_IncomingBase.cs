@@ -101,9 +101,12 @@ namespace Quavelio.ViewModel.Product.Incoming
             set
             {
                 // Clear the check mark on the old statement before replacing it, so only one row
-                // ever shows as checked.
+                // ever shows as checked; SelectedIncomingList follows the marks.
                 if (this.SelectedIncoming != null)
+                {
                     this.SelectedIncoming.Is_Checked = false;
+                    this.SelectedIncomingList.Remove(this.SelectedIncoming);
+                }
 
                 this.SetProperty<IncomingData>(ref this.selectedIncoming, value, "SelectedIncoming");
 
@@ -112,6 +115,8 @@ namespace Quavelio.ViewModel.Product.Incoming
                 if (this.SelectedIncoming != null)
                 {
                     this.SelectedIncoming.Is_Checked = true;
+                    if (!this.SelectedIncomingList.Contains(this.SelectedIncoming))
+                        this.SelectedIncomingList.Add(this.SelectedIncoming);
                     this.SetRightList();
                 }
             }

@@ -95,12 +95,13 @@ namespace Quavelio.ViewModel.Product.Outgoing
         {
             get { return selectedOutgoing; }
             // Unchecks the old row before the swap and checks the new one after, so only the
-            // current statement stays marked.
+            // current statement stays marked; SelectedOutgoingList follows the marks.
             set
             {
                 if (SelectedOutgoing != null)
                 {
                     SelectedOutgoing.Is_Checked = false;
+                    SelectedOutgoingList.Remove(SelectedOutgoing);
                 }
 
                 SetProperty(ref selectedOutgoing, value);
@@ -111,6 +112,8 @@ namespace Quavelio.ViewModel.Product.Outgoing
                 {
                     SetRightList();
                     SelectedOutgoing.Is_Checked = true;
+                    if (!SelectedOutgoingList.Contains(SelectedOutgoing))
+                        SelectedOutgoingList.Add(SelectedOutgoing);
                 }
             }
         }

@@ -108,7 +108,7 @@ namespace Quavelio.ViewModel.Setting.Client
                 ClientBase.SaveGroup = Visibility.Hidden;
 
                 // 인풋뷰 배경색
-                ClientBase.InputBackground = (SolidColorBrush)System.Windows.Application.Current.Resources["GeneralOpacityGrayColor"];
+                ClientBase.InputBackground = (SolidColorBrush)System.Windows.Application.Current.Resources["BackgroundColor"];
             }
         }
 

@@ -173,19 +173,24 @@ namespace Quavelio.ViewModel.Setting.Price
                         IsStart = true;
                     if (IsStart)
                     {
+                        // Thousands separators are stripped before parsing, so "120,000" becomes
+                        // 120000; a row with an empty or non-numeric price, such as a blank or
+                        // summary row after the data, is skipped.
+                        int gr1, gr2, gr3, gr4, gr5;
+                        if (!int.TryParse(item[4].ToString().Replace(",", ""), out gr1) || !int.TryParse(item[5].ToString().Replace(",", ""), out gr2)
+                            || !int.TryParse(item[6].ToString().Replace(",", ""), out gr3) || !int.TryParse(item[7].ToString().Replace(",", ""), out gr4)
+                            || !int.TryParse(item[8].ToString().Replace(",", ""), out gr5))
+                            continue;
                         data = new PhonePriceExcelData();
                         data.No = item[0].ToString();
                         data.Model_no = item[1].ToString();
                         data.Model_name_kor = item[2].ToString();
                         data.Phone_cap = item[3].ToString();
-                        // Thousands separators are stripped before parsing, so "120,000" becomes
-                        // 120000; an empty or non-numeric cell makes Convert.ToInt32 throw and
-                        // stops the import.
-                        data.Gr1_price = Convert.ToInt32(item[4].ToString().Replace(",", ""));
-                        data.Gr2_price = Convert.ToInt32(item[5].ToString().Replace(",", ""));
-                        data.Gr3_price = Convert.ToInt32(item[6].ToString().Replace(",", ""));
-                        data.Gr4_price = Convert.ToInt32(item[7].ToString().Replace(",", ""));
-                        data.Gr5_price = Convert.ToInt32(item[8].ToString().Replace(",", ""));
+                        data.Gr1_price = gr1;
+                        data.Gr2_price = gr2;
+                        data.Gr3_price = gr3;
+                        data.Gr4_price = gr4;
+                        data.Gr5_price = gr5;
                         excellist.Add(data);
                     }
                 }
