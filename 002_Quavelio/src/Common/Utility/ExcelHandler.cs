@@ -19,7 +19,7 @@ namespace Quavelio.Common.Utility
         /// <summary>
         /// 파일을 골라 첫 시트를 읽습니다. 취소나 오류면 빈 표를 돌려줍니다.
         /// </summary>
-        public DataTable ImportToExcel()
+        public DataTable ImportFromExcel()
         {
             OpenFileDialog dialog = new OpenFileDialog();
             dialog.Filter = "Excel Files|*.xlsx";

@@ -280,7 +280,7 @@ namespace Quavelio.Model.Client
             }
         }
         //거래처 리스트
-        public void GetClientList2(LoginData User_Info, List<ClientData> OriginClientList, ObservableCollection<ClientData> ClientList)
+        public void GetClientListSync(LoginData User_Info, List<ClientData> OriginClientList, ObservableCollection<ClientData> ClientList)
         {
             try
             {

@@ -48,7 +48,7 @@ namespace Quavelio.Model.Login
 
                 
 
-                IRestResponse response = (IRestResponse)apiHandler.client.Execute(_request);
+                IRestResponse response = apiHandler.client.Execute(_request);
                 // The body is parsed before the null check below. An empty or non-JSON reply
                 // throws here and lands in the catch, which shows the connection message.
                 JObject jobj = JObject.Parse(response.Content.ToString());
@@ -93,7 +93,7 @@ namespace Quavelio.Model.Login
         /// Uses the same flow as Login but posts to "/auth/pc". Site_name is sent as "user_id",
         /// User_id as "pu_id", and User_pass as "pu_pass".
         /// </summary>
-        public string Login2(LoginData loginData, out bool result)
+        public string ClientLogin(LoginData loginData, out bool result)
         {
             string jwt_token = string.Empty;
             result = false;
@@ -115,7 +115,7 @@ namespace Quavelio.Model.Login
 
 
 
-                IRestResponse response = (IRestResponse)apiHandler.client.Execute(_request);
+                IRestResponse response = apiHandler.client.Execute(_request);
                 JObject jobj = JObject.Parse(response.Content.ToString());
                 string status = jobj["status"].ToString();
 
@@ -151,7 +151,7 @@ namespace Quavelio.Model.Login
         /// The caller builds the whole request body. Status "402" sets result true but returns no
         /// token, so callers must check for an empty return value as well as result.
         /// </summary>
-        public string Login3(Hashtable hashtable, out bool result)
+        public string UserLogin(Hashtable hashtable, out bool result)
         {
             string jwt_token = string.Empty;
             result = false;
@@ -169,7 +169,7 @@ namespace Quavelio.Model.Login
 
 
 
-                IRestResponse response = (IRestResponse)apiHandler.client.Execute(_request);
+                IRestResponse response = apiHandler.client.Execute(_request);
                 JObject jobj = JObject.Parse(response.Content.ToString());
                 string status = jobj["status"].ToString();
 
@@ -206,17 +206,17 @@ namespace Quavelio.Model.Login
         }
 
         /// <summary>
-        /// Loads the site record for User with the bearer token. On failure it returns a new empty
+        /// Loads the site record for site_id with the bearer token. On failure it returns a new empty
         /// SiteData, not null, so check result before using it.
         /// </summary>
-        public SiteData getSiteInfo(string User,string token, out bool result)
+        public SiteData getSiteInfo(string site_id,string token, out bool result)
         {
             result = false;
             SiteData data = new SiteData();
             try
             {
                 APIHandler apiHandler = new APIHandler();
-                var _request = apiHandler.Get("/pc/"+User);
+                var _request = apiHandler.Get("/pc/"+site_id);
                 _request.AddHeader("Authorization", "Bearer " + token);
                 _request.Timeout = 10000;
 
@@ -303,13 +303,13 @@ namespace Quavelio.Model.Login
         }
 
         /// <summary>
-        /// result carries the server's is_pc_admin flag, and result2 means the call succeeded. A
-        /// false result is only meaningful when result2 is true.
+        /// isPcAdmin carries the server's is_pc_admin flag, and succeeded means the call succeeded. A
+        /// false isPcAdmin is only meaningful when succeeded is true.
         /// </summary>
-        public string getSite(string User, out bool result,out bool result2)
+        public string getSite(string User, out bool isPcAdmin,out bool succeeded)
         {
-            result = false;
-            result2 = false;
+            isPcAdmin = false;
+            succeeded = false;
             string co_name = string.Empty;
             try
             {
@@ -332,8 +332,8 @@ namespace Quavelio.Model.Login
                         co_name = jobj["resp"]["co_name"].ToString();
                         // The explicit bool cast throws if is_pc_admin is missing or null. That
                         // throw is reported as the connection error.
-                        result = (bool)jobj["resp"]["is_pc_admin"];
-                        result2 = true;
+                        isPcAdmin = (bool)jobj["resp"]["is_pc_admin"];
+                        succeeded = true;
                     }
                     else
                     {
@@ -403,19 +403,19 @@ namespace Quavelio.Model.Login
         }
 
         /// <summary>
-        /// Despite the variable name, the value returned is the found "resp.user_id". User_name is
-        /// sent as the "co_name" parameter.
+        /// The value returned is the found "resp.user_id". co_name is sent as the "co_name"
+        /// parameter.
         /// </summary>
-        public string Find_ID(string User_name,string Phone_Number, out bool result)
+        public string Find_ID(string co_name,string Phone_Number, out bool result)
         {
             result = false;
-            string co_name = string.Empty;
+            string user_id = string.Empty;
             try
             {
                 APIHandler apiHandler = new APIHandler();
                 var _request = apiHandler.Get("/auth/pc3/find_id");
                 // On a GET, RestSharp sends these parameters as query string values.
-                _request.AddParameter("co_name", User_name);
+                _request.AddParameter("co_name", co_name);
                 _request.AddParameter("phone_no", Phone_Number);
                 _request.Timeout = 10000;
 
@@ -429,7 +429,7 @@ namespace Quavelio.Model.Login
                 {
                     if (status.Equals("200"))
                     {
-                        co_name = jobj["resp"]["user_id"].ToString();
+                        user_id = jobj["resp"]["user_id"].ToString();
                         result = true;
                     }
                     else
@@ -449,7 +449,7 @@ namespace Quavelio.Model.Login
                 LogHandler.log(e.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
             }
 
-            return co_name;
+            return user_id;
         }
 
         /// <summary>
@@ -476,7 +476,7 @@ namespace Quavelio.Model.Login
 
 
 
-                IRestResponse response = (IRestResponse)apiHandler.client.Execute(_request);
+                IRestResponse response = apiHandler.client.Execute(_request);
                 JObject jobj = JObject.Parse(response.Content.ToString());
                 string status = jobj["status"].ToString();
 
@@ -526,7 +526,7 @@ namespace Quavelio.Model.Login
 
             _request.Timeout = 10000;
 
-            IRestResponse response = (IRestResponse)apiHandler.client.Execute(_request);
+            IRestResponse response = apiHandler.client.Execute(_request);
 
             string content = response.Content.ToString();
             JObject jobj = JObject.Parse(content);

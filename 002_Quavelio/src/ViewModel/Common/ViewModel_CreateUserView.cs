@@ -61,7 +61,6 @@ namespace Quavelio.ViewModel.Common
 
             // A blank UserData is bound to the form fields, and SaveClick sends that same object.
             SelectedUser = new UserData();
-            var mode = ProgramBase.Mode;
         }
     }
 }

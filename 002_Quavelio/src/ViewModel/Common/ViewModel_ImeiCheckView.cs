@@ -64,7 +64,7 @@ namespace Quavelio.ViewModel.Common
             set { SetProperty(ref cancelText, value); }
         }
 
-        public DelegateCommand Cmd_LoadedClick { get; set; }
+        public DelegateCommand Cmd_Window_Loaded { get; set; }
         public DelegateCommand Cmd_CancelClick { get; set; }
 
         public ViewModel_ImeiCheckView(LoginData logindata, SiteData sitedata, ObservableCollection<GoodsData> list)
@@ -77,14 +77,14 @@ namespace Quavelio.ViewModel.Common
                 ImeiList.Add(new ImeiCheckData { Goods = g });
             }
 
-            Cmd_LoadedClick = new DelegateCommand(LoadedClick);
+            Cmd_Window_Loaded = new DelegateCommand(Window_Loaded);
             Cmd_CancelClick = new DelegateCommand(CancelClick);
         }
 
         /// <summary>
         /// 창이 뜨면 한 건씩 조회한다. 건마다 화면을 그리고 취소 버튼을 받을 수 있게 디스패처에 양보한다.
         /// </summary>
-        private async void LoadedClick(object parameter)
+        private async void Window_Loaded(object parameter)
         {
             is_Running = true;
             GoodsHandler handler = new GoodsHandler();

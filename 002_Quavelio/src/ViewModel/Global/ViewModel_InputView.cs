@@ -62,7 +62,7 @@ namespace Quavelio.ViewModel.Global
         private ObservableCollection<GradeData> gradeOptions;
 
         /// <summary>
-        /// 거래처 전체 (GetClientList2가 채움)
+        /// 거래처 전체 (GetClientListSync가 채움)
         /// </summary>
         public List<ClientData> ClientList = new List<ClientData>();
         /// <summary>
@@ -324,7 +324,7 @@ namespace Quavelio.ViewModel.Global
                 parameter.Remove(key);
             }
 
-            new ClientHandler().GetClientList2(MainBase.User_Info, ClientList, SearchClientList);
+            new ClientHandler().GetClientListSync(MainBase.User_Info, ClientList, SearchClientList);
             if (!string.IsNullOrEmpty(clientID))
             {
                 SelectedClient = ClientList.FirstOrDefault(c => clientID.Equals(c.Cus_ID)) ?? new ClientData { Cus_ID = clientID, Cus_Name = clientName ?? string.Empty };

@@ -81,7 +81,7 @@ namespace Quavelio.ViewModel.Global
             // Fills ClientList and SearchClientList. setSearchClientList filters ClientList later,
             // so the client search finds nothing until this has run.
             ClientHandler handler = new ClientHandler();
-            handler.GetClientList2(User_Info, ClientList, SearchClientList);
+            handler.GetClientListSync(User_Info, ClientList, SearchClientList);
 
         }
         #endregion
@@ -665,7 +665,7 @@ namespace Quavelio.ViewModel.Global
             handler.SendNewClientToAPIQuick(User_Info, clientdata, out result);
             if (result)
             {
-                handler.GetClientList2(User_Info, ClientList, SearchClientList);
+                handler.GetClientListSync(User_Info, ClientList, SearchClientList);
             }
             else
             {

@@ -75,7 +75,7 @@ namespace Quavelio.ViewModel.Login
             loginData.User_id = user_id;
             loginData.User_pass = user_pass;
             loginData.Pc_env = SystemInfoHandler.GetOSFriendlyName();
-            String token = loginHandler.Login2(loginData, out check);
+            String token = loginHandler.ClientLogin(loginData, out check);
             if (check)
             {
                 MainView mainView = new MainView(token);

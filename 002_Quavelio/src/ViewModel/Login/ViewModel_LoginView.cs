@@ -45,12 +45,12 @@ namespace Quavelio.ViewModel.Login
             Cmd_ExitClick = new DelegateCommand(ExitClick);
 
             LoginData = new LoginData();
-            ID_Save = ConfigHandler.GetAppConfig("ID_Save_Check").Equals("1") ? true : false;
+            ID_Save = ConfigHandler.GetAppConfig("ID_Save_Check").Equals("1");
             LoginData.Site_name = ConfigHandler.GetAppConfig("Site_Name");
             Boolean check = false;
             // The API handler reports through check whether it started; if not, the whole process
             // ends before the screen shows.
-            APIHandler aPIHandler = new APIHandler(out check);
+            new APIHandler(out check);
             if (!check)
             {
                 Environment.Exit(0);

@@ -34,13 +34,13 @@ namespace Quavelio.ViewModel.Login
                 SetProperty(ref findVisibility, value, nameof(FindVisibility));
             }
         }
-        private string user_name = string.Empty;
-        public string User_name
+        private string co_name = string.Empty;
+        public string Co_name
         {
-            get { return user_name; }
+            get { return co_name; }
             set
             {
-                SetProperty(ref user_name, value, nameof(User_name));
+                SetProperty(ref co_name, value, nameof(Co_name));
             }
         }
         private string phone_Number = string.Empty;
@@ -151,7 +151,7 @@ namespace Quavelio.ViewModel.Login
             LoginHandler loginHandler = new LoginHandler();
             // check stays false when the login fails; nothing else happens, so any error message
             // has to come from the handler.
-            var token = loginHandler.Login3(ht,out check);
+            var token = loginHandler.UserLogin(ht,out check);
             if (check)
             {
                 if (ID_Save)
@@ -169,14 +169,14 @@ namespace Quavelio.ViewModel.Login
                 // the entered ID and password instead of the main window.
                 if (string.IsNullOrEmpty(token))
                 {
-                    LoginStartView view2 = new LoginStartView(User_id, view.PW.Password.ToString());
-                    view2.Show();
+                    LoginStartView startView = new LoginStartView(User_id, view.PW.Password.ToString());
+                    startView.Show();
                     view.Close();
                 }
                 else
                 {
-                    MainView view2 = new MainView(token);
-                    view2.Show();
+                    MainView mainView = new MainView(token);
+                    mainView.Show();
                     view.Close();
                 }
             }
@@ -206,11 +206,11 @@ namespace Quavelio.ViewModel.Login
             }
             Boolean check = false;
             LoginHandler loginHandler = new LoginHandler();
-            String pw = loginHandler.Find_Pass(Find_id, out check);
+            String phoneNo = loginHandler.Find_Pass(Find_id, out check);
             if (check)
             {
-                // On success pw holds the address the mailing went to, not the password itself.
-                MessageBoxView messageBox2 = new MessageBoxView("'" + pw + "'로 비밀번호를 발송하였습니다.", 5);
+                // On success phoneNo holds the phone the password was sent to, not the password.
+                MessageBoxView messageBox2 = new MessageBoxView("'" + phoneNo + "'로 비밀번호를 발송하였습니다.", 5);
                 messageBox2.ShowDialog();
             }
         }
@@ -219,7 +219,7 @@ namespace Quavelio.ViewModel.Login
             UserLoginView view = parameter as UserLoginView;
             // Both company name and mobile number are checked in order, and focus goes to the
             // first empty one.
-            if (string.IsNullOrEmpty(User_name) == true)
+            if (string.IsNullOrEmpty(Co_name) == true)
             {
                 MessageBoxView messageBox1 = new MessageBoxView("업체명을 입력해주세요", 2);
                 messageBox1.ShowDialog();
@@ -235,7 +235,7 @@ namespace Quavelio.ViewModel.Login
             }
             Boolean check = false;
             LoginHandler loginHandler = new LoginHandler();
-            String id = loginHandler.Find_ID(User_name, Phone_Number, out check);
+            String id = loginHandler.Find_ID(Co_name, Phone_Number, out check);
             if (check)
             {
                 MessageBoxView messageBox2 = new MessageBoxView("해당아이디는 '" + id + "' 입니다.", 5);
@@ -248,10 +248,10 @@ namespace Quavelio.ViewModel.Login
             if (string.IsNullOrEmpty(txt.Text))
                 return;
 
-            int Phone;
+            int lastDigit;
             // Only the last character is checked, so each keystroke must come through here; a
             // pasted non-digit earlier in the text passes through and is kept.
-            if (int.TryParse(txt.Text.Substring(txt.Text.Length - 1, 1), out Phone) == false)
+            if (int.TryParse(txt.Text.Substring(txt.Text.Length - 1, 1), out lastDigit) == false)
             {
                 // Drops the non-digit just typed, but the formatting below still reads txt.Text,
                 // which the binding may not have refreshed yet.
@@ -305,7 +305,7 @@ namespace Quavelio.ViewModel.Login
 
             // Only the exact value "1" turns on remembering; a missing or other value leaves the
             // ID box empty and focuses it.
-            ID_Save = ConfigHandler.GetAppConfig("ID_Save_Check").Equals("1") ? true : false;
+            ID_Save = ConfigHandler.GetAppConfig("ID_Save_Check").Equals("1");
             if (ID_Save)
             {
                 User_id = ConfigHandler.GetAppConfig("User_id");

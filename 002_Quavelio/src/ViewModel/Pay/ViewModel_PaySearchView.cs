@@ -69,7 +69,7 @@ namespace Quavelio.ViewModel.Pay
 
             SearchClientList = new ObservableCollection<ClientData>();
             SearchClientVisibility = Visibility.Hidden;
-            new ClientHandler().GetClientList2(PayBase.MainBase.User_Info, PayBase.ClientList, SearchClientList);
+            new ClientHandler().GetClientListSync(PayBase.MainBase.User_Info, PayBase.ClientList, SearchClientList);
 
             SearchPayList();
         }

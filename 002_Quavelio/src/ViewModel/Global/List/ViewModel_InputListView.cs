@@ -878,7 +878,7 @@ namespace Quavelio.ViewModel.Global.List
                 // After registration the client lists are reloaded, and the new client is found by
                 // an exact name and phone match. If no row matches, the quick-add panel stays open
                 // with nothing selected.
-                CHandler.GetClientList2(InputBase.MainBase.User_Info, InputBase.ClientList, InputBase.SearchClientList);
+                CHandler.GetClientListSync(InputBase.MainBase.User_Info, InputBase.ClientList, InputBase.SearchClientList);
                 foreach (ClientData m1 in InputBase.ClientList)
                 {
                     if (QuickClientName.Equals(m1.Cus_Name) && QuickClientPhone.Equals(m1.Cus_Contact1))

@@ -63,7 +63,7 @@ namespace Quavelio.ViewModel.Product.Incoming
             this.SearchClientList = new ObservableCollection<ClientData>();
             this.SearchClientVisibility = Visibility.Hidden;
             // Loads the supplier list before the first search so the drop-down can filter it.
-            new ClientHandler().GetClientList2(this.IncomingBase.MainBase.User_Info, this.IncomingBase.ClientList, this.SearchClientList);
+            new ClientHandler().GetClientListSync(this.IncomingBase.MainBase.User_Info, this.IncomingBase.ClientList, this.SearchClientList);
 
             this.SearchIncomingList();   
         }

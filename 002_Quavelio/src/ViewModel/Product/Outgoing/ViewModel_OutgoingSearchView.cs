@@ -150,7 +150,7 @@ namespace Quavelio.ViewModel.Product.Outgoing
             var clientHandler = new ClientHandler();
             // Loads the clients into OutgoingBase.ClientList and SearchClientList before the first
             // search runs.
-            clientHandler.GetClientList2(OutgoingBase.MainBase.User_Info, OutgoingBase.ClientList, SearchClientList);
+            clientHandler.GetClientListSync(OutgoingBase.MainBase.User_Info, OutgoingBase.ClientList, SearchClientList);
 
             SearchOutgoingList();
         }

@@ -136,7 +136,7 @@ namespace Quavelio.ViewModel.Setting.Client
             List<ClientExcelData> list = new List<ClientExcelData>();
             DataTable Dt = null;
             ExcelHandler readexcel = new ExcelHandler();
-            Dt = readexcel.ImportToExcel();
+            Dt = readexcel.ImportFromExcel();
 
             // 반환되는 DataTable이 있으면 저장
             if (Dt.Rows.Count > 0)

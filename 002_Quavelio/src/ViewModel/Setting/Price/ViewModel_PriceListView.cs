@@ -159,7 +159,7 @@ namespace Quavelio.ViewModel.Setting.Price
             DataTable table = null;
 
             PriceBase.handler.Is_Stop = false;
-            table = PriceBase.handler.ImportToExcel();
+            table = PriceBase.handler.ImportFromExcel();
 
             if(table.Rows.Count > 0)
             {

@@ -450,7 +450,7 @@ namespace Quavelio.ViewModel.Setting.Printer
 
             SelectedPrinter = ConfigHandler.GetAppConfig("Printer");
             // Only the exact value "1" turns printing on. Any other stored value reads as off.
-            PrinterUseFlag = ConfigHandler.GetAppConfig("PrinterUseFlag").Equals("1") ? true : false;
+            PrinterUseFlag = ConfigHandler.GetAppConfig("PrinterUseFlag").Equals("1");
 
             string[] areaA = ConfigHandler.GetAppConfig("A_Area").Split(',');
             string[] areaB = ConfigHandler.GetAppConfig("B_Area").Split(',');

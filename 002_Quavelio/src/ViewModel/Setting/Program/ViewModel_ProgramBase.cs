@@ -41,13 +41,6 @@ namespace Quavelio.ViewModel.Setting.Program
             set { SetProperty(ref siteData, value); }
         }
 
-        int mode;
-        public int Mode
-        {
-            get { return mode; }
-            set { SetProperty(ref mode, value); }
-        }
-
         public DelegateCommand Cmd_NewUserClick { get; set; }
         public DelegateCommand Cmd_SendCodeClick { get; set; }
         public DelegateCommand Cmd_SaveClick { get; set; }
