@@ -30,8 +30,8 @@ namespace Quavelio.Model.Bill
                 // The list is cleared before the call, so any failure leaves it empty rather than
                 // showing stale rows.
                 IncomingList.Clear();
-                APIHandler APIHandler = new APIHandler();
-                RestRequest request = APIHandler.Get(@"/receiving/slip");
+                APIHandler api = new APIHandler();
+                RestRequest request = api.Get(@"/receiving/slip");
 
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
@@ -46,7 +46,7 @@ namespace Quavelio.Model.Bill
                 }
                 // Timeout is in milliseconds, so this is ten seconds.
                 request.Timeout = 10000;
-                IRestResponse response = APIHandler.client.Execute(request);
+                IRestResponse response = api.client.Execute(request);
 
                 string result = response.Content.ToString();
                 var objResponse = JObject.Parse(result);
@@ -96,13 +96,13 @@ namespace Quavelio.Model.Bill
             try
             {
 
-                APIHandler APIHandler = new APIHandler();
-                RestRequest request = APIHandler.Delete(@"/receiving/slip/" + Recv_id);
+                APIHandler api = new APIHandler();
+                RestRequest request = api.Delete(@"/receiving/slip/" + Recv_id);
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
                 request.RequestFormat = DataFormat.Json;
                 request.Timeout = 10000;
-                IRestResponse response = APIHandler.client.Execute(request);
+                IRestResponse response = api.client.Execute(request);
 
                 var objResponse = JObject.Parse(response.Content.ToString());
                 string status = objResponse["status"].ToString();
@@ -143,14 +143,14 @@ namespace Quavelio.Model.Bill
                 // JSON null.
                 string json = JsonConvert.SerializeObject(new { recv_memo = Memo});
 
-                APIHandler APIHandler = new APIHandler();
-                RestRequest request = APIHandler.Put(@"/receiving/slip/" + Recv_id);
+                APIHandler api = new APIHandler();
+                RestRequest request = api.Put(@"/receiving/slip/" + Recv_id);
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
                 request.RequestFormat = DataFormat.Json;
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 request.Timeout = 10000;
-                IRestResponse response = APIHandler.client.Execute(request);
+                IRestResponse response = api.client.Execute(request);
 
                 var objResponse = JObject.Parse(response.Content.ToString());
                 string status = objResponse["status"].ToString();
@@ -187,14 +187,14 @@ namespace Quavelio.Model.Bill
             try
             {
                 IncomingList.Clear();
-                APIHandler APIHandler = new APIHandler();
-                RestRequest request = APIHandler.Get(@"/receiving/sum");
+                APIHandler api = new APIHandler();
+                RestRequest request = api.Get(@"/receiving/sum");
 
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
                 request.AddParameter("stocked_at", "between:" + recv_date);
                 request.Timeout = 10000;
-                IRestResponse response = APIHandler.client.Execute(request);
+                IRestResponse response = api.client.Execute(request);
 
                 string result = response.Content.ToString();
                 var objResponse = JObject.Parse(result);

@@ -29,8 +29,8 @@ namespace Quavelio.Model.Bill
             try
             {
                 OutgoingList.Clear();
-                APIHandler APIHandler = new APIHandler();
-                RestRequest request = APIHandler.Get(@"/shipping/slip");
+                APIHandler api = new APIHandler();
+                RestRequest request = api.Get(@"/shipping/slip");
 
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
@@ -45,7 +45,7 @@ namespace Quavelio.Model.Bill
                 {
                     request.AddParameter("cus_id", Cus_id);
                 }
-                IRestResponse response = APIHandler.client.Execute(request);
+                IRestResponse response = api.client.Execute(request);
 
                 string result = response.Content.ToString();
                 var objResponse = JObject.Parse(result);
@@ -90,13 +90,13 @@ namespace Quavelio.Model.Bill
             try
             {
 
-                APIHandler APIHandler = new APIHandler();
-                RestRequest request = APIHandler.Delete(@"/shipping/slip/" + Ship_id);
+                APIHandler api = new APIHandler();
+                RestRequest request = api.Delete(@"/shipping/slip/" + Ship_id);
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
                 request.RequestFormat = RestSharp.DataFormat.Json;
                 request.Timeout = 10000;
-                IRestResponse response = APIHandler.client.Execute(request);
+                IRestResponse response = api.client.Execute(request);
          
                 var objResponse = JObject.Parse(response.Content.ToString());
                 string status = objResponse["status"].ToString();
@@ -134,14 +134,14 @@ namespace Quavelio.Model.Bill
                
                 string json = JsonConvert.SerializeObject(new { ship_memo = Memo });
 
-                APIHandler APIHandler = new APIHandler();
-                RestRequest request = APIHandler.Put(@"/shipping/slip/" + Ship_id);
+                APIHandler api = new APIHandler();
+                RestRequest request = api.Put(@"/shipping/slip/" + Ship_id);
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
                 request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 request.Timeout = 10000;
-                IRestResponse response = APIHandler.client.Execute(request);
+                IRestResponse response = api.client.Execute(request);
 
                 var objResponse = JObject.Parse(response.Content.ToString());
                 string status = objResponse["status"].ToString();
@@ -183,14 +183,14 @@ namespace Quavelio.Model.Bill
             {               
                 string json = JsonConvert.SerializeObject(table);
 
-                APIHandler APIHandler = new APIHandler();
-                RestRequest request = APIHandler.Post(@"/shipping/slip");
+                APIHandler api = new APIHandler();
+                RestRequest request = api.Post(@"/shipping/slip");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
                 request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 request.Timeout = 10000;
-                IRestResponse response = APIHandler.client.Execute(request);
+                IRestResponse response = api.client.Execute(request);
 
                 var objResponse = JObject.Parse(response.Content.ToString());
                 string status = objResponse["status"].ToString();
@@ -227,14 +227,14 @@ namespace Quavelio.Model.Bill
             try
             {
                 OutgoingList.Clear();
-                APIHandler APIHandler = new APIHandler();
-                RestRequest request = APIHandler.Get(@"/shipping/sum");
+                APIHandler api = new APIHandler();
+                RestRequest request = api.Get(@"/shipping/sum");
 
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
                 request.AddParameter("shipped_at", "between:" + ship_date);
                 request.Timeout = 10000;
-                IRestResponse response = APIHandler.client.Execute(request);
+                IRestResponse response = api.client.Execute(request);
 
                 string result = response.Content.ToString();
                 var objResponse = JObject.Parse(result);

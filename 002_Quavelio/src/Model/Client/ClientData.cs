@@ -248,14 +248,14 @@ namespace Quavelio.Model.Client
                     }), null);
                     return;
                     }
-                    var opts = JsonConvert.DeserializeObject<List<ClientDataAPI>>(root["resp"]["customers"].ToString());
+                    var customers = JsonConvert.DeserializeObject<List<ClientDataAPI>>(root["resp"]["customers"].ToString());
 
                     // Each parsed record is one instance added to both lists, so an edit made
                     // through either list shows in the other.
                     ClientData temp = null;
 
                     Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate {
-                        foreach (var element in opts)
+                        foreach (var element in customers)
                         {
                             temp = new ClientData(element);
                             OriginClientList.Add(temp);
@@ -310,11 +310,11 @@ namespace Quavelio.Model.Client
                         }), null);
                         return;
                     }
-                    var opts = JsonConvert.DeserializeObject<List<ClientDataAPI>>(root["resp"]["customers"].ToString());
+                    var customers = JsonConvert.DeserializeObject<List<ClientDataAPI>>(root["resp"]["customers"].ToString());
 
                     ClientData temp = null;
 
-                    foreach (var element in opts)
+                    foreach (var element in customers)
                     {
                         temp = new ClientData(element);
                         OriginClientList.Add(temp);
@@ -365,11 +365,11 @@ namespace Quavelio.Model.Client
                         }), null);
                         return;
                     }
-                    var opts = JsonConvert.DeserializeObject<List<ClientDataAPI>>(root["resp"]["customers"].ToString());
+                    var customers = JsonConvert.DeserializeObject<List<ClientDataAPI>>(root["resp"]["customers"].ToString());
 
                     ClientData temp = null;
 
-                    foreach (var element in opts)
+                    foreach (var element in customers)
                     {
                         temp = new ClientData(element);
                         OriginClientList.Add(temp);
@@ -416,7 +416,7 @@ namespace Quavelio.Model.Client
                 {
                     if (status.Equals("200"))
                     {
-                        ClientDataAPI opts = JsonConvert.DeserializeObject<ClientDataAPI>(root["resp"]["customer"].ToString());
+                        ClientDataAPI customer = JsonConvert.DeserializeObject<ClientDataAPI>(root["resp"]["customer"].ToString());
 
                         result = true;
                     }
@@ -464,8 +464,8 @@ namespace Quavelio.Model.Client
                 {
                     if (status.Equals("200"))
                     {
-                        ClientDataAPI opts = JsonConvert.DeserializeObject<ClientDataAPI>(root["resp"]["customer"].ToString());
-                        ClientData temp = new ClientData(opts);
+                        ClientDataAPI customer = JsonConvert.DeserializeObject<ClientDataAPI>(root["resp"]["customer"].ToString());
+                        ClientData temp = new ClientData(customer);
                         newClient.SwapClientData(temp);
                         result = true;
                     }
@@ -514,8 +514,8 @@ namespace Quavelio.Model.Client
                 {
                     if (status.Equals("200"))
                     {
-                        ClientDataAPI opts = JsonConvert.DeserializeObject<ClientDataAPI>(root["resp"]["customer"].ToString());
-                        ClientData temp = new ClientData(opts);
+                        ClientDataAPI customer = JsonConvert.DeserializeObject<ClientDataAPI>(root["resp"]["customer"].ToString());
+                        ClientData temp = new ClientData(customer);
                         newClient.SwapClientData(temp);
                         MessageBoxView msg = new MessageBoxView("저장완료되었습니다.", 2);
                         msg.ShowDialog();
@@ -593,25 +593,25 @@ namespace Quavelio.Model.Client
         {
             try
             {
-                APIHandler api1 = new APIHandler();
-                var request1 = api1.Get("/customers/"+clientdata.Cus_ID);
-                request1.AddHeader("Authorization", "Bearer " + User_Info.Token);
-                request1.AddHeader("siteid", User_Info.Site_id);
+                APIHandler api = new APIHandler();
+                var request = api.Get("/customers/"+clientdata.Cus_ID);
+                request.AddHeader("Authorization", "Bearer " + User_Info.Token);
+                request.AddHeader("siteid", User_Info.Site_id);
 
-                request1.Timeout = 10000;
-                string con = api1.client.Execute(request1).Content.ToString();
+                request.Timeout = 10000;
+                string content = api.client.Execute(request).Content.ToString();
 
                 #region Json 파싱
 
-                JObject root = JObject.Parse(con);
+                JObject root = JObject.Parse(content);
 
                 string status = root["status"].ToString();
-                if (con != null)
+                if (content != null)
                 {
                     if (status.Equals("200"))
                     {
-                        ClientDataAPI opts = JsonConvert.DeserializeObject<ClientDataAPI>(root["resp"]["customer"].ToString());
-                        ClientData temp = new ClientData(opts);
+                        ClientDataAPI customer = JsonConvert.DeserializeObject<ClientDataAPI>(root["resp"]["customer"].ToString());
+                        ClientData temp = new ClientData(customer);
                         clientdata.SwapClientData(temp);
                     }
                     else

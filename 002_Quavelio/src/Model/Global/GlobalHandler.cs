@@ -30,14 +30,14 @@ namespace Quavelio.Model.Global
             {
                 string json = JsonConvert.SerializeObject(table);
 
-                APIHandler APIHandler = new APIHandler();
-                RestRequest request = APIHandler.Post(@"/receiving/slip");
+                APIHandler api = new APIHandler();
+                RestRequest request = api.Post(@"/receiving/slip");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
                 request.RequestFormat = RestSharp.DataFormat.Json;
                 request.AddParameter("application/json", json, ParameterType.RequestBody);
                 request.Timeout = 10000;
-                IRestResponse response = APIHandler.client.Execute(request);
+                IRestResponse response = api.client.Execute(request);
 
                 var objResponse = JObject.Parse(response.Content.ToString());
                 string status = objResponse["status"].ToString();
@@ -71,8 +71,8 @@ namespace Quavelio.Model.Global
             try
             {
                 TempList.Clear();
-                APIHandler APIHandler = new APIHandler();
-                RestRequest request = APIHandler.Get(@"/shipping/temp");
+                APIHandler api = new APIHandler();
+                RestRequest request = api.Get(@"/shipping/temp");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.AddHeader("siteid", User_Info.Site_id);
                 if (ship_date.HasValue && ship_date.Value != default(DateTime))
@@ -84,7 +84,7 @@ namespace Quavelio.Model.Global
                     request.AddParameter("cus_id", client.Cus_ID);
                 }
                 request.Timeout = 10000;
-                IRestResponse response = APIHandler.client.Execute(request);
+                IRestResponse response = api.client.Execute(request);
 
                 var objResponse = JObject.Parse(response.Content.ToString());
                 string status = objResponse["status"].ToString();

@@ -85,9 +85,6 @@ namespace Quavelio.Model.Product {
         public void getGoodsList(LoginData User_Info, ObservableCollection<GoodsData> GoodsList, Hashtable SearchParameter) {
             try {
                 GoodsList.Clear();
-                // This serialized string is not sent; only the individual query parameters below
-                // reach the server.
-                string jsonstring = JsonConvert.SerializeObject(SearchParameter);
                 APIHandler api = new APIHandler();
                 RestRequest request = api.Get("/stock");
                 request.AddHeader("Authorization", "Bearer " + User_Info.Token);
@@ -889,15 +886,14 @@ namespace Quavelio.Model.Product {
             return result;
         }
         /// <summary>
-        /// Looks up the stock uuid for an IMEI. The first argument goes into the path where other
-        /// calls put the site id. Returns an empty string on any failure, and non-"200" statuses
-        /// show no message.
+        /// Looks up the stock uuid for an IMEI in the site. Returns an empty string on any failure,
+        /// and non-"200" statuses show no message.
         /// </summary>
-        public string ImeiChangeStockuuid(string User,string Token,string Imei_no) {
+        public string ImeiChangeStockuuid(string site_id,string Token,string Imei_no) {
             string Stock_uuid = string.Empty;
             try {
                 APIHandler api = new APIHandler();
-                RestRequest request = api.Get("/pc/" + User + "/stock_uuid");
+                RestRequest request = api.Get("/pc/" + site_id + "/stock_uuid");
                 request.AddHeader("Authorization", "Bearer " + Token);
                 request.AddParameter("imei_no", Imei_no);
                 request.Timeout = 10000;

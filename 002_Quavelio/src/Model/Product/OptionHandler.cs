@@ -39,8 +39,7 @@ namespace Quavelio.Model.Product
 						// is omitted from "phones" entirely.
 						if (optionData.Is_Enabled)
 						{
-							DeviceOptionData ProductOptionData = item;
-							ProductOptionData.opts.Add(new OptionData(optionData));
+							item.opts.Add(new OptionData(optionData));
 						}
 					}
 					if (item.opts.Count > 0)
@@ -61,8 +60,8 @@ namespace Quavelio.Model.Product
 						list
 					}
 				});
-				APIHandler aPIHandler = new APIHandler();
-				RestRequest restRequest = aPIHandler.Post("/settings/phones");
+				APIHandler api = new APIHandler();
+				RestRequest restRequest = api.Post("/settings/phones");
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
 				restRequest.RequestFormat = RestSharp.DataFormat.Json;
@@ -71,17 +70,17 @@ namespace Quavelio.Model.Product
 				restRequest.Timeout = 10000;
 				// This is a blocking call on the calling thread, limited by the 10000 ms timeout
 				// above.
-				var content2 = aPIHandler.client.Execute(restRequest).Content;
-				JObject jObject = JObject.Parse(content2.ToString());
-				string text = ((object)jObject["status"]).ToString();
-				if (content2 == null || !text.Equals("200"))
+				var responseContent = api.client.Execute(restRequest).Content;
+				JObject jObject = JObject.Parse(responseContent.ToString());
+				string status = jObject["status"].ToString();
+				if (responseContent == null || !status.Equals("200"))
 				{
 					// This path can be reached from a worker thread, so the message is shown
 					// through the dispatcher. The catch block below shows its box directly.
-					Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+					Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 					{
-						new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-					}), Array.Empty<object>());
+						new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+					}));
 				}
 				else
 				{
@@ -128,42 +127,42 @@ namespace Quavelio.Model.Product
 						new PhoneHandler().setDeviceListSync(PriceBase.MainBase.User_Info, DeviceList);
 						string content = response.Content;
 						JObject jObject = JObject.Parse(content);
-						string text = ((object)jObject["status"]).ToString();
-						if (content != null && text.Equals("200"))
+						string status = jObject["status"].ToString();
+						if (content != null && status.Equals("200"))
 						{
-							DeviceOptionList = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject["resp"]["makers"]).ToString());
+							DeviceOptionList = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(jObject["resp"]["makers"].ToString());
 						}
 						else
 						{
-							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+							Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 							{
-								new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-							}), Array.Empty<object>());
+								new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+							}));
 						}
-						APIHandler aPIHandler = new APIHandler();
+						APIHandler priceApi = new APIHandler();
 						// The date is sent as a path segment in yyyy-MM-dd form, for example
 						// 2020-03-05.
-						RestRequest restRequest2 = aPIHandler.Get("/prices/options/" + StandardDate.ToString("yyyy-MM-dd"));
-						restRequest2.AddHeader("Authorization", "Bearer " + PriceBase.MainBase.User_Info.Token);
-						restRequest2.AddHeader("siteid", PriceBase.MainBase.User_Info.Site_id);
-						restRequest2.Timeout = 10000;
-						var content2 = aPIHandler.client.Execute(restRequest2).Content;
-						JObject jObject2 = JObject.Parse(content2.ToString());
-						string text2 = ((object)jObject2["status"]).ToString();
-						if (content2 == null)
+						RestRequest priceRequest = priceApi.Get("/prices/options/" + StandardDate.ToString("yyyy-MM-dd"));
+						priceRequest.AddHeader("Authorization", "Bearer " + PriceBase.MainBase.User_Info.Token);
+						priceRequest.AddHeader("siteid", PriceBase.MainBase.User_Info.Site_id);
+						priceRequest.Timeout = 10000;
+						var priceContent = priceApi.client.Execute(priceRequest).Content;
+						JObject priceRoot = JObject.Parse(priceContent.ToString());
+						string priceStatus = priceRoot["status"].ToString();
+						if (priceContent == null)
 						{
 							return;
 						}
-						if (text2.Equals("200"))
+						if (priceStatus.Equals("200"))
 						{
 							// True when the requested date differs from the date currently held in
 							// PriceBase, meaning the prices are copied from another day. InsertPrice
 							// receives this flag.
-							bool state = PriceBase.StandardDate.ToString("yyyy-MM-dd").Equals(StandardDate.ToString("yyyy-MM-dd")) ? false : true;
-							List<DeviceOptionDataAPI> result = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject2["resp"]["phones"]).ToString());
+							bool fromOtherDate = !PriceBase.StandardDate.ToString("yyyy-MM-dd").Equals(StandardDate.ToString("yyyy-MM-dd"));
+							List<DeviceOptionDataAPI> prices = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(priceRoot["resp"]["phones"].ToString());
 							// ObservableCollections bound to the view must be changed on the UI
 							// thread, so the fill runs through the dispatcher.
-							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+							Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 							{
 								ProgressBarView progressBarView = new ProgressBarView(DeviceList.Count, "로딩중");
 								progressBarView.Show();
@@ -200,14 +199,14 @@ namespace Quavelio.Model.Product
 											break;
 										}
 									}
-									foreach (DeviceOptionDataAPI item2 in result)
+									foreach (DeviceOptionDataAPI priceEntry in prices)
 									{
 										// Only the first price entry with a matching model_id is
 										// applied. Devices with no entry keep the options without
 										// prices.
-										if (deviceDataOption.model_id.Equals(item2.model_id))
+										if (deviceDataOption.model_id.Equals(priceEntry.model_id))
 										{
-											deviceDataOption.InsertPrice(item2, state);
+											deviceDataOption.InsertPrice(priceEntry, fromOtherDate);
 											break;
 										}
 									}
@@ -226,14 +225,14 @@ namespace Quavelio.Model.Product
 								{
 									PriceBase.OriginStatePriceList[0].opts[0].Is_Changed = true;
 								}
-							}), Array.Empty<object>());
+							}));
 						}
 						else
 						{
-							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+							Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 							{
-								new MessageBoxView(((object)jObject2["msg"]).ToString(), 2).ShowDialog();
-							}), Array.Empty<object>());
+								new MessageBoxView(priceRoot["msg"].ToString(), 2).ShowDialog();
+							}));
 						}
 					}
 					catch (Exception ex)
@@ -272,8 +271,7 @@ namespace Quavelio.Model.Product
 							// the server has taken them.
 							if (grade.Is_Changed)
 							{
-								CapacityDataAPI DeviceCapacityDataAPI = capacityDataAPI;
-								DeviceCapacityDataAPI.grades.Add(new GradeDataAPI(grade));
+								capacityDataAPI.grades.Add(new GradeDataAPI(grade));
 							}
 						}
 						// Capacities with no changed grade are left out. Devices with no remaining
@@ -281,8 +279,7 @@ namespace Quavelio.Model.Product
 						// empty "phones" array.
 						if (capacityDataAPI.grades.Count > 0)
 						{
-							DeviceGradeDataAPI DeviceGradeOptionAPI = item;
-							DeviceGradeOptionAPI.caps.Add(new CapacityDataAPI(capacityDataAPI));
+							item.caps.Add(new CapacityDataAPI(capacityDataAPI));
 						}
 					}
 					if (item.caps.Count > 0)
@@ -297,22 +294,22 @@ namespace Quavelio.Model.Product
 						list
 					}
 				});
-				APIHandler aPIHandler = new APIHandler();
-				RestRequest restRequest = aPIHandler.Post("/prices/grades/" + PriceBase.StandardDate.ToString("yyyy-MM-dd"));
+				APIHandler api = new APIHandler();
+				RestRequest restRequest = api.Post("/prices/grades/" + PriceBase.StandardDate.ToString("yyyy-MM-dd"));
 				restRequest.AddHeader("Authorization", "Bearer " + PriceBase.MainBase.User_Info.Token);
 				restRequest.AddHeader("siteid", PriceBase.MainBase.User_Info.Site_id);
 				restRequest.RequestFormat = RestSharp.DataFormat.Json;
 				restRequest.AddParameter("application/json", content, ParameterType.RequestBody);
 				restRequest.Timeout = 10000;
-				var content2 = aPIHandler.client.Execute(restRequest).Content;
-				JObject jObject = JObject.Parse(content2.ToString());
-				string text = ((object)jObject["status"]).ToString();
-				if (content2 == null || !text.Equals("200"))
+				var responseContent = api.client.Execute(restRequest).Content;
+				JObject jObject = JObject.Parse(responseContent.ToString());
+				string status = jObject["status"].ToString();
+				if (responseContent == null || !status.Equals("200"))
 				{
-					Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+					Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 					{
-						new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-					}), Array.Empty<object>());
+						new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+					}));
 				}
 				else
 				{
@@ -355,8 +352,7 @@ namespace Quavelio.Model.Product
 						// the server has taken them.
 						if (opt.Is_Changed)
 						{
-							DeviceOptionData DeviceGradeOptionAPI = item;
-							DeviceGradeOptionAPI.opts.Add(new OptionData(opt));
+							item.opts.Add(new OptionData(opt));
 						}
 					}
 					if (item.opts.Count > 0)
@@ -371,22 +367,22 @@ namespace Quavelio.Model.Product
 						list
 					}
 				});
-				APIHandler aPIHandler = new APIHandler();
-				RestRequest restRequest = aPIHandler.Post("/prices/options/" + PriceBase.StandardDate.ToString("yyyy-MM-dd"));
+				APIHandler api = new APIHandler();
+				RestRequest restRequest = api.Post("/prices/options/" + PriceBase.StandardDate.ToString("yyyy-MM-dd"));
 				restRequest.AddHeader("Authorization", "Bearer " + PriceBase.MainBase.User_Info.Token);
 				restRequest.AddHeader("siteid", PriceBase.MainBase.User_Info.Site_id);
 				restRequest.RequestFormat = RestSharp.DataFormat.Json;
 				restRequest.AddParameter("application/json", content, ParameterType.RequestBody);
 				restRequest.Timeout = 10000;
-				var content2 = aPIHandler.client.Execute(restRequest).Content;
-				JObject jObject = JObject.Parse(content2.ToString());
-				string text = ((object)jObject["status"]).ToString();
-				if (content2 == null || !text.Equals("200"))
+				var responseContent = api.client.Execute(restRequest).Content;
+				JObject jObject = JObject.Parse(responseContent.ToString());
+				string status = jObject["status"].ToString();
+				if (responseContent == null || !status.Equals("200"))
 				{
-					Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+					Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 					{
-						new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-					}), Array.Empty<object>());
+						new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+					}));
 				}
 				else
 				{
@@ -412,32 +408,32 @@ namespace Quavelio.Model.Product
 			{
 				// The list is cleared before the request, so it stays empty when the call fails.
 				StateList.Clear();
-				APIHandler aPIHandler = new APIHandler();
-				RestRequest restRequest = aPIHandler.Get("/settings/cond");
+				APIHandler api = new APIHandler();
+				RestRequest restRequest = api.Get("/settings/cond");
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
 				restRequest.Timeout = 10000;
-				var content = aPIHandler.client.Execute(restRequest).Content;
+				var content = api.client.Execute(restRequest).Content;
 				JObject jObject = JObject.Parse(content.ToString());
-				string text = ((object)jObject["status"]).ToString();
+				string status = jObject["status"].ToString();
 				if (content != null)
 				{
-					if (text.Equals("200"))
+					if (status.Equals("200"))
 					{
 						{
 							// Items are appended in server order. The early return skips the error
 							// message.
-							foreach (OptionData item in JsonConvert.DeserializeObject<List<OptionData>>(((object)jObject["resp"]["opts"]).ToString()))
+							foreach (OptionData item in JsonConvert.DeserializeObject<List<OptionData>>(jObject["resp"]["opts"].ToString()))
 							{
 								StateList.Add(item);
 							}
 							return;
 						}
 					}
-					Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+					Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 					{
-						new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-					}), Array.Empty<object>());
+						new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+					}));
 				}
 			}
 			catch (Exception ex)
@@ -455,37 +451,36 @@ namespace Quavelio.Model.Product
 		{
 			try
 			{
-				APIHandler aPIHandler = new APIHandler();
-				RestRequest restRequest = aPIHandler.Get("/settings/phones2");
+				APIHandler api = new APIHandler();
+				RestRequest restRequest = api.Get("/settings/phones2");
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
 				restRequest.Timeout = 10000;
-				aPIHandler.client.ExecuteAsync(restRequest, delegate(IRestResponse response)
+				api.client.ExecuteAsync(restRequest, delegate(IRestResponse response)
 				{
 					try
 					{
 						string content = response.Content;
 						JObject jObject = JObject.Parse(content);
-						string text = ((object)jObject["status"]).ToString();
+						string status = jObject["status"].ToString();
 						if (content != null)
 						{
-							if (text.Equals("200"))
+							if (status.Equals("200"))
 							{
-								List<DeviceOptionDataAPI> list5 = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject["resp"]["makers"]).ToString());
+								List<DeviceOptionDataAPI> makerOptions = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(jObject["resp"]["makers"].ToString());
 								foreach (Phones phoneData in PhoneList)
 								{
-									foreach (DeviceOptionDataAPI item in list5)
+									foreach (DeviceOptionDataAPI item in makerOptions)
 									{
 										if (phoneData.maker_id.Equals(item.maker_id))
 										{
 											// Each phone gets its own copy of its maker's option set,
 											// stamped with that phone's model_id. Phones whose maker
 											// is absent get no entry.
-											DeviceOptionDataAPI item2 = new DeviceOptionDataAPI(item)
+											DeviceStateOptionList.Add(new DeviceOptionDataAPI(item)
 											{
 												model_id = phoneData.model_id
-											};
-											DeviceStateOptionList.Add(item2);
+											});
 											break;
 										}
 									}
@@ -493,51 +488,51 @@ namespace Quavelio.Model.Product
 							}
 							else
 							{
-								Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+								Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 								{
-									new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-								}), Array.Empty<object>());
+									new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+								}));
 							}
 						}
-						APIHandler aPIHandler2 = new APIHandler();
+						APIHandler priceApi = new APIHandler();
 						// Prices are read for today's date, not for a chosen date.
-						RestRequest restRequest2 = aPIHandler2.Get("/prices/options/" + DateTime.Now.ToString("yyyy-MM-dd"));
-						restRequest2.AddHeader("Authorization", "Bearer " + User_Info.Token);
-						restRequest2.AddHeader("siteid", User_Info.Site_id);
-						restRequest2.Timeout = 10000;
+						RestRequest priceRequest = priceApi.Get("/prices/options/" + DateTime.Now.ToString("yyyy-MM-dd"));
+						priceRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
+						priceRequest.AddHeader("siteid", User_Info.Site_id);
+						priceRequest.Timeout = 10000;
 						// This request is nested in the first callback, so DeviceStateOptionList is
 						// already filled when prices are matched into it.
-						aPIHandler2.client.ExecuteAsync(restRequest2, delegate(IRestResponse response2)
+						priceApi.client.ExecuteAsync(priceRequest, delegate(IRestResponse response2)
 						{
 							try
 							{
-								string content2 = response2.Content;
-								JObject jObject2 = JObject.Parse(content2);
-								string text2 = ((object)jObject2["status"]).ToString();
-								if (content2 != null)
+								string priceContent = response2.Content;
+								JObject priceRoot = JObject.Parse(priceContent);
+								string priceStatus = priceRoot["status"].ToString();
+								if (priceContent != null)
 								{
-									if (text2.Equals("200"))
+									if (priceStatus.Equals("200"))
 									{
-										List<DeviceOptionDataAPI> list2 = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(((object)jObject2["resp"]["phones"]).ToString());
-										foreach (DeviceOptionDataAPI item3 in list2)
+										List<DeviceOptionDataAPI> prices = JsonConvert.DeserializeObject<List<DeviceOptionDataAPI>>(priceRoot["resp"]["phones"].ToString());
+										foreach (DeviceOptionDataAPI priceEntry in prices)
 										{
 											foreach (DeviceOptionDataAPI deviceStateOption in DeviceStateOptionList)
 											{
 												// There is no break here, so every entry sharing the
 												// model_id receives the price.
-												if (deviceStateOption.model_id.Equals(item3.model_id))
+												if (deviceStateOption.model_id.Equals(priceEntry.model_id))
 												{
-													deviceStateOption.InsertPrice(item3);
+													deviceStateOption.InsertPrice(priceEntry);
 												}
 											}
 										}
 									}
 									else
 									{
-										Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+										Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 										{
-											new MessageBoxView(((object)jObject2["msg"]).ToString(), 2).ShowDialog();
-										}), Array.Empty<object>());
+											new MessageBoxView(priceRoot["msg"].ToString(), 2).ShowDialog();
+										}));
 									}
 								}
 							}
@@ -553,22 +548,22 @@ namespace Quavelio.Model.Product
 					}
 				});
 				// Reuses the first handler's client for a parallel request.
-				RestRequest restRequest3 = aPIHandler.Get("/settings/cond");
-				restRequest3.AddHeader("Authorization", "Bearer " + User_Info.Token);
-				restRequest3.AddHeader("siteid", User_Info.Site_id);
-				restRequest3.Timeout = 10000;
-				aPIHandler.client.ExecuteAsync(restRequest3, delegate(IRestResponse response)
+				RestRequest condRequest = api.Get("/settings/cond");
+				condRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
+				condRequest.AddHeader("siteid", User_Info.Site_id);
+				condRequest.Timeout = 10000;
+				api.client.ExecuteAsync(condRequest, delegate(IRestResponse response)
 				{
 					try
 					{
 						string content = response.Content;
 						JObject jObject = JObject.Parse(content);
-						string text = ((object)jObject["status"]).ToString();
+						string status = jObject["status"].ToString();
 						if (content != null)
 						{
-							if (text.Equals("200"))
+							if (status.Equals("200"))
 							{
-								List<OptionData> list = JsonConvert.DeserializeObject<List<OptionData>>(((object)jObject["resp"]["opts"]).ToString());
+								List<OptionData> list = JsonConvert.DeserializeObject<List<OptionData>>(jObject["resp"]["opts"].ToString());
 								foreach (OptionData item in list)
 								{
 									StateOptionList.Add(new OptionData(item));
@@ -576,10 +571,10 @@ namespace Quavelio.Model.Product
 							}
 							else
 							{
-								Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+								Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 								{
-									new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-								}), Array.Empty<object>());
+									new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+								}));
 							}
 						}
 					}
@@ -599,8 +594,8 @@ namespace Quavelio.Model.Product
 		{
 			try
 			{
-				APIHandler aPIHandler = new APIHandler();
-				RestRequest restRequest = aPIHandler.Get("/settings/grades");
+				APIHandler api = new APIHandler();
+				RestRequest restRequest = api.Get("/settings/grades");
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
 				restRequest.Timeout = 10000;
@@ -633,22 +628,22 @@ namespace Quavelio.Model.Product
 					Gr_Name = "B+"
 				});
 				// Uses today's date. Each entry is copied before it is added to the caller's list.
-				RestRequest restRequest2 = aPIHandler.Get("/prices/grades/" + DateTime.Now.ToString("yyyy-MM-dd"));
-				restRequest2.AddHeader("Authorization", "Bearer " + User_Info.Token);
-				restRequest2.AddHeader("siteid", User_Info.Site_id);
-				restRequest2.Timeout = 10000;
-				aPIHandler.client.ExecuteAsync(restRequest2, delegate(IRestResponse response)
+				RestRequest priceRequest = api.Get("/prices/grades/" + DateTime.Now.ToString("yyyy-MM-dd"));
+				priceRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
+				priceRequest.AddHeader("siteid", User_Info.Site_id);
+				priceRequest.Timeout = 10000;
+				api.client.ExecuteAsync(priceRequest, delegate(IRestResponse response)
 				{
 					try
 					{
 						string content = response.Content;
 						JObject jObject = JObject.Parse(content);
-						string text = ((object)jObject["status"]).ToString();
+						string status = jObject["status"].ToString();
 						if (content != null)
 						{
-							if (text.Equals("200"))
+							if (status.Equals("200"))
 							{
-								List<DeviceGradeDataAPI> list = JsonConvert.DeserializeObject<List<DeviceGradeDataAPI>>(((object)jObject["resp"]["phones"]).ToString());
+								List<DeviceGradeDataAPI> list = JsonConvert.DeserializeObject<List<DeviceGradeDataAPI>>(jObject["resp"]["phones"].ToString());
 								foreach (DeviceGradeDataAPI item in list)
 								{
 									DeviceCapacityOptionList.Add(new DeviceGradeDataAPI(item));
@@ -656,10 +651,10 @@ namespace Quavelio.Model.Product
 							}
 							else
 							{
-								Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+								Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 								{
-									new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-								}), Array.Empty<object>());
+									new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+								}));
 							}
 						}
 					}
@@ -689,24 +684,24 @@ namespace Quavelio.Model.Product
 				restRequest.RequestFormat = RestSharp.DataFormat.Json;
 				restRequest.AddParameter("application/json", content, ParameterType.RequestBody);
 				restRequest.Timeout = 10000;
-				var content2 = api.client.Execute(restRequest).Content;
-				JObject jObject = JObject.Parse(content2.ToString());
-				string text = ((object)jObject["status"]).ToString();
-				if (content2 != null)
+				var responseContent = api.client.Execute(restRequest).Content;
+				JObject jObject = JObject.Parse(responseContent.ToString());
+				string status = jObject["status"].ToString();
+				if (responseContent != null)
 				{
-					if (text.Equals("200"))
+					if (status.Equals("200"))
 					{
-						OptionData optionData2 = JsonConvert.DeserializeObject<OptionData>(((object)jObject["resp"]["opt"]).ToString());
+						OptionData savedOption = JsonConvert.DeserializeObject<OptionData>(jObject["resp"]["opt"].ToString());
 						// The server assigns the id. It is written back into the caller's object
 						// so that later rename or delete calls can address it.
-						optionData.Opt_ID = optionData2.Opt_ID;
+						optionData.Opt_ID = savedOption.Opt_ID;
 						result = true;
 						return;
 					}
-					Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+					Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 					{
-						new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-					}), Array.Empty<object>());
+						new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+					}));
 				}
 			}
 			catch (Exception ex)
@@ -731,36 +726,36 @@ namespace Quavelio.Model.Product
 						optionData.Opt_Name
 					}
 				});
-				APIHandler aPIHandler = new APIHandler();
+				APIHandler api = new APIHandler();
 				// The option id is the last path segment. Only type and name are sent.
-				RestRequest restRequest = aPIHandler.Put("/settings/cond/" + optionData.Opt_ID);
+				RestRequest restRequest = api.Put("/settings/cond/" + optionData.Opt_ID);
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
 				restRequest.RequestFormat = RestSharp.DataFormat.Json;
 				restRequest.AddParameter("application/json", content, ParameterType.RequestBody);
 				restRequest.Timeout = 10000;
-				var content2 = aPIHandler.client.Execute(restRequest).Content;
-				JObject jObject = JObject.Parse(content2.ToString());
-				string text = ((object)jObject["status"]).ToString();
-				if (content2 != null)
+				var responseContent = api.client.Execute(restRequest).Content;
+				JObject jObject = JObject.Parse(responseContent.ToString());
+				string status = jObject["status"].ToString();
+				if (responseContent != null)
 				{
-					if (text.Equals("200"))
+					if (status.Equals("200"))
 					{
 						// Success requires the server to report at least one updated row. A status
 						// of 200 with updated_cnt 0 leaves result false and shows no message. A
 						// count above 32767 makes Convert.ToInt16 throw, which lands in the catch
 						// block.
-						if (Convert.ToInt16(((object)jObject["resp"]["updated_cnt"]).ToString()) > 0)
+						if (Convert.ToInt16(jObject["resp"]["updated_cnt"].ToString()) > 0)
 						{
 							result = true;
 						}
 					}
 					else
 					{
-						Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+						Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 						{
-							new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-						}), Array.Empty<object>());
+							new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+						}));
 					}
 				}
 			}
@@ -775,29 +770,29 @@ namespace Quavelio.Model.Product
 			result = false;
 			try
 			{
-				APIHandler aPIHandler = new APIHandler();
+				APIHandler api = new APIHandler();
 				// Deletes by Opt_id of the maker-level option record. Any status other than 200
 				// leaves result false.
-				RestRequest restRequest = aPIHandler.Delete("/settings/cond/" + optionData.Opt_id);
+				RestRequest restRequest = api.Delete("/settings/cond/" + optionData.Opt_id);
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
 				restRequest.RequestFormat = RestSharp.DataFormat.Json;
 				restRequest.Timeout = 10000;
-				var content = aPIHandler.client.Execute(restRequest).Content;
+				var content = api.client.Execute(restRequest).Content;
 				JObject jObject = JObject.Parse(content.ToString());
-				string text = ((object)jObject["status"]).ToString();
+				string status = jObject["status"].ToString();
 				if (content != null)
 				{
-					if (text.Equals("200"))
+					if (status.Equals("200"))
 					{
 						result = true;
 					}
 					else
 					{
-						Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+						Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 						{
-							new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-						}), Array.Empty<object>());
+							new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+						}));
 					}
 				}
 			}
@@ -816,26 +811,26 @@ namespace Quavelio.Model.Product
 			{
 				PriceBase.OriginCapacityPriceList.Clear();
 				PriceBase.CapacityPriceList.Clear();
-				APIHandler aPIHandler = new APIHandler();
-				RestRequest restRequest = aPIHandler.Get("/prices/grades/" + StandardDate.ToString("yyyy-MM-dd"));
+				APIHandler api = new APIHandler();
+				RestRequest restRequest = api.Get("/prices/grades/" + StandardDate.ToString("yyyy-MM-dd"));
 				restRequest.AddHeader("Authorization", "Bearer " + PriceBase.MainBase.User_Info.Token);
 				restRequest.AddHeader("siteid", PriceBase.MainBase.User_Info.Site_id);
 				restRequest.Timeout = 10000;
-				aPIHandler.client.ExecuteAsync(restRequest, delegate(IRestResponse response)
+				api.client.ExecuteAsync(restRequest, delegate(IRestResponse response)
 				{
 					try
 					{
 						string content = response.Content;
 						JObject jObject = JObject.Parse(content);
-						string text = ((object)jObject["status"]).ToString();
-						if (content != null && text.Equals("200"))
+						string status = jObject["status"].ToString();
+						if (content != null && status.Equals("200"))
 						{
-							List<DeviceGradeData> DevicelistAPI = JsonConvert.DeserializeObject<List<DeviceGradeData>>(((object)jObject["resp"]["phones"]).ToString());
-							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+							List<DeviceGradeData> deviceList = JsonConvert.DeserializeObject<List<DeviceGradeData>>(jObject["resp"]["phones"].ToString());
+							Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 							{
-								ProgressBarView progressBarView = new ProgressBarView(DevicelistAPI.Count, "로딩중");
+								ProgressBarView progressBarView = new ProgressBarView(deviceList.Count, "로딩중");
 								progressBarView.Show();
-								foreach (DeviceGradeData item in DevicelistAPI)
+								foreach (DeviceGradeData item in deviceList)
 								{
 									// This loop stops as soon as Is_Mode is true. Devices not yet
 									// added stay out of both lists, and the progress window is closed
@@ -867,14 +862,14 @@ namespace Quavelio.Model.Product
 									PriceBase.OriginCapacityPriceList.Add(DeviceData);
 									PriceBase.CapacityPriceList.Add(DeviceData);
 								}
-							}), Array.Empty<object>());
+							}));
 						}
 						else
 						{
-							Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+							Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 							{
-								new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-							}), Array.Empty<object>());
+								new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+							}));
 						}
 					}
 					catch (Exception ex)
@@ -895,30 +890,30 @@ namespace Quavelio.Model.Product
 			{
 				// The date list is emptied first and refilled in server order from resp.days.
 				DateList.Clear();
-				APIHandler aPIHandler = new APIHandler();
-				RestRequest restRequest = aPIHandler.Get("/prices/grades");
+				APIHandler api = new APIHandler();
+				RestRequest restRequest = api.Get("/prices/grades");
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
 				restRequest.Timeout = 10000;
-				var content = aPIHandler.client.Execute(restRequest).Content;
+				var content = api.client.Execute(restRequest).Content;
 				JObject jObject = JObject.Parse(content.ToString());
-				string text = ((object)jObject["status"]).ToString();
+				string status = jObject["status"].ToString();
 				if (content != null)
 				{
-					if (text.Equals("200"))
+					if (status.Equals("200"))
 					{
 						{
-							foreach (DateData item in JsonConvert.DeserializeObject<List<DateData>>(((object)jObject["resp"]["days"]).ToString()))
+							foreach (DateData item in JsonConvert.DeserializeObject<List<DateData>>(jObject["resp"]["days"].ToString()))
 							{
 								DateList.Add(item);
 							}
 							return;
 						}
 					}
-					Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+					Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 					{
-						new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-					}), Array.Empty<object>());
+						new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+					}));
 				}
 			}
 			catch (Exception ex)
@@ -933,30 +928,30 @@ namespace Quavelio.Model.Product
 			{
 				// Same flow as the grade date list, but read from /prices/options.
 				DateList.Clear();
-				APIHandler aPIHandler = new APIHandler();
-				RestRequest restRequest = aPIHandler.Get("/prices/options");
+				APIHandler api = new APIHandler();
+				RestRequest restRequest = api.Get("/prices/options");
 				restRequest.AddHeader("Authorization", "Bearer " + User_Info.Token);
 				restRequest.AddHeader("siteid", User_Info.Site_id);
 				restRequest.Timeout = 10000;
-				var content = aPIHandler.client.Execute(restRequest).Content;
+				var content = api.client.Execute(restRequest).Content;
 				JObject jObject = JObject.Parse(content.ToString());
-				string text = ((object)jObject["status"]).ToString();
+				string status = jObject["status"].ToString();
 				if (content != null)
 				{
-					if (text.Equals("200"))
+					if (status.Equals("200"))
 					{
 						{
-							foreach (DateData item in JsonConvert.DeserializeObject<List<DateData>>(((object)jObject["resp"]["days"]).ToString()))
+							foreach (DateData item in JsonConvert.DeserializeObject<List<DateData>>(jObject["resp"]["days"].ToString()))
 							{
 								DateList.Add(item);
 							}
 							return;
 						}
 					}
-					Application.Current.Dispatcher.BeginInvoke((Delegate)new AddDelegate(delegate
+					Application.Current.Dispatcher.BeginInvoke(new AddDelegate(delegate
 					{
-						new MessageBoxView(((object)jObject["msg"]).ToString(), 2).ShowDialog();
-					}), Array.Empty<object>());
+						new MessageBoxView(jObject["msg"].ToString(), 2).ShowDialog();
+					}));
 				}
 			}
 			catch (Exception ex)

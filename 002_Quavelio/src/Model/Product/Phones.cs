@@ -80,7 +80,7 @@ namespace Quavelio.Model.Product
             {
                 APIHandler api = new APIHandler();
                 RestRequest request = api.Get("/data/phones");
-                request.AddHeader("Authorization", String.Concat("Bearer ", User_Info.Token));
+                request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 // The RestSharp timeout is in milliseconds, so 10000 is 10 seconds.
                 request.Timeout = 10000;
 
@@ -93,8 +93,7 @@ namespace Quavelio.Model.Product
                         String status = jobj["status"].ToString();
                         if (responseData != null)
                         {
-                            // The status is compared as text: String.Concat(200) gives "200".
-                            if (status.Equals(String.Concat(200)))
+                            if (status.Equals("200"))
                             {
                                 List<Phones> PList = JsonConvert.DeserializeObject<List<Phones>>(jobj["resp"]["phones"].ToString());
                                 foreach(Phones p in PList)
@@ -137,7 +136,7 @@ namespace Quavelio.Model.Product
             {
                 APIHandler api = new APIHandler();
                 RestRequest request = api.Get("/data/phones");
-                request.AddHeader("Authorization", String.Concat("Bearer ", User_Info.Token));
+                request.AddHeader("Authorization", "Bearer " + User_Info.Token);
                 request.Timeout = 10000;
                  var response = api.client.Execute(request);
                 string responseData = response.Content.ToString();
@@ -145,7 +144,7 @@ namespace Quavelio.Model.Product
                 String status = jobj["status"].ToString();
                 if (responseData != null)
                 {
-                    if (status.Equals(String.Concat(200)))
+                    if (status.Equals("200"))
                     {
                         List<Phones> PList = JsonConvert.DeserializeObject<List<Phones>>(jobj["resp"]["phones"].ToString());
                         foreach (Phones p in PList)
