@@ -127,20 +127,20 @@ namespace Quavelio.Common.Component
         /// </summary>
         private static void ChartLoadedCommand(DependencyObject target, DependencyPropertyChangedEventArgs e)
         {
-            UIElement o = target as UIElement;
-            MyChart globalWeb = o as MyChart;
+            UIElement element = target as UIElement;
+            MyChart chart = element as MyChart;
             // Only MyChart instances get the handler; other targets ignore the property.
-            if (o != null && globalWeb != null)
+            if (element != null && chart != null)
             {
                 // Assign New Value
                 if (e.NewValue != null && e.OldValue == null)
                 {
-                    globalWeb.Loaded += ChartLoaded;
+                    chart.Loaded += ChartLoaded;
                 }
                 // Remove handler
                 else if (e.NewValue == null && e.OldValue != null)
                 {
-                    globalWeb.Loaded -= ChartLoaded;
+                    chart.Loaded -= ChartLoaded;
                 }
             }
         }

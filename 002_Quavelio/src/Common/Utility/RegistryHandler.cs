@@ -491,8 +491,8 @@ namespace Quavelio.Common.Utility
             object valuedata = null;
             string errorMsg = string.Empty;
             long valueType = (int)RegValueType.String;
-            string printPath = posPath + path;
-            ReadRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, printPath, keyname, out valuedata, out valueType, out errorMsg);
+            string keyPath = posPath + path;
+            ReadRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, keyPath, keyname, out valuedata, out valueType, out errorMsg);
 
             if (valuedata == null)
                 return default_value;
@@ -508,8 +508,8 @@ namespace Quavelio.Common.Utility
             object valuedata = null;
             string errorMsg = string.Empty;
             long valueType = (int)RegValueType.String;
-            string printPath = posPath + path;
-            ReadRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, printPath, keyname, out valuedata, out valueType, out errorMsg);
+            string keyPath = posPath + path;
+            ReadRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, keyPath, keyname, out valuedata, out valueType, out errorMsg);
 
             if (valuedata == null)
                 return default_value;
@@ -550,8 +550,8 @@ namespace Quavelio.Common.Utility
             object valuedata = null;
             string errorMsg = string.Empty;
             long valueType = (int)RegValueType.String;
-            string printPath = posPath + path;
-            ReadRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, printPath, keyname, out valuedata, out valueType, out errorMsg);
+            string keyPath = posPath + path;
+            ReadRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, keyPath, keyname, out valuedata, out valueType, out errorMsg);
 
             if (valuedata == null)
                 return default_value;
@@ -573,8 +573,8 @@ namespace Quavelio.Common.Utility
             // Always writes as REG_SZ, so numbers and bools are stored as their ToString text,
             // e.g. true becomes "True", which GetRegistryKeyYN would read as false.
             string errorMsg = string.Empty;
-            string printPath = posPath + path;
-            return WriteRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, printPath, keyname, valueData, RegValueType.String, out errorMsg);
+            string keyPath = posPath + path;
+            return WriteRegValue(RegHKEYType.HKEY_LOCAL_MACHINE, keyPath, keyname, valueData, RegValueType.String, out errorMsg);
         }
 
 

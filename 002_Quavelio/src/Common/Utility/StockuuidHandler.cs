@@ -9,18 +9,18 @@ namespace Quavelio.Common.Utility
     /// </summary>
     public class StockuuidHandler
     {
-        private const int DefaultSize1 = 2;
-        private const string DefaultAlphabet1 = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+        private const int LetterCount = 2;
+        private const string Letters = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
 
-        private const int DefaultSize2 = 10;
-        private const string DefaultAlphabet2 = "1234567890";
+        private const int DigitCount = 10;
+        private const string Digits = "1234567890";
         #region Getters
 
         public static string getStockuuid()
         {
             // Parts are generated separately so letters and digits never mix, e.g. "QX0481736259".
             // Leading zeros are kept since it is a string.
-            return Nanoid.Generate(DefaultAlphabet1, DefaultSize1) + Nanoid.Generate(DefaultAlphabet2, DefaultSize2);
+            return Nanoid.Generate(Letters, LetterCount) + Nanoid.Generate(Digits, DigitCount);
         }
         #endregion
 
@@ -29,13 +29,13 @@ namespace Quavelio.Common.Utility
         #region Checker
         public static bool checkStockuuid(String stockuuid)
         {
-            if (string.IsNullOrEmpty(stockuuid) || stockuuid.Length != 12)
+            if (string.IsNullOrEmpty(stockuuid) || stockuuid.Length != LetterCount + DigitCount)
                 return false;
 
             // Letters are checked one by one because Contains on a substring would also pass a run
             // like "AB".
-            bool checkEng = DefaultAlphabet1.Contains(stockuuid.Substring(0, 1)) && DefaultAlphabet1.Contains(stockuuid.Substring(1, 1));
-            bool checkNumber = stockuuid.Substring(2, DefaultSize2).All(c => DefaultAlphabet2.Contains(c));
+            bool checkEng = Letters.Contains(stockuuid.Substring(0, 1)) && Letters.Contains(stockuuid.Substring(1, 1));
+            bool checkNumber = stockuuid.Substring(LetterCount, DigitCount).All(c => Digits.Contains(c));
 
             return checkEng && checkNumber;
         }

@@ -65,7 +65,7 @@ namespace Quavelio.Common.Utility
             {
                 // Errors are shown in a dialog and swallowed, so the print job still completes
                 // with a partial or blank page.
-                new MessageBoxView(ex.Message.ToString(), 2).ShowDialog();
+                new MessageBoxView(ex.Message, 2).ShowDialog();
             }
         }
 
@@ -113,7 +113,7 @@ namespace Quavelio.Common.Utility
             }
             catch (Exception ex)
             {
-                new MessageBoxView(ex.Message.ToString(), 2).ShowDialog();
+                new MessageBoxView(ex.Message, 2).ShowDialog();
             }
         }
         #endregion

@@ -88,8 +88,8 @@ namespace Quavelio.View.Common
                     {
                         try
                         {
-                            var test = input.getAttribute("aria-describedby");
-                            if(test == "captcha-input-error")
+                            var describedBy = input.getAttribute("aria-describedby");
+                            if (describedBy == "captcha-input-error")
                             {
                                 // Going back to mode 0 with the timer still running makes later
                                 // ticks, also those while the message is open, look for the
@@ -110,8 +110,8 @@ namespace Quavelio.View.Common
                     {
                         try
                         {
-                            var test = input.getAttribute("aria-describedby");
-                            if (test == "error-wrapper-5")
+                            var describedBy = input.getAttribute("aria-describedby");
+                            if (describedBy == "error-wrapper-5")
                             {
                                 timer.Stop();
                                 MessageBoxView box = new MessageBoxView("IMEI가 정확하지 않습니다. 확인해 주세요", 5);
@@ -161,18 +161,18 @@ namespace Quavelio.View.Common
                         var id = p.parentElement.parentElement.getAttribute("id");
                         if (id == "hardware")
                         {
-                            string test = p.innerText;
+                            string expiryText = p.innerText;
 
-                            int index = test.IndexOf(":");
+                            int index = expiryText.IndexOf(":");
                             // Takes up to 20 characters after the colon and its space. Text like
                             // "...: YYYY년 M월 D일" becomes "YYYY-M-D" after the replacements below.
-                            test = new string(test.Skip(index + 2).Take(20).ToArray());
-                            test = test.Trim();
-                            test =test.Replace("년", "-");
-                            test = test.Replace("월", "-");
-                            test = test.Replace("일", "");
-                            test = test.Replace(" ", "");
-                            alert = alert + "\n 만료일: " + test;
+                            expiryText = new string(expiryText.Skip(index + 2).Take(20).ToArray());
+                            expiryText = expiryText.Trim();
+                            expiryText = expiryText.Replace("년", "-");
+                            expiryText = expiryText.Replace("월", "-");
+                            expiryText = expiryText.Replace("일", "");
+                            expiryText = expiryText.Replace(" ", "");
+                            alert = alert + "\n 만료일: " + expiryText;
 
                             timer.Stop();
                             MessageBoxView boxs = new MessageBoxView(alert, 5);
@@ -213,14 +213,14 @@ namespace Quavelio.View.Common
             }
 
             IHTMLElementCollection buttonelements = HtmlDoc3.getElementsByTagName("button");
-            foreach (dynamic input in buttonelements)
+            foreach (dynamic button in buttonelements)
             {
-                var id = input.getAttribute("id");
-                var type = input.getAttribute("type");
+                var id = button.getAttribute("id");
+                var type = button.getAttribute("type");
                 // The captcha form's submit button is the submit-type button without an id.
                 if (type == "submit" && String.IsNullOrEmpty(id))
                 {
-                    input.click();
+                    button.click();
                     // Mode 1 with a restarted timer makes the ticks read the response page instead
                     // of waiting for a new image.
                     TickerMode = 1;
@@ -276,10 +276,9 @@ namespace Quavelio.View.Common
 
         private void Button_Click_2(object sender, RoutedEventArgs e)
         {
-            var HtmlDoc1 = (IHTMLDocument3)browser.Document;
-            IHTMLElementCollection inputelement1 = HtmlDoc1.getElementsByTagName("input");
-            IHTMLElementCollection buttonelements2 = HtmlDoc1.getElementsByTagName("button");
-            foreach (dynamic button in buttonelements2)
+            var htmlDoc = (IHTMLDocument3)browser.Document;
+            IHTMLElementCollection buttonelements = htmlDoc.getElementsByTagName("button");
+            foreach (dynamic button in buttonelements)
             {
                 var id = button.getAttribute("id");
                 var type = button.getAttribute("type");
@@ -287,8 +286,8 @@ namespace Quavelio.View.Common
                 // class string.
                 if (type == "button" && String.IsNullOrEmpty(id))
                 {
-                    var test = button.getAttribute("ClassName");
-                    if (test.Equals("refresh-captcha captcha-button"))
+                    var className = button.getAttribute("ClassName");
+                    if (className.Equals("refresh-captcha captcha-button"))
                     {
                         button.click();
                         // A new image will replace the old one, so polling restarts in mode 0.

@@ -37,13 +37,13 @@ namespace Quavelio.View.Common
         private delegate void UpdateProgressBarDelegate(
             System.Windows.DependencyProperty dp, Object value);
 
-        public void Process(double num)
+        public void Process(double value)
         {
             UpdateProgressBarDelegate updatePbDelegate =
                 new UpdateProgressBarDelegate(pgbar.SetValue);
             Application.Current.Dispatcher.Invoke(updatePbDelegate,
                 System.Windows.Threading.DispatcherPriority.Background,
-                new object[] { ProgressBar.ValueProperty, num });
+                new object[] { ProgressBar.ValueProperty, value });
             if (pgbar.Value == pgbar.Maximum)
             {
                 this.Close();

@@ -107,19 +107,19 @@ namespace Quavelio.View.Main
         private void Timer_Tick(Object sender, EventArgs e)
         {
             LoginHandler handler = new LoginHandler();
-            VersionData json;
+            VersionData versionData;
             // getServerVersionInfo throws when the update server cannot be reached; the check is
             // then skipped until the next tick.
             try
             {
-                json = handler.getServerVersionInfo(ConfigHandler.GetAppConfig("AppVersion"));
+                versionData = handler.getServerVersionInfo(ConfigHandler.GetAppConfig("AppVersion"));
             }
             catch (Exception ex)
             {
                 LogHandler.log(ex.ToString(), "API오류-" + DateTime.Now.ToString("yyyy-MM-dd"));
                 return;
             }
-            if(json.has_latest_app == true)
+            if(versionData.has_latest_app == true)
             {
                 // No tick while the prompt is open.
                 timer.Stop();
