@@ -359,14 +359,14 @@ namespace Quavelio.ViewModel.Global
 		public DelegateCommand Cmd_HoldClick { get; set; }
 		void HoldClick(object parameter)
 		{
-			bool isError = false;
+			bool isSuccess = false;
 			List<StockuuidAPI> items = new List<StockuuidAPI>();
 			items.Add(new StockuuidAPI() { stock_uuid = SelectedGoods.Stock_uuid });
 			GoodsHandler Handler = new GoodsHandler();
-			Handler.ShipHoldPut(MainBase.User_Info, items, out isError);
+			Handler.ShipHoldPut(MainBase.User_Info, items, out isSuccess);
 			// The local status is changed only when the returned flag is true, and the buttons are
 			// recomputed to match the new code.
-			if (isError == true)
+			if (isSuccess == true)
 			{
 				SelectedGoods.Stock_status = "4";
 				SelectedGoods.Stock_status_text = "출고보류";
@@ -381,7 +381,7 @@ namespace Quavelio.ViewModel.Global
 		void ReturnClick(object parameter)
 		{
 
-			bool isError = false;
+			bool isSuccess = false;
 			List<StockuuidAPI> items = new List<StockuuidAPI>();
 			items.Add(new StockuuidAPI() { stock_uuid = SelectedGoods.Stock_uuid });
 			// Status 4 lifts a shipping hold and becomes 3; any other status lifts a receiving
@@ -389,9 +389,9 @@ namespace Quavelio.ViewModel.Global
 			if (SelectedGoods.Stock_status.Equals("4"))
 			{
 				GoodsHandler Handler = new GoodsHandler();
-				Handler.ShipHoldRemoved(MainBase.User_Info, items, out isError);
+				Handler.ShipHoldRemoved(MainBase.User_Info, items, out isSuccess);
 
-				if (isError == true)
+				if (isSuccess == true)
 				{
 					SelectedGoods.Stock_status = "3";
 					SelectedGoods.Stock_status_text = "출고완료";
@@ -402,8 +402,8 @@ namespace Quavelio.ViewModel.Global
 			else
 			{
 				GoodsHandler Handler = new GoodsHandler();
-				Handler.RecvHoldRemoved(MainBase.User_Info, items, out isError);
-				if (isError == true)
+				Handler.RecvHoldRemoved(MainBase.User_Info, items, out isSuccess);
+				if (isSuccess == true)
 				{
 					SelectedGoods.Stock_status = "2";
 					SelectedGoods.Stock_status_text = "재고";

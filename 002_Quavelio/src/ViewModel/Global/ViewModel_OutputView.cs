@@ -153,11 +153,11 @@ namespace Quavelio.ViewModel.Global
         /// <summary>
         /// 판매 조정가
         /// </summary>
-        private int ship_recv_price_adj_sum;
+        private int ship_price_adj_sum;
         public int Ship_price_adj_sum
         {
-            get { return ship_recv_price_adj_sum; }
-            set { SetProperty(ref ship_recv_price_adj_sum, value); }
+            get { return ship_price_adj_sum; }
+            set { SetProperty(ref ship_price_adj_sum, value); }
         }
         /// <summary>
         /// 판매가
@@ -543,8 +543,8 @@ namespace Quavelio.ViewModel.Global
                 DateTime? datet = default(DateTime);
                 ClientData clientdata = new ClientData();
                 ObservableCollection<GoodsData> Templist = new ObservableCollection<GoodsData>();
-                GlobalHandler handler4 = new GlobalHandler();
-                handler4.getOutputTempList(MainBase.User_Info, Templist, datet, clientdata);
+                GlobalHandler globalHandler = new GlobalHandler();
+                globalHandler.getOutputTempList(MainBase.User_Info, Templist, datet, clientdata);
 
                 GoodsListView dig = new GoodsListView(1, result);
                 dig.ShowDialog();
@@ -739,32 +739,32 @@ namespace Quavelio.ViewModel.Global
             #endregion
             //전화번호 하이픈 형식 만들기.
 
-            string text2 = v.Text.ToString().Replace("-", "");
+            string digits = v.Text.ToString().Replace("-", "");
 
             string resulttemp = string.Empty;
             //02는 글자수 10자리가 넘으면 10자리잘라주고 10자리 미만이면 2/3/3으로 수정, 기본 3/3/4로 글자수 12자리가 넘으면 12자리로 잘라준다
-            if (text2.Length > 2 && text2.Substring(0, 2).Equals("02"))
+            if (digits.Length > 2 && digits.Substring(0, 2).Equals("02"))
             {
 
-                if (text2.Length > 10) text2 = text2.Substring(0, 10);
-                if (text2.Length == 10)
+                if (digits.Length > 10) digits = digits.Substring(0, 10);
+                if (digits.Length == 10)
                 {
 
-                    resulttemp = text2.Insert(2, "-");
+                    resulttemp = digits.Insert(2, "-");
                     resulttemp = resulttemp.Insert(7, "-");
                 }
-                else if (text2.Length > 6)
+                else if (digits.Length > 6)
                 {
-                    resulttemp = text2.Insert(2, "-");
+                    resulttemp = digits.Insert(2, "-");
                     resulttemp = resulttemp.Insert(6, "-");
                 }
-                else if (text2.Length > 3)
+                else if (digits.Length > 3)
                 {
-                    resulttemp = text2.Insert(2, "-");
+                    resulttemp = digits.Insert(2, "-");
                 }
                 else
                 {
-                    resulttemp = text2;
+                    resulttemp = digits;
                 }
             }
             else
@@ -772,29 +772,29 @@ namespace Quavelio.ViewModel.Global
                 // Other numbers are cut to 12 digits. For example, 11 digits "01012345678" give
                 // "010-1234-5678", 12 digits "050512345678" give "0505-1234-5678", and 10 digits
                 // "0311234567" give "031-123-4567".
-                if (text2.Length > 12) text2 = text2.Substring(0, 12);
-                if (text2.Length == 12)
+                if (digits.Length > 12) digits = digits.Substring(0, 12);
+                if (digits.Length == 12)
                 {
-                    resulttemp = text2.Insert(4, "-");
+                    resulttemp = digits.Insert(4, "-");
                     resulttemp = resulttemp.Insert(9, "-");
                 }
-                else if (text2.Length == 11)
+                else if (digits.Length == 11)
                 {
-                    resulttemp = text2.Insert(3, "-");
+                    resulttemp = digits.Insert(3, "-");
                     resulttemp = resulttemp.Insert(8, "-");
                 }
-                else if (text2.Length > 7)
+                else if (digits.Length > 7)
                 {
-                    resulttemp = text2.Insert(3, "-");
+                    resulttemp = digits.Insert(3, "-");
                     resulttemp = resulttemp.Insert(7, "-");
                 }
-                else if (text2.Length > 4)
+                else if (digits.Length > 4)
                 {
-                    resulttemp = text2.Insert(3, "-");
+                    resulttemp = digits.Insert(3, "-");
                 }
                 else
                 {
-                    resulttemp = text2;
+                    resulttemp = digits;
                 }
             }
             QuickClientPhone = resulttemp;
@@ -823,13 +823,13 @@ namespace Quavelio.ViewModel.Global
                 }
                 if (start)
                 {
-                    foreach (GoodsData item2 in GoodsList)
+                    foreach (GoodsData listed in GoodsList)
                     {
-                        if (item2.Stock_uuid.Equals(data.Stock_uuid))
+                        if (listed.Stock_uuid.Equals(data.Stock_uuid))
                         {
-                            if (item2.Stock_status.Equals("2") || item2.Stock_status.Equals("3"))
+                            if (listed.Stock_status.Equals("2") || listed.Stock_status.Equals("3"))
                             {
-                                item2.Ship_price_base = SelectedGoodsData.Ship_price_base;
+                                listed.Ship_price_base = SelectedGoodsData.Ship_price_base;
                                 break;
                             }
                         }
@@ -860,13 +860,13 @@ namespace Quavelio.ViewModel.Global
                 }
                 if (start)
                 {
-                    foreach (GoodsData item2 in GoodsList)
+                    foreach (GoodsData listed in GoodsList)
                     {
-                        if (item2.Stock_uuid.Equals(data.Stock_uuid))
+                        if (listed.Stock_uuid.Equals(data.Stock_uuid))
                         {
-                            if (item2.Stock_status.Equals("2") || item2.Stock_status.Equals("3"))
+                            if (listed.Stock_status.Equals("2") || listed.Stock_status.Equals("3"))
                             {
-                                item2.Ship_price_adj = SelectedGoodsData.Ship_price_adj;
+                                listed.Ship_price_adj = SelectedGoodsData.Ship_price_adj;
                                 break;
                             }
                         }

@@ -182,7 +182,7 @@ namespace Quavelio.ViewModel.Global.Input
         {
             // A new item is registered only when not in mode 2 and no stock uuid is loaded.
             // Otherwise the loaded item is edited.
-            if (InputBase.Mode != 2 && string.IsNullOrEmpty(InputBase.OriginSelectedGoods.Stock_uuid))
+            if (InputBase.Mode != (int)ModeCategory.출고모드 && string.IsNullOrEmpty(InputBase.OriginSelectedGoods.Stock_uuid))
             {
                 //입고 부분
                 InputBase.OriginSelectedGoods.Imei_no = InputBase.OriginSelectedGoods.Imei_no.Trim();
@@ -288,28 +288,27 @@ namespace Quavelio.ViewModel.Global.Input
 
                 bool isSuccess = false;
                 bool stateSent = false;
-                Hashtable PriceSuccessValue = new Hashtable();
-                PriceSuccessValue = InputBase.SelectedGoods.ReplaceStateGoodsData(InputBase.OriginSelectedGoods);
+                Hashtable changedFields = InputBase.SelectedGoods.ReplaceStateGoodsData(InputBase.OriginSelectedGoods);
                 // Count > 1 is taken to mean the table holds more than a single entry, so a table
                 // with one entry sends no update.
-                if (PriceSuccessValue.Count > 1)
+                if (changedFields.Count > 1)
                 {
                     List<Hashtable> goodsHash = new List<Hashtable>();
-                    goodsHash.Add(PriceSuccessValue);
+                    goodsHash.Add(changedFields);
                     new GoodsHandler().StockUpdated(InputBase.MainBase.User_Info, goodsHash, out isSuccess);
                     stateSent = true;
                     goodsHash.Clear();
                 }
 
-                PriceSuccessValue.Clear();
+                changedFields.Clear();
                 // Condition changes and price changes go through separate calls. The price call runs
                 // only when the condition change, if one was sent, succeeded, so isSuccess is true
                 // only when every call that ran succeeded.
-                PriceSuccessValue = InputBase.SelectedGoods.ReplacePriceGoodsData(InputBase.OriginSelectedGoods);
-                if (PriceSuccessValue.Count > 1 && (isSuccess || !stateSent))
+                changedFields = InputBase.SelectedGoods.ReplacePriceGoodsData(InputBase.OriginSelectedGoods);
+                if (changedFields.Count > 1 && (isSuccess || !stateSent))
                 {
                     List<Hashtable> priceHash = new List<Hashtable>();
-                    priceHash.Add(PriceSuccessValue);
+                    priceHash.Add(changedFields);
                     new GoodsHandler().RecvPriceUpdated(InputBase.MainBase.User_Info, priceHash, out isSuccess);
                     priceHash.Clear();
                 }
@@ -467,7 +466,7 @@ namespace Quavelio.ViewModel.Global.Input
                 || InputBase.Mode.Equals((int)ModeCategory.보류모드))
                 {
                     InputBase.MainBase.mUsbDeviceNotifier = DeviceNotifier.OpenDeviceNotifier();
-                    InputBase.MainBase.mUsbDeviceNotifier.OnDeviceNotify += new EventHandler<DeviceNotifyEventArgs>(this.OnDeviceNotifyEvent);
+                    InputBase.MainBase.mUsbDeviceNotifier.OnDeviceNotify += OnDeviceNotifyEvent;
                 }
             }
         }
@@ -569,18 +568,18 @@ namespace Quavelio.ViewModel.Global.Input
                             string deviceId = mo["DeviceId"].ToString();
 
                             //VID, PID HEX값 추출
-                            int _PID = deviceId.IndexOf("PID");
-                            int _VID = deviceId.IndexOf("VID");
+                            int pidIndex = deviceId.IndexOf("PID");
+                            int vidIndex = deviceId.IndexOf("VID");
                             // A modem that is not on USB has no VID and PID to match.
-                            if (_PID < 0 || _VID < 0)
+                            if (pidIndex < 0 || vidIndex < 0)
                                 continue;
 
                             //Hex을 int로 형변환
-                            int _PIDHex = Convert.ToInt32(deviceId.Substring(_PID + 4, 4), 16);
-                            int _VIDHex = Convert.ToInt32(deviceId.Substring(_VID + 4, 4), 16);
+                            int modemPid = Convert.ToInt32(deviceId.Substring(pidIndex + 4, 4), 16);
+                            int modemVid = Convert.ToInt32(deviceId.Substring(vidIndex + 4, 4), 16);
 
                             //포트-VID,PID를 매칭
-                            if (PID.Equals(_PIDHex) && VID.Equals(_VIDHex))
+                            if (PID.Equals(modemPid) && VID.Equals(modemVid))
                             {
                                 PortName = mo["AttachedTo"].ToString();
                                 break;
@@ -701,14 +700,13 @@ namespace Quavelio.ViewModel.Global.Input
             }
 
             bool isSuccess = false;
-            Hashtable PriceSuccessValue = new Hashtable();
-            PriceSuccessValue = InputBase.SelectedGoods.ReplacePriceGoodsData(InputBase.OriginSelectedGoods);
+            Hashtable changedFields = InputBase.SelectedGoods.ReplacePriceGoodsData(InputBase.OriginSelectedGoods);
 
             // As with intake edits, a table with one entry or none is not sent to the server.
-            if (PriceSuccessValue.Count > 1)
+            if (changedFields.Count > 1)
             {
                 List<Hashtable> goodsHash = new List<Hashtable>();
-                goodsHash.Add(PriceSuccessValue);
+                goodsHash.Add(changedFields);
                 new GoodsHandler().ShipPriceUpdated(InputBase.MainBase.User_Info, goodsHash, out isSuccess);
                 goodsHash.Clear();
             }

@@ -5,6 +5,7 @@ using Quavelio.Common.Utility;
 using Quavelio.Model.Client;
 using Quavelio.Model.Global;
 using Quavelio.Model.Product;
+using Quavelio.Model.Status;
 using Quavelio.View.Common;
 using Quavelio.View.Global;
 using Quavelio.View.Global.List;
@@ -295,10 +296,10 @@ namespace Quavelio.ViewModel.Global.List
             param.Add("Qty", InputBase.GoodsList.Count);
             param.Add("Recv_price_final", InputBase.Recv_price_final_sum);
 
-            InputSaveCheckView view2 = new InputSaveCheckView(param);
-            view2.Owner = Application.Current.MainWindow;
-            view2.ShowDialog();
-            if (view2.DialogResult == false)
+            InputSaveCheckView saveCheckView = new InputSaveCheckView(param);
+            saveCheckView.Owner = Application.Current.MainWindow;
+            saveCheckView.ShowDialog();
+            if (saveCheckView.DialogResult == false)
             {
                 param.Clear();
                 return;
@@ -430,7 +431,7 @@ namespace Quavelio.ViewModel.Global.List
             {
                 // The whole batch is refused if it exceeds the remaining IMEI credit. For example,
                 // 5 selected with 3 credits shows the recharge message and checks none.
-                if (SelectedList.AsEnumerable().Count() > InputBase.MainBase.Site_Data.Imei_credit)
+                if (SelectedList.Count > InputBase.MainBase.Site_Data.Imei_credit)
                 {
                     MessageBoxView msgBox = new MessageBoxView("IMEI 조회 횟수를 충전해주세요", 2);
                     msgBox.ShowDialog();
@@ -837,7 +838,7 @@ namespace Quavelio.ViewModel.Global.List
                 }
 
                 // The draft is saved only in mode 0.
-                if (InputBase.Mode == 0)
+                if (InputBase.Mode == (int)ModeCategory.입고모드)
                 {
                     InputBase.SaveTemp();
                 }
@@ -905,10 +906,10 @@ namespace Quavelio.ViewModel.Global.List
                 return;
             }
 
-            int isNumeric;
+            int lastDigit;
             // Checks only the last typed character. A non-digit is removed and the rest of the
             // formatting works on ctrl.Text, not on the trimmed value.
-            if (!int.TryParse(ctrl.Text.Substring(ctrl.Text.Length - 1, 1), out isNumeric))
+            if (!int.TryParse(ctrl.Text.Substring(ctrl.Text.Length - 1, 1), out lastDigit))
             {
                 QuickClientPhone = ctrl.Text.Remove(ctrl.Text.Length - 1);
                 ctrl.CaretIndex = ctrl.Text.Length;
@@ -1137,19 +1138,19 @@ namespace Quavelio.ViewModel.Global.List
                 return;
             }
 
-            int statussCount1 = 0;
-            int statussCount2 = 0;
+            int stockCount = 0;
+            int recvHoldCount = 0;
 
 
             foreach (GoodsData g in SelectedList)
             {
                 if (g.Stock_status.Equals("2"))
                 {
-                    statussCount1++;
+                    stockCount++;
                 }
                 else if (g.Stock_status.Equals("5"))
                 {
-                    statussCount2++;
+                    recvHoldCount++;
                 }
             }
 
@@ -1162,13 +1163,13 @@ namespace Quavelio.ViewModel.Global.List
                 ReturnBtnText = "입고보류";
                 OutputOpacity = 0.3;
             }
-            else if (statussCount1 == SelectedList.Count)
+            else if (stockCount == SelectedList.Count)
             {
                 ReturnOpacity = 1d;
                 ReturnBtnText = "입고보류";
                 OutputOpacity = 1d;
             }
-            else if (statussCount2 == SelectedList.Count)
+            else if (recvHoldCount == SelectedList.Count)
             {
                 ReturnOpacity = 1d;
                 ReturnBtnText = "보류취소";
