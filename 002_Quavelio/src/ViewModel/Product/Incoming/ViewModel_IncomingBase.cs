@@ -48,52 +48,52 @@ namespace Quavelio.ViewModel.Product.Incoming
         public System.Windows.Controls.UserControl InputUserControl
         {
             get { return this.inputUserControl; }
-            set { this.SetProperty<System.Windows.Controls.UserControl>(ref this.inputUserControl, value, "InputUserControl"); }
+            set { this.SetProperty(ref this.inputUserControl, value, "InputUserControl"); }
         }
         public System.Windows.Controls.UserControl ListUserControl
         {
             get { return this.listUserControl; }
-            set { this.SetProperty<System.Windows.Controls.UserControl>(ref this.listUserControl, value, "ListUserControl"); }
+            set { this.SetProperty(ref this.listUserControl, value, "ListUserControl"); }
         }
         public System.Windows.Controls.UserControl SearchUserControl
         {
             get { return this.searchUserControl; }
-            set { this.SetProperty<System.Windows.Controls.UserControl>(ref this.searchUserControl, value, "SearchUserControl"); }
+            set { this.SetProperty(ref this.searchUserControl, value, "SearchUserControl"); }
         }
         public ViewModel_MainBase MainBase
         {
             get { return this.mainBase; }
-            set { this.SetProperty<ViewModel_MainBase>(ref this.mainBase, value, "MainBase"); }
+            set { this.SetProperty(ref this.mainBase, value, "MainBase"); }
         }
         public DateTime SelectedDate1
         {
             get { return this.selectedDate1; }
-            set { this.SetProperty<DateTime>(ref this.selectedDate1, value, "SelectedDate1"); }
+            set { this.SetProperty(ref this.selectedDate1, value, "SelectedDate1"); }
         }
         public DateTime SelectedDate2
         {
             get { return this.selectedDate2; }
-            set { this.SetProperty<DateTime>(ref this.selectedDate2, value, "SelectedDate2"); }
+            set { this.SetProperty(ref this.selectedDate2, value, "SelectedDate2"); }
         }
         public ClientData SelectedClient
         {
             get { return this.selectedClient; }
-            set { this.SetProperty<ClientData>(ref this.selectedClient, value, "SelectedClient"); }
+            set { this.SetProperty(ref this.selectedClient, value, "SelectedClient"); }
         }
         public string SearchDate
         {
             get { return this.searchDate; }
-            set { this.SetProperty<string>(ref this.searchDate, value, "SearchDate"); }
+            set { this.SetProperty(ref this.searchDate, value, "SearchDate"); }
         }
         public ObservableCollection<IncomingData> IncomingList
         {
             get { return this.incomingList; }
-            set { this.SetProperty<ObservableCollection<IncomingData>>(ref this.incomingList, value, "IncomingList"); }
+            set { this.SetProperty(ref this.incomingList, value, "IncomingList"); }
         }
         public ObservableCollection<IncomingData> SelectedIncomingList
         {
             get { return this.selectedIncomingList; }
-            set { this.SetProperty<ObservableCollection<IncomingData>>(ref this.selectedIncomingList, value, "SelectedIncomingList"); }
+            set { this.SetProperty(ref this.selectedIncomingList, value, "SelectedIncomingList"); }
         }
         public IncomingData SelectedIncoming
         {
@@ -108,7 +108,7 @@ namespace Quavelio.ViewModel.Product.Incoming
                     this.SelectedIncomingList.Remove(this.SelectedIncoming);
                 }
 
-                this.SetProperty<IncomingData>(ref this.selectedIncoming, value, "SelectedIncoming");
+                this.SetProperty(ref this.selectedIncoming, value, "SelectedIncoming");
 
                 // Null is a valid value and just clears the selection. In that case the right-hand
                 // goods and stats lists are left as they were.
@@ -124,42 +124,42 @@ namespace Quavelio.ViewModel.Product.Incoming
         public int AllCount
         {
             get { return this.allCount; }
-            set { this.SetProperty<int>(ref this.allCount, value, "AllCount"); }
+            set { this.SetProperty(ref this.allCount, value, "AllCount"); }
         }
         public int AllInputCount
         {
             get { return this.allInputCount; }
-            set { this.SetProperty<int>(ref this.allInputCount, value, "AllInputCount"); }
+            set { this.SetProperty(ref this.allInputCount, value, "AllInputCount"); }
         }
         public int AllSendBackCount
         {
             get { return this.allSendBackCount; }
-            set { this.SetProperty<int>(ref this.allSendBackCount, value, "AllSendBackCount"); }
+            set { this.SetProperty(ref this.allSendBackCount, value, "AllSendBackCount"); }
         }
         public int AllBaseCost
         {
             get { return this.allBaseCost; }
-            set { this.SetProperty<int>(ref this.allBaseCost, value, "AllBaseCost"); }
+            set { this.SetProperty(ref this.allBaseCost, value, "AllBaseCost"); }
         }
         public int AllIncomingCost
         {
             get { return this.allIncomingCost; }
-            set { this.SetProperty<int>(ref this.allIncomingCost, value, "AllIncomingCost"); }
+            set { this.SetProperty(ref this.allIncomingCost, value, "AllIncomingCost"); }
         }
         public ObservableCollection<StatsData> StatsList
         {
             get { return this.statsList; }
-            set { this.SetProperty<ObservableCollection<StatsData>>(ref this.statsList, value, "StatsList"); }
+            set { this.SetProperty(ref this.statsList, value, "StatsList"); }
         }
         public int SelectedIncomingCount
         {
             get { return this.selectedIncomingCount; }
-            set { this.SetProperty<int>(ref this.selectedIncomingCount, value, "SelectedIncomingCount"); }
+            set { this.SetProperty(ref this.selectedIncomingCount, value, "SelectedIncomingCount"); }
         }
         public int SelectedIncomingCost
         {
             get { return this.selectedIncomingCost; }
-            set { this.SetProperty<int>(ref this.selectedIncomingCost, value, "SelectedIncomingCost"); }
+            set { this.SetProperty(ref this.selectedIncomingCost, value, "SelectedIncomingCost"); }
         }
         #endregion
 

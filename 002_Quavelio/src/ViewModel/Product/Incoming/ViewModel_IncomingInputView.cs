@@ -16,7 +16,7 @@ namespace Quavelio.ViewModel.Product.Incoming
         public ViewModel_IncomingBase IncomingBase
         {
             get { return this.incomingBase; }
-            set { this.SetProperty<ViewModel_IncomingBase>(ref this.incomingBase, value, "IncomingBase"); }
+            set { this.SetProperty(ref this.incomingBase, value, "IncomingBase"); }
         }
 
         public ViewModel_IncomingInputView(ViewModel_IncomingBase incomingbase)

@@ -27,24 +27,24 @@ namespace Quavelio.ViewModel.Product.Incoming
         public ViewModel_IncomingBase IncomingBase
         {
             get { return this.incomingBase; }
-            set { this.SetProperty<ViewModel_IncomingBase>(ref this.incomingBase, value, "IncomingBase"); }
+            set { this.SetProperty(ref this.incomingBase, value, "IncomingBase"); }
         }
         #region 거래처 검색
 
         public ObservableCollection<ClientData> SearchClientList
         {
             get { return this.searchClientList; }
-            set { this.SetProperty<ObservableCollection<ClientData>>(ref this.searchClientList, value, "SearchClientList"); }
+            set { this.SetProperty(ref this.searchClientList, value, "SearchClientList"); }
         }
         public string SearchClient
         {
             get { return this.searchClient; }
-            set { this.SetProperty<string>(ref this.searchClient, value, "SearchClient"); }
+            set { this.SetProperty(ref this.searchClient, value, "SearchClient"); }
         }
         public System.Windows.Visibility SearchClientVisibility
         {
             get { return this.searchClientVisibility; }
-            set { this.SetProperty<System.Windows.Visibility>(ref this.searchClientVisibility, value, "SearchClientVisibility"); }
+            set { this.SetProperty(ref this.searchClientVisibility, value, "SearchClientVisibility"); }
         }
         #endregion
         #endregion

@@ -260,7 +260,7 @@ namespace Quavelio.ViewModel.Product.Inventory
             // "in:2, 4".
             String stock_status = "in:";
             String search_at = "between:";
-            stock_status = stock_status + String.Join(", ", StockList.Where(stockdata => stockdata.Is_Checked).Select(stockdata => stockdata.Opt_ID).ToArray<String>());
+            stock_status = stock_status + String.Join(", ", StockList.Where(stockdata => stockdata.Is_Checked).Select(stockdata => stockdata.Opt_ID).ToArray());
             SearchParameter.Add("stock_status", stock_status);
             if(InventoryBase.SelectedClient != null && !String.IsNullOrEmpty(InventoryBase.SelectedClient.Cus_ID))
             {

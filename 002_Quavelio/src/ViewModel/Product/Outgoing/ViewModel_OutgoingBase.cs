@@ -254,7 +254,7 @@ namespace Quavelio.ViewModel.Product.Outgoing
             // model and grade pair.
             foreach (var item in delCancel.GroupBy(g => g.Model_name_kor).OrderBy(o => o.Key).Select(s => new { Model_no = s.Key, group = s }))
             {
-                foreach (var item2 in item.group.GroupBy(g => g.Gr_text).OrderBy(o => o.Key).Select(s => new { Gr_text = s.Key, Count = s.Count<Quavelio.Model.Product.GoodsData>(), group = s }))
+                foreach (var item2 in item.group.GroupBy(g => g.Gr_text).OrderBy(o => o.Key).Select(s => new { Gr_text = s.Key, Count = s.Count(), group = s }))
                 {
                     Model.Bill.StatsData statsData = new Model.Bill.StatsData();
                     statsData.Model_no = item.Model_no;

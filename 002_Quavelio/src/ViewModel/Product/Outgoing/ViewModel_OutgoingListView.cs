@@ -57,11 +57,11 @@ namespace Quavelio.ViewModel.Product.Outgoing
         public ViewModel_OutgoingListView(ViewModel_OutgoingBase outgoingbase)
         {
             OutgoingBase = outgoingbase;
-            Cmd_ReplaceClick = new DelegateCommand(new Action<object>(ReplaceClick));
-            Cmd_DeleteClick = new DelegateCommand(new Action<object>(DeleteClick));
-            Cmd_CheckClick = new DelegateCommand(new Action<object>(CheckClick));
-            Cmd_RowDoubleClick = new DelegateCommand(new Action<object>(RowDoubleClick));
-            Cmd_ExcelDownClick = new DelegateCommand(new Action<object>(ExcelDownClick));
+            Cmd_ReplaceClick = new DelegateCommand(ReplaceClick);
+            Cmd_DeleteClick = new DelegateCommand(DeleteClick);
+            Cmd_CheckClick = new DelegateCommand(CheckClick);
+            Cmd_RowDoubleClick = new DelegateCommand(RowDoubleClick);
+            Cmd_ExcelDownClick = new DelegateCommand(ExcelDownClick);
         }
 
         /// <summary>
@@ -170,9 +170,9 @@ namespace Quavelio.ViewModel.Product.Outgoing
                 ObservableCollection<Model.Product.GoodsData> goodsList = new ObservableCollection<Model.Product.GoodsData>();
                 this.OutgoingBase.MainBase.Parameter.Clear();
                 // Shipping id passed as the bill id of the input window.
-                string removedBILLNOBetweenMID = this.OutgoingBase.SelectedOutgoing.Ship_id;
+                string shipId = this.OutgoingBase.SelectedOutgoing.Ship_id;
 
-                goodsHandler.getOutgoingGoodsList(OutgoingBase.MainBase.User_Info, removedBILLNOBetweenMID, goodsList);
+                goodsHandler.getOutgoingGoodsList(OutgoingBase.MainBase.User_Info, shipId, goodsList);
                 this.OutgoingBase.MainBase.Parameter.Add("mode", "outgoing");
                 this.OutgoingBase.MainBase.Parameter.Add("memo", this.OutgoingBase.SelectedOutgoing.Ship_memo);
                 this.OutgoingBase.MainBase.Parameter.Add("selecteddate", this.OutgoingBase.SelectedOutgoing.Ship_date);

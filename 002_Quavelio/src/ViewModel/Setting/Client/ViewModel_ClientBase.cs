@@ -79,7 +79,7 @@ namespace Quavelio.ViewModel.Setting.Client
         private string searchText = string.Empty;
 
         // Search Text 
-        private string searchText2 = string.Empty;
+        private string lastSearchText = string.Empty;
         #endregion
 
         #region - UI Property -
@@ -211,10 +211,10 @@ namespace Quavelio.ViewModel.Setting.Client
         }
 
         // 검색결과 텍스트
-        public string SearchText2
+        public string LastSearchText
         {
-            get { return searchText2; }
-            set { SetProperty(ref searchText2, value); }
+            get { return lastSearchText; }
+            set { SetProperty(ref lastSearchText, value); }
         }
 
         // Input View 배경색

@@ -221,9 +221,9 @@ namespace Quavelio.ViewModel.Setting.Client
         public ViewModel_ClientInputView(ViewModel_ClientBase clientbase)
         {
             ClientBase = clientbase;
-            Cmd_ReplaceCompleteClick = new DelegateCommand(new Action<object>(ReplaceCompleteClick));
-            Cmd_SaveClick = new DelegateCommand(new Action<object>(SaveClick));
-            Cmd_NumericAccept = new DelegateCommand(new Action<object>(NumericAccept));
+            Cmd_ReplaceCompleteClick = new DelegateCommand(ReplaceCompleteClick);
+            Cmd_SaveClick = new DelegateCommand(SaveClick);
+            Cmd_NumericAccept = new DelegateCommand(NumericAccept);
         }
     }
 }

@@ -142,7 +142,7 @@ namespace Quavelio.ViewModel.Setting.Client
             if (Dt.Rows.Count > 0)
             {
                 ClientExcelData data = null;
-                bool flag = false;
+                bool dataStarted = false;
 
                 foreach (DataRow row in Dt.Rows)
                 {
@@ -150,10 +150,10 @@ namespace Quavelio.ViewModel.Setting.Client
                     // rows. From that row on, every row is read and must have at least 17 columns.
                     if (row[0].Equals("1"))
                     {
-                        flag = true;
+                        dataStarted = true;
                     }
 
-                    if (flag)
+                    if (dataStarted)
                     {
                         data = new ClientExcelData();
                         data.No = row[0].ToString();
@@ -202,11 +202,11 @@ namespace Quavelio.ViewModel.Setting.Client
 			// Created here, before the load below fills it. ClientBase builds this view before the
 			// others, so the search view sees it created.
 			this.ClientBase.OriginClientList = new List<ClientData>();
-            Cmd_ReplaceClick = new DelegateCommand(new Action<object>(ReplaceClick));
-            Cmd_DeleteClick = new DelegateCommand(new Action<object>(DeleteClick));
-            Cmd_NewClick = new DelegateCommand(new Action<object>(NewClick));
-            Cmd_ExcelDownClick = new DelegateCommand(new Action<object>(ExcelDownClick));
-            Cmd_ExcelUpClick = new DelegateCommand(new Action<object>(ExcelUpClick));
+            Cmd_ReplaceClick = new DelegateCommand(ReplaceClick);
+            Cmd_DeleteClick = new DelegateCommand(DeleteClick);
+            Cmd_NewClick = new DelegateCommand(NewClick);
+            Cmd_ExcelDownClick = new DelegateCommand(ExcelDownClick);
+            Cmd_ExcelUpClick = new DelegateCommand(ExcelUpClick);
 
             // 거래처 리스트 가져오기
             new ClientHandler().GetClientList(ClientBase.MainBase.User_Info, ClientBase.OriginClientList, ClientBase.ClientList);

@@ -82,7 +82,7 @@ namespace Quavelio.ViewModel.Setting.Client
             }
 
             // 검색결과 출력
-            ClientBase.SearchText2 = ClientBase.SearchText;
+            ClientBase.LastSearchText = ClientBase.SearchText;
         }
 
         // 생성자

@@ -68,7 +68,7 @@ namespace Quavelio.ViewModel.Setting.PhoneOption
             dView.ShowDialog();
             if (dView.DialogResult == true)
             {
-                SetStateList(dView.OutputText);
+                AddOption(dView.OutputText);
             }
         }
         /// <summary>
@@ -134,11 +134,11 @@ namespace Quavelio.ViewModel.Setting.PhoneOption
         }
 
         #region Functions
-        public void SetStateList(String state)
+        public void AddOption(String name)
         {
             // A null Opt_ID marks the entry as new; it starts disabled, and the list is reloaded
             // only when the server reports success.
-            OptionData data = new OptionData { Opt_ID = null, Opt_Name = state, Opt_Type = "C", Is_Enabled = false };
+            OptionData data = new OptionData { Opt_ID = null, Opt_Name = name, Opt_Type = "C", Is_Enabled = false };
 
             bool issuccess = false;
             OptionHandler handler = new OptionHandler();

@@ -82,7 +82,7 @@ namespace Quavelio.ViewModel.Setting.PhoneOption
             dView.ShowDialog();
             if (dView.DialogResult == true)
             {
-                SetStateList(dView.OutputText);
+                AddOption(dView.OutputText);
             }
         }
         /// <summary>
@@ -171,11 +171,11 @@ namespace Quavelio.ViewModel.Setting.PhoneOption
             }
         }
         #region Functions
-        public void SetStateList(String state)
+        public void AddOption(String name)
         {
             // A null Opt_ID marks the entry as new; it starts disabled until a manufacturer flag
             // is saved for it.
-            OptionData data = new OptionData { Opt_ID = null, Opt_Name = state, Opt_Type = "O", Is_Enabled = false };
+            OptionData data = new OptionData { Opt_ID = null, Opt_Name = name, Opt_Type = "O", Is_Enabled = false };
 
             bool issuccess = false;
             OptionHandler handler = new OptionHandler();

@@ -27,7 +27,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return searchUserControl; }
             set
             {
-                SetProperty<UserControl>(ref searchUserControl, value);
+                SetProperty(ref searchUserControl, value);
             }
         }
         UserControl listUserControl;
@@ -36,7 +36,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return listUserControl; }
             set
             {
-                SetProperty<UserControl>(ref listUserControl, value);
+                SetProperty(ref listUserControl, value);
             }
         }
 
@@ -49,7 +49,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return mainBase; }
             set
             {
-                SetProperty<ViewModel_MainBase>(ref mainBase, value);
+                SetProperty(ref mainBase, value);
             }
         }
 
@@ -59,7 +59,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return capacityHeaderList; }
             set
             {
-                SetProperty<ObservableCollection<GradeData>>(ref capacityHeaderList, value);
+                SetProperty(ref capacityHeaderList, value);
             }
         }
         ObservableCollection<DeviceGradeData> capacityPriceList;
@@ -68,7 +68,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return capacityPriceList; }
             set
             {
-                SetProperty<ObservableCollection<DeviceGradeData>>(ref capacityPriceList, value);
+                SetProperty(ref capacityPriceList, value);
             }
         }
         ObservableCollection<DeviceGradeData> originCapacityPriceList;
@@ -77,7 +77,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return originCapacityPriceList; }
             set
             {
-                SetProperty<ObservableCollection<DeviceGradeData>>(ref originCapacityPriceList, value);
+                SetProperty(ref originCapacityPriceList, value);
             }
         }
 
@@ -87,7 +87,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return statePriceList; }
             set
             {
-                SetProperty<ObservableCollection<DeviceOptionData>>(ref statePriceList, value);
+                SetProperty(ref statePriceList, value);
             }
         }
          public ObservableCollection<OptionData> StateHeaderList
@@ -95,7 +95,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return stateHeaderList; }
             set
             {
-                SetProperty<ObservableCollection<OptionData>>(ref stateHeaderList, value);
+                SetProperty(ref stateHeaderList, value);
             }
         }
         public ObservableCollection<DeviceOptionData> originStatePriceList;
@@ -104,7 +104,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return originStatePriceList; }
             set
             {
-                SetProperty<ObservableCollection<DeviceOptionData>>(ref originStatePriceList, value);
+                SetProperty(ref originStatePriceList, value);
             }
         }
 
@@ -153,8 +153,7 @@ namespace Quavelio.ViewModel.Setting.Price
                     MessageBoxView MBV = new MessageBoxView("변경사항이 존재합니다. \n저장하고 이동하시겠습니까?", 1);
                     MBV.ShowDialog();
                     bool result = false;
-                    bool? dialogResult = MBV.DialogResult;
-                    if (dialogResult == true)
+                    if (MBV.DialogResult == true)
                     {
                         // The save goes to the tab being left, since the index has not changed
                         // yet. Declining or a failed save still lets the switch go ahead, and the
@@ -168,7 +167,7 @@ namespace Quavelio.ViewModel.Setting.Price
                 // The order here matters. Is_Mode's setter sets handler.Is_Stop to true, and the
                 // next line sets it back to false. Setting StandardDate then calls SetList, which
                 // reloads data for the new tab.
-                SetProperty<int>(ref selectedTapIndex, value);
+                SetProperty(ref selectedTapIndex, value);
                 if (value == 0) Is_Mode = false;
                 else Is_Mode = true;
                 handler.Is_Stop = false;
@@ -188,7 +187,7 @@ namespace Quavelio.ViewModel.Setting.Price
             // the same.
             set
             {
-                SetProperty<DateTime>(ref standardDate, value);
+                SetProperty(ref standardDate, value);
                 SetList();
             }
         }
@@ -199,7 +198,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return resetVisibility; }
             set
             {
-                SetProperty<Visibility>(ref resetVisibility, value);
+                SetProperty(ref resetVisibility, value);
             }
         }
         Visibility saveVisibility;
@@ -208,7 +207,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return saveVisibility; }
             set
             {
-                SetProperty<Visibility>(ref saveVisibility, value);
+                SetProperty(ref saveVisibility, value);
             }
         }
 
@@ -220,7 +219,7 @@ namespace Quavelio.ViewModel.Setting.Price
             get { return is_Mode; }
             set
             {
-                SetProperty<bool>(ref is_Mode, value);
+                SetProperty(ref is_Mode, value);
                 // Any mode change signals the Excel handler to stop.
                 handler.Is_Stop = true;
             }

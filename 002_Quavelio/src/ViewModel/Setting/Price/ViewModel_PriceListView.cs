@@ -90,7 +90,7 @@ namespace Quavelio.ViewModel.Setting.Price
 
             PhonePriceExcelData excelData = null;
             ObservableCollection<PhonePriceExcelData> PriceExcelList = new ObservableCollection<PhonePriceExcelData>();
-            int num = 1;
+            int rowNo = 1;
             // Iterates the filtered list, so the export holds only what the current manufacturer
             // and model search shows.
             foreach (DeviceGradeData item in PriceBase.CapacityPriceList)
@@ -98,7 +98,7 @@ namespace Quavelio.ViewModel.Setting.Price
                 foreach (CapacityData capItem in item.caps)
                 {
                     excelData = new PhonePriceExcelData();
-                    excelData.No = num.ToString();
+                    excelData.No = rowNo.ToString();
                     excelData.Model_name_kor = item.model_name_kor;
                     excelData.Model_no = item.model_no;
                     excelData.Phone_cap = capItem.Cap;
@@ -130,7 +130,7 @@ namespace Quavelio.ViewModel.Setting.Price
                     }
 
                     PriceExcelList.Add(excelData);
-                    num++;
+                    rowNo++;
                 }
 
             }
@@ -210,11 +210,11 @@ namespace Quavelio.ViewModel.Setting.Price
                                     // Here grades are written by position, unlike the ID lookup on
                                     // export, so this assumes grades[0..4] are in ID order 1 to 5
                                     // and that every capacity has at least five grades.
-                                    cap.grades[0].Gr_price = Convert.ToInt32(exceldata.Gr1_price);
-                                    cap.grades[1].Gr_price = Convert.ToInt32(exceldata.Gr2_price);
-                                    cap.grades[2].Gr_price = Convert.ToInt32(exceldata.Gr3_price);
-                                    cap.grades[3].Gr_price = Convert.ToInt32(exceldata.Gr4_price);
-                                    cap.grades[4].Gr_price = Convert.ToInt32(exceldata.Gr5_price);
+                                    cap.grades[0].Gr_price = exceldata.Gr1_price;
+                                    cap.grades[1].Gr_price = exceldata.Gr2_price;
+                                    cap.grades[2].Gr_price = exceldata.Gr3_price;
+                                    cap.grades[3].Gr_price = exceldata.Gr4_price;
+                                    cap.grades[4].Gr_price = exceldata.Gr5_price;
                                     break;
                                 }
                             }

@@ -31,7 +31,7 @@ namespace Quavelio.ViewModel.Setting.Printer
         string memo1 = string.Empty;
         string memo2 = string.Empty;
         string memo3 = string.Empty;
-        string text = string.Empty;
+        string currentArea = string.Empty;
 
         ViewModel_MainBase mainBase;
 
@@ -46,7 +46,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return mainBase; }
             set
             {
-                SetProperty<ViewModel_MainBase>(ref mainBase, value);
+                SetProperty(ref mainBase, value);
             }
         }
         public BitmapImage BarcordImg
@@ -54,7 +54,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return barcordImg; }
             set
             {
-                SetProperty<BitmapImage>(ref barcordImg, value);
+                SetProperty(ref barcordImg, value);
             }
         }
         public BitmapImage BarcordImg2
@@ -62,7 +62,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return barcordImg2; }
             set
             {
-                SetProperty<BitmapImage>(ref barcordImg2, value);
+                SetProperty(ref barcordImg2, value);
             }
         }
         public BitmapImage A4BarcordImg
@@ -70,7 +70,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return a4BarcordImg; }
             set
             {
-                SetProperty<BitmapImage>(ref a4BarcordImg, value);
+                SetProperty(ref a4BarcordImg, value);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return a_Area; }
             set
             {
-                SetProperty<ObservableCollection<OptionData>>(ref a_Area, value);
+                SetProperty(ref a_Area, value);
             }
         }
         ObservableCollection<OptionData> b_Area;
@@ -89,7 +89,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return b_Area; }
             set
             {
-                SetProperty<ObservableCollection<OptionData>>(ref b_Area, value);
+                SetProperty(ref b_Area, value);
             }
         }
         ObservableCollection<OptionData> c_Area;
@@ -98,7 +98,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return c_Area; }
             set
             {
-                SetProperty<ObservableCollection<OptionData>>(ref c_Area, value);
+                SetProperty(ref c_Area, value);
             }
         }
 
@@ -107,7 +107,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return a_Memo; }
             set
             {
-                SetProperty<string>(ref a_Memo, value);
+                SetProperty(ref a_Memo, value);
             }
         }
         public string B_Memo
@@ -115,7 +115,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return b_Memo; }
             set
             {
-                SetProperty<string>(ref b_Memo, value);
+                SetProperty(ref b_Memo, value);
             }
         }
         public string C_Memo
@@ -123,7 +123,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return c_Memo; }
             set
             {
-                SetProperty<string>(ref c_Memo, value);
+                SetProperty(ref c_Memo, value);
             }
         }
         public string Memo1
@@ -131,7 +131,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return memo1; }
             set
             {
-                SetProperty<string>(ref memo1, value);
+                SetProperty(ref memo1, value);
             }
         }
         public string Memo2
@@ -139,7 +139,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return memo2; }
             set
             {
-                SetProperty<string>(ref memo2, value);
+                SetProperty(ref memo2, value);
             }
         }
         public string Memo3
@@ -147,7 +147,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return memo3; }
             set
             {
-                SetProperty<string>(ref memo3, value);
+                SetProperty(ref memo3, value);
             }
         }
 
@@ -157,7 +157,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return printerList; }
             set
             {
-                SetProperty<ObservableCollection<string>>(ref printerList, value);
+                SetProperty(ref printerList, value);
             }
         }
         string selectedPrinter;
@@ -166,7 +166,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return selectedPrinter; }
             set
             {
-                SetProperty<string>(ref selectedPrinter, value);
+                SetProperty(ref selectedPrinter, value);
             }
         }
         string selectedA4Printer;
@@ -175,7 +175,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return selectedA4Printer; }
             set
             {
-                SetProperty<string>(ref selectedA4Printer, value);
+                SetProperty(ref selectedA4Printer, value);
             }
         }
         bool printerUseFlag;
@@ -184,7 +184,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return printerUseFlag; }
             set
             {
-                SetProperty<bool>(ref printerUseFlag, value);
+                SetProperty(ref printerUseFlag, value);
             }
         }
         int selectedTapIndex;
@@ -193,7 +193,7 @@ namespace Quavelio.ViewModel.Setting.Printer
             get { return selectedTapIndex; }
             set
             {
-                SetProperty<int>(ref selectedTapIndex, value);
+                SetProperty(ref selectedTapIndex, value);
             }
         }
 
@@ -207,13 +207,13 @@ namespace Quavelio.ViewModel.Setting.Printer
         /// <summary>
         /// Rebuilds the preview text for the area named by the parameter ("A", "B" or "C"). It
         /// joins the sample value of each checked field with " / ". It also stores the parameter in
-        /// text, which setPrintString reads for field 11, so text must be set before the loop.
+        /// currentArea, which setPrintString reads for field 11, so it must be set before the loop.
         /// </summary>
         private void CheckClick(object parameter)
         {
-            text = parameter.ToString();
+            currentArea = parameter.ToString();
 
-            if (text.Equals("A"))
+            if (currentArea.Equals("A"))
             {
                 area1 = string.Empty;
                 // The fixed 13 matches the option count built in the constructor. Adding options
@@ -223,7 +223,7 @@ namespace Quavelio.ViewModel.Setting.Printer
                     if (A_Area[i].Is_Checked) area1 = string.IsNullOrEmpty(area1) ? setPrintString(i) : area1 + " / " + setPrintString(i);
                 }
             }
-            else if (text.Equals("B"))
+            else if (currentArea.Equals("B"))
             {
                  area2 = string.Empty;
                 for (int i = 0; i < 13; i++)
@@ -231,7 +231,7 @@ namespace Quavelio.ViewModel.Setting.Printer
                     if (B_Area[i].Is_Checked) area2 = string.IsNullOrEmpty(area2) ? setPrintString(i) : area2 + " / " + setPrintString(i);
                 }
             }
-            else if (text.Equals("C"))
+            else if (currentArea.Equals("C"))
             {
                  area3 = string.Empty;
                 for (int i = 0; i < 13; i++)
@@ -304,8 +304,7 @@ namespace Quavelio.ViewModel.Setting.Printer
         {
             MessageBoxView MBV = new MessageBoxView("초기값으로 변경하여 저장하시겠습니까?", 1);
             MBV.ShowDialog();
-            bool? value = MBV.DialogResult;
-            if (value == true)
+            if (MBV.DialogResult == true)
             {
                 ConfigHandler.SetAppConfig("A_Area", "3,4");
                 ConfigHandler.SetAppConfig("B_Area", "5,6,7");
@@ -379,8 +378,8 @@ namespace Quavelio.ViewModel.Setting.Printer
         }
         /// <summary>
         /// Returns a fixed sample value for field index 0 to 12, used only for previews. Field 2 is
-        /// today's date, for example "24-03-05". Field 11 is the memo of the area currently in
-        /// text. Any other index gives an empty string.
+        /// today's date, for example "24-03-05". Field 11 is the memo of the area in currentArea.
+        /// Any other index gives an empty string.
         /// </summary>
         private string setPrintString(int num)
         {
@@ -421,9 +420,9 @@ namespace Quavelio.ViewModel.Setting.Printer
                     value = "상품메모";
                     break;
                 case 11:
-                    if (text.Equals("A")) value = A_Memo;
-                    else if (text.Equals("B")) value = B_Memo;
-                    else if (text.Equals("C")) value = C_Memo;
+                    if (currentArea.Equals("A")) value = A_Memo;
+                    else if (currentArea.Equals("B")) value = B_Memo;
+                    else if (currentArea.Equals("C")) value = C_Memo;
                     break;
                 case 12:
                     value = "SerialNo123456";

@@ -121,9 +121,9 @@ namespace Quavelio.ViewModel.Setting.Program
         public ViewModel_SendCodeView(LoginData user_info)
         {
             this.User_Info = user_info;
-            Cmd_CloseClick = new DelegateCommand(new Action<object>(CloseClick));
-            Cmd_OKClick = new DelegateCommand(new Action<object>(OKClick));
-            Cmd_InsertHyphen = new DelegateCommand(new Action<object>(InsertHyphen));
+            Cmd_CloseClick = new DelegateCommand(CloseClick);
+            Cmd_OKClick = new DelegateCommand(OKClick);
+            Cmd_InsertHyphen = new DelegateCommand(InsertHyphen);
         }
     }
 }
